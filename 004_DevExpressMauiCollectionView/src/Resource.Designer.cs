@@ -1,0 +1,7 @@
+namespace DevExpress.Maui.CollectionView {
+    public class Resource : _Microsoft.Android.Resource.Designer.Resource {
+        static Resource() {
+            global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+        }
+    }
+}

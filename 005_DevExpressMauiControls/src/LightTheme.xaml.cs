@@ -1,0 +1,14 @@
+namespace DevExpress.Maui.Controls {
+	using Microsoft.Maui.Controls;
+	using Microsoft.Maui.Controls.Xaml;
+
+	[XamlFilePath("Themes/LightTheme.xaml")]
+	public partial class LightTheme : ResourceDictionary {
+		/// <summary>
+		/// Builds the light theme dictionary from its XAML markup.
+		/// </summary>
+		public LightTheme() {
+			InitializeComponent();
+		}
+	}
+}

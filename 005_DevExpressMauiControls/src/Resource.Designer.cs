@@ -1,0 +1,7 @@
+namespace DevExpress.Maui.Controls {
+    public class Resource : global::_Microsoft.Android.Resource.Designer.Resource {
+        static Resource() {
+            global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+        }
+    }
+}

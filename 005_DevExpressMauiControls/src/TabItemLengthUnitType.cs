@@ -1,0 +1,10 @@
+namespace DevExpress.Maui.Controls {
+	/// <summary>
+	/// Star and Auto travel as flags on TabSize. Absolute uses the value.
+	/// </summary>
+	public enum TabItemLengthUnitType {
+		Absolute,
+		Star,
+		Auto
+	}
+}
