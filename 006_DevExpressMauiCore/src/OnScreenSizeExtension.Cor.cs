@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Reflection;
-using DevExpress.Data.Helpers;
+
 using DevExpress.Maui.Core.Internal;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Maui.Controls;

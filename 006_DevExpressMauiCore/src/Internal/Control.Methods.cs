@@ -33,9 +33,9 @@ namespace DevExpress.Maui.Core.Internal {
 			// Stream, URI and file sources are loaded on a thread-pool thread and blocked on
 			// there, so the caller's thread never waits on the load.
 			if(imageSource is StreamImageSource || imageSource is UriImageSource || imageSource is FileImageSource)
-				return ((await Task.Run(() => ((IImageSource)imageSource).GetPlatformImageAsync(mauiContext).Result).ConfigureAwait(false))?.Value);
+				return (global::Android.Graphics.Drawables.Drawable)((await Task.Run(() => ((IImageSource)imageSource).GetPlatformImageAsync(mauiContext).Result).ConfigureAwait(false))?.Value);
 			else
-				return ((await ((IImageSource)imageSource).GetPlatformImageAsync(mauiContext).ConfigureAwait(false))?.Value); 
+				return (global::Android.Graphics.Drawables.Drawable)((await ((IImageSource)imageSource).GetPlatformImageAsync(mauiContext).ConfigureAwait(false))?.Value); 
 		}
     }
 	public static class ImageSourceExtensions {
@@ -44,7 +44,7 @@ namespace DevExpress.Maui.Core.Internal {
             // deadlock with the main-thread dispatch below.
             if(MainThread.IsMainThread)
                 throw new InvalidOperationException("This method cannot be called from the main thread.");
-            IImageSourceServiceResult<global::Android.Graphics.Drawables.Drawable> platformImage = null;
+            IImageSourceServiceResult<object> platformImage = null;
             // On iOS a font image source is built on the main thread.
             if(ON.iOS && imageSource is Microsoft.Maui.Controls.FontImageSource) {
                 await MainThread.InvokeOnMainThreadAsync(async() => {
@@ -55,7 +55,7 @@ namespace DevExpress.Maui.Core.Internal {
 				platformImage = result; 
 			}
             // Throws if the image source service gave no result.
-            PlatformImageToStream(platformImage.Value, stream);
+            PlatformImageToStream((global::Android.Graphics.Drawables.Drawable)platformImage.Value, stream);
         }
         public static async Task<System.IO.MemoryStream> GetStreamAsync(this IImageSource imageSource, IMauiContext mauiContext) {
             var stream = new System.IO.MemoryStream();

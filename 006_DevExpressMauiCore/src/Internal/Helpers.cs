@@ -131,8 +131,8 @@ namespace DevExpress.Maui.Core.Internal {
 
         /// <summary>
         /// Caps the largest sizes so that their total fits the budget while smaller sizes stay as
-        /// they are. Example: sizes 10, 50 and 100 with a budget of 120 give a cap of 55, so the
-        /// result is 10, 55 and 55.
+        /// they are. Example: sizes 10, 50 and 100 with a budget of 120 give a cap of 60, so the
+        /// result is 10, 50 and 60.
         /// </summary>
         public static IEnumerable<double> FitToBudget(this IEnumerable<double> sizes, double budget) {
             var sortedSizes = sizes.Order();

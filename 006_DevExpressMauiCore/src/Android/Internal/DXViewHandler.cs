@@ -25,6 +25,7 @@ namespace DevExpress.Maui.Core.Android.Internal {
         protected DXViewHandler(IPropertyMapper mapper) : base(mapper) { }
 
         protected bool IsUpdateOnThemeChanged { get; private set; }
+        protected Context Context => MauiContext.Context;
 
         protected virtual void Setup() {
         }
