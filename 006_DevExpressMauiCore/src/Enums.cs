@@ -82,6 +82,8 @@ namespace DevExpress.Maui.Core {
         Never,
         Always,
         Auto,
+        HasText,
+        WhileFocused,
     }
     public enum PickerShowMode {
         Page,

@@ -8,7 +8,7 @@ namespace DevExpress.Maui.Core.Internal {
     /// Effective appearance values of an owner: a value set on the element (or on an appearance
     /// object) wins; otherwise the current theme's resource under the key, or the fallback.
     /// </summary>
-    public abstract class ActualAppearanceBase {
+    public abstract partial class ActualAppearanceBase {
         protected ActualAppearanceBase(IAppearanceOwner owner) {
             Owner = owner;
         }

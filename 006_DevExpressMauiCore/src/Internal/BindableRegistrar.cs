@@ -11,7 +11,7 @@ namespace DevExpress.Maui.Core.Internal {
         public static BindableRegistrar<T> New<T>() where T : BindableObject => new BindableRegistrar<T>();
     }
 
-    public class BindableRegistrar<T> where T : BindableObject {
+    public partial class BindableRegistrar<T> where T : BindableObject {
         public BindablePropertyBuilder<T, TProperty> Create<TProperty>(Expression<Func<T, TProperty>> property) {
             var body = property.Body is UnaryExpression unary ? unary.Operand : property.Body;
             return new BindablePropertyBuilder<T, TProperty>(((MemberExpression)body).Member.Name);

@@ -1,7 +1,6 @@
 using DevExpress.Maui.Core;
 using DevExpress.Maui.Core.Internal;
 using DevExpress.Maui.Editors.Internal;
-using DevExpress.Maui.Editors.Validation;
 using Microsoft.Maui.Controls;
 using System;
 using System.Linq.Expressions;
@@ -10,6 +9,7 @@ using System.Runtime.CompilerServices;
 
 namespace DevExpress.Maui.Editors
 {
+#if CHIPS
     /// <summary>
     /// Resolves the colors a selectable chip group actually draws with for its selected state. Each
     /// getter returns the user's value for the matching bindable property when one is set,
@@ -238,6 +238,7 @@ namespace DevExpress.Maui.Editors
             return (Microsoft.Maui.Graphics.Color)FindResource("Filled_Disabled_Background");
         }
     }
+#endif
     /// <summary>
     /// Adds the affix (prefix and suffix) appearance to the shared text-editor appearance.
     /// </summary>
@@ -299,6 +300,7 @@ namespace DevExpress.Maui.Editors
             get { return (TextEditBase)base.Element; }
         }
     }
+#if DATE_TIME_EDITORS
     /// <summary>
     /// Appearance for the time editor; its icon color follows the general editor icon color by
     /// default.
@@ -328,6 +330,8 @@ namespace DevExpress.Maui.Editors
             return IconVisibility.Never;
         }
     }
+#endif
+#if DROPDOWN_EDITORS
     /// <summary>
     /// Resolves token colors and metrics from the editor's TokenAppearance object. User values are
     /// read from that object, not from the editor itself.
@@ -554,4 +558,5 @@ namespace DevExpress.Maui.Editors
             get { return (TokenEdit)base.Element; }
         }
     }
+#endif
 }

@@ -8,24 +8,45 @@ namespace DevExpress.Maui.Editors {
 	/// </summary>
 	public static class Initializer {
 		public static void Init() {
+#if DROPDOWN_EDITORS
 			AutoCompleteEdit.Init();
 			AutoCompleteTokenEdit.Init();
+#endif
+#if CHECK_EDIT
 			CheckEdit.Init();
+#endif
+#if DROPDOWN_EDITORS
 			ComboBoxEdit.Init();
+#endif
+#if DATAFORM
 			DataForm.DataFormView.Init();
+#endif
+#if DATE_TIME_EDITORS
 			DateEdit.Init();
+#endif
 			MultilineEdit.Init();
+#if NUMERIC_EDIT
 			NumericEdit.Init();
+#endif
 			PasswordEdit.Init();
 			TextEdit.Init();
+#if DATE_TIME_EDITORS
 			TimeEdit.Init();
+#endif
+#if DROPDOWN_EDITORS
 			TokenEdit.Init();
+#endif
+#if CHIPS
 			Chip.Init();
 			ChoiceChipGroup.Init();
 			InputChipGroup.Init();
 			FilterChipGroup.Init();
+#endif
+#if DATE_TIME_EDITORS
 			DXCalendar.Init();
 			CalendarHeaderAppearance.Init();
+#endif
+#if DATAFORM
 			DataForm.DataFormGroup.Init();
 			DataForm.DataFormAutoCompleteItem.Init();
 			DataForm.DataFormCheckBoxItem.Init();
@@ -39,8 +60,12 @@ namespace DevExpress.Maui.Editors {
 			DataForm.DataFormSwitchItem.Init();
 			DataForm.DataFormTextItem.Init();
 			DataForm.DataFormTimeItem.Init();
+#endif
+#if DROPDOWN_EDITORS
 			DropDownItemsAppearanceContext.Init();
+#endif
 			TokenAppearance.Init();
+#if FILTERING_UI
 			FilterRadioListItem.Init();
 			FilterCheckedChipGroupItem.Init();
 			FilterCheckedListPickerItem.Init();
@@ -49,13 +74,18 @@ namespace DevExpress.Maui.Editors {
 			FilterChipGroupItem.Init();
 			FilterNumericRangeItem.Init();
 			FilterRadioListPickerItem.Init();
+#endif
 			FormPickerItemBaseCommands.Init();
+#if FILTERING_UI
 			FormCheckItem.Init();
 			FormGroupItem.Init();
 			FormItem.Init();
 			FormListPickerItem.Init();
 			FormSwitchItem.Init();
+#endif
+#if RIPPLE_EFFECT
 			RippleEffectView.Init();
+#endif
 		}
 	}
 }

@@ -1,4 +1,4 @@
-using DevExpress.Maui.Editors.Native.Internal;
+using DevExpress.Maui.Core.Internal;
 using Microsoft.Maui.Controls;
 using System.ComponentModel;
 

@@ -1,6 +1,7 @@
 using DevExpress.Android.Editors;
 using DevExpress.Maui.Controls;
 using DevExpress.Maui.Editors.Android.Internal;
+using DevExpress.Maui.Editors.Internal;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Handlers;
 using Microsoft.Maui.Platform;

@@ -3,7 +3,6 @@ using Microsoft.Maui.Controls;
 using System.ComponentModel;
 using DevExpress.Maui.Core.Internal;
 using DevExpress.Maui.Core;
-using DevExpress.Maui.Editors.Native.Internal;
 using Microsoft.Maui.Graphics;
 
 namespace DevExpress.Maui.Editors

@@ -7,6 +7,7 @@ using DevExpress.Maui.Core;
 using DevExpress.Maui.Core.Android.Internal;
 using DevExpress.Maui.Core.Internal;
 using DevExpress.Maui.Editors.Android.Internal;
+using DevExpress.Maui.Editors.Internal;
 using Microsoft.Maui.Controls;
 using Android = global::Android;
 

@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using DevExpress.Android.Editors;
-using DevExpress.Android.Editors.Buttons;
 using DevExpress.Maui.Core;
 
 namespace DevExpress.Maui.Controls.Android.Internal {
@@ -30,6 +29,10 @@ namespace DevExpress.Maui.Controls.Android.Internal {
                     return DXIconVisibility.Always;
                 case IconVisibility.Auto:
                     return DXIconVisibility.Auto;
+                case IconVisibility.HasText:
+                    return DXIconVisibility.HasText;
+                case IconVisibility.WhileFocused:
+                    return DXIconVisibility.WhileFocused;
             }
             throw new InvalidEnumArgumentException("Cannot convert the specified 'visibility value'.");
 

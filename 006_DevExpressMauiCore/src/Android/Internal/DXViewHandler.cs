@@ -13,7 +13,7 @@ namespace DevExpress.Maui.Core.Android.Internal {
     /// Base handler pairing a MAUI view with an Android view. Element and Control keep the
     /// VirtualView and the native view created in CreatePlatformView.
     /// </summary>
-    public abstract class DXViewHandler<V, N> : ViewHandler<V, N> where V : Microsoft.Maui.Controls.View, IDXViewController where N : global::Android.Views.View {
+    public abstract partial class DXViewHandler<V, N> : ViewHandler<V, N> where V : Microsoft.Maui.Controls.View, IDXViewController where N : global::Android.Views.View {
         public V Element { get; private set; }
         public N Control { get; private set; }
 

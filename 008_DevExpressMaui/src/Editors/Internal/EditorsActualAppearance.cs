@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using DevExpress.Maui.Core.Internal;
-using DevExpress.Maui.Editors.Resources;
 using Microsoft.Maui;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Devices;

@@ -1,5 +1,7 @@
+#if DATAFORM
 using DevExpress.Maui.DataForm;
 using DevExpress.Maui.DataForm.Internal;
+#endif
 
 namespace DevExpress.Maui.Editors.Internal {
     static class EditorsHandlersRegistrar {
@@ -7,27 +9,51 @@ namespace DevExpress.Maui.Editors.Internal {
         /// Runs once, the first time the class is touched; Init does nothing but trigger this.
         /// </summary>
         static EditorsHandlersRegistrar() {
+#if DROPDOWN_EDITORS
             DevExpressHandlers.TryAddHandler<AutoCompleteEdit, AutoCompleteEditHandler>();
             DevExpressHandlers.TryAddHandler<AutoCompleteTokenEdit, AutoCompleteTokenEditHandler>();
+#endif
+#if CHECK_EDIT
             DevExpressHandlers.TryAddHandler<CheckEdit, CheckEditHandler>();
+#endif
+#if DROPDOWN_EDITORS
             DevExpressHandlers.TryAddHandler<ComboBoxEdit, ComboBoxEditHandler>();
+#endif
+#if DATAFORM
             DevExpressHandlers.TryAddHandler<DataFormView, DataFormViewHandler>();
+#endif
+#if DATE_TIME_EDITORS
             DevExpressHandlers.TryAddHandler<DateEdit, DateEditHandler>();
+#endif
             DevExpressHandlers.TryAddHandler<MultilineEdit, MultilineEditHandler>();
+#if NUMERIC_EDIT
             DevExpressHandlers.TryAddHandler<NumericEdit, NumericEditHandler>();
+#endif
             DevExpressHandlers.TryAddHandler<PasswordEdit, PasswordEditHandler>();
             DevExpressHandlers.TryAddHandler<TextEdit, TextEditHandler>();
+#if DATE_TIME_EDITORS
             DevExpressHandlers.TryAddHandler<TimeEdit, TimeEditHandler>();
+#endif
+#if DROPDOWN_EDITORS
             DevExpressHandlers.TryAddHandler<TokenEdit, TokenEditHandler>();
+#endif
+#if CHIPS
             DevExpressHandlers.TryAddHandler<Chip, ChipHandler>();
+#endif
             // Each chip group type gets its own closed generic handler over the same handler
             // class.
+#if CHIPS
             DevExpressHandlers.TryAddHandler<ChipGroup, ChipGroupHandler<ChipGroup>>();
             DevExpressHandlers.TryAddHandler<ChoiceChipGroup, ChipGroupHandler<ChoiceChipGroup>>();
             DevExpressHandlers.TryAddHandler<InputChipGroup, InputChipGroupHandler>();
             DevExpressHandlers.TryAddHandler<FilterChipGroup, ChipGroupHandler<FilterChipGroup>>();
+#endif
+#if DATE_TIME_EDITORS
             DevExpressHandlers.TryAddHandler<DXCalendar, DXCalendarHandler>();
+#endif
+#if RIPPLE_EFFECT
             DevExpressHandlers.TryAddHandler<RippleEffectView, RippleEffectViewHandler>();
+#endif
         }
         /// <summary>
         /// Call this before any editor is created so the handlers are registered in time.

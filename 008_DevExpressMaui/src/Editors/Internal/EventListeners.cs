@@ -10,8 +10,6 @@ using Android.Views.InputMethods;
 using Android.Widget;
 using DevExpress.Android.Editors;
 using DevExpress.Android.Editors.Layout;
-using DevExpress.Android.Editors.Popupmanagers;
-using DevExpress.Maui.CollectionView.Internal;
 using DevExpress.Maui.Controls;
 using DevExpress.Maui.Core;
 using DevExpress.Maui.Core.Android.Internal;
