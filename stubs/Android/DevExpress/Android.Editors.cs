@@ -10,9 +10,11 @@
 //                                   the text-changed and selection listeners hear it (TextEditBase only).
 //   SimulateEditorAction()          the keyboard's action key (the editor's ImeActionOptions, Done unless
 //                                   set); SimulateEditorAction(ImeAction.Next) sends another action.
-//   SimulateEndIconClick()          taps on the icons; each returns false when the icon is hidden or has
-//   SimulateStartIconClick()        no click listener. A clear-icon tap that no listener handles clears
-//   SimulateClearIconClick()        the text.
+//   SimulateEndIconClick()          taps on the start and end icons; false when the icon has no click
+//   SimulateStartIconClick()        listener (icon images load through MAUI's image services, which
+//                                   plain net10.0 lacks, so the icons' shown state is not required).
+//   SimulateClearIconClick()        a tap on the clear icon while it shows; unless a listener handles it,
+//                                   the text is cleared.
 //   SimulatePasswordIconClick()     shows or hides the password (PasswordEdit only).
 //   RequestFocus() / ClearFocus()   move the focus into or out of the editor.
 using System;
@@ -206,21 +208,23 @@ namespace DevExpress.Android.Editors {
         public bool SimulateEditorAction(ImeAction? action = null) {
             return OnEditActionListener != null && OnEditActionListener.OnEditorAction(action ?? ImeActionOptions);
         }
-        public bool SimulateStartIconClick() => ClickIcon(StartIconVisible, startIconClickedListener);
-        public bool SimulateEndIconClick() => ClickIcon(EndIconVisible, endIconClickedListener);
+        public bool SimulateStartIconClick() => ClickIcon(startIconClickedListener);
+        public bool SimulateEndIconClick() => ClickIcon(endIconClickedListener);
         public bool SimulateClearIconClick() {
             if(!Enabled || !IsClearIconShown)
                 return false;
-            bool handled = clearIconClickedListener is OnClickHandledListener handledListener
-                ? handledListener.OnHandledClick(this)
-                : ClickIcon(true, clearIconClickedListener);
+            bool handled = false;
+            if(clearIconClickedListener is OnClickHandledListener handledListener)
+                handled = handledListener.OnHandledClick(this);
+            else
+                clearIconClickedListener?.OnClick(this);
             if(!handled)
                 OnClearText();
             return true;
         }
         protected virtual void OnClearText() { }
-        bool ClickIcon(bool visible, View.IOnClickListener listener) {
-            if(!Enabled || !visible || listener == null)
+        bool ClickIcon(View.IOnClickListener listener) {
+            if(!Enabled || listener == null)
                 return false;
             listener.OnClick(this);
             return true;
