@@ -234,7 +234,7 @@ namespace DevExpress.Android.CollectionView.Layouts {
 		/// created from the Java side and must not be created a second time.
 		/// </summary>
 		[Register(".ctor", "()V", "")]
-		protected ComplexItemsLayout() : base(IntPtr.Zero, JniHandleOwnership.DoNotTransfer) {
+		protected unsafe ComplexItemsLayout() : base(IntPtr.Zero, JniHandleOwnership.DoNotTransfer) {
 			if (Handle != IntPtr.Zero)
 				return;
 			// Creation is split into start and finish so that the managed handle is set before the

@@ -2,12 +2,15 @@
 using System;
 
 namespace Java.Lang {
-    /// <summary>Root of the Java peer types; the handle is a plain counter here.</summary>
+    /// <summary>Root of the Java peer types; the handle names the peer in the stand-in's handle table (Java/Interop.cs).</summary>
     public partial class Object : IDisposable {
-        static long lastHandle;
-        public Object() { Handle = (IntPtr)System.Threading.Interlocked.Increment(ref lastHandle); }
-        public Object(IntPtr handle, Android.Runtime.JniHandleOwnership transfer) { Handle = handle; }
-        public IntPtr Handle { get; }
+        public Object() { Handle = Java.Interop.JniPeers.Add(this); }
+        public Object(IntPtr handle, Android.Runtime.JniHandleOwnership transfer) { SetHandle(handle, transfer); }
+        public IntPtr Handle { get; private set; }
+        protected void SetHandle(IntPtr value, Android.Runtime.JniHandleOwnership transfer) {
+            Handle = value;
+            Java.Interop.JniPeers.Register(value, this);
+        }
         public void Dispose() { Dispose(true); }
         protected virtual void Dispose(bool disposing) { }
     }
