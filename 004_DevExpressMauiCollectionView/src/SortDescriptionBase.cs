@@ -2,7 +2,6 @@ using System;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Graphics;
 using DevExpress.Maui.Core;
-using DevExpress.Maui.Core.Internal.Drawing;
 using DevExpress.Maui.Core.Internal;
 
 namespace DevExpress.Maui.CollectionView

@@ -22,7 +22,9 @@ namespace DevExpress.Maui.Core {
     }
     public enum DataFilterMode {
         Value,
-        DisplayText
+        DisplayText,
+        /// <summary>The data control's own choice (filters by value).</summary>
+        Default,
     }
     public enum DataGroupInterval {
         Default,
@@ -33,6 +35,10 @@ namespace DevExpress.Maui.Core {
         DateRange,
         Alphabetical,
         DisplayText,
+        /// <summary>By the first character of the value's text (used by the collection view's group descriptions).</summary>
+        FirstCharacter,
+        /// <summary>Not grouped.</summary>
+        None,
     }
     public enum DataSortMode {
         Default,
@@ -109,6 +115,8 @@ namespace DevExpress.Maui.Core {
         String,
         Boolean,
         Object,
+        /// <summary>The type is taken from the data (used by bound columns and rules).</summary>
+        Default,
     }
     internal delegate void UnsubscribeAction();
     public enum VisibilityState { 

@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
-using Microsoft.Maui.Controls;
 namespace DevExpress.Maui.CollectionView.Internal {
     public abstract class NotifyPropertyChangedObject : INotifyPropertyChanged, INotifyPropertyChanging {
         protected NotifyPropertyChangedObject() {

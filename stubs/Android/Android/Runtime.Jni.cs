@@ -67,11 +67,9 @@ namespace Android.Runtime {
         public static IntPtr GetMethodID(IntPtr classHandle, string name, string signature) => JniPeers.Add(name + "." + signature);
         /// <summary>Calls, on the peer, the interface method registered under the method id's Java name and signature.</summary>
         public static void CallVoidMethod(IntPtr handle, IntPtr methodId) {
-            var peer = JniPeers.Resolve(handle);
             var id = JniPeers.Resolve(methodId) as string;
-            var method = peer?.GetType().GetInterfaces().SelectMany(i => i.GetMethods())
-                .FirstOrDefault(m => m.GetCustomAttribute<RegisterAttribute>() is RegisterAttribute r && r.Name + "." + r.Signature == id);
-            method?.Invoke(peer, null);
+            int dot = id?.IndexOf('.') ?? -1;
+            if(dot > 0) JniPeers.CallInterfaceMethod(JniPeers.Resolve(handle), id.Substring(0, dot), id.Substring(dot + 1));
         }
     }
 }

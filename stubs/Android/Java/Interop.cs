@@ -66,6 +66,17 @@ namespace Java.Interop {
             Java.Lang.Object peer => new JniObjectReference(peer.Handle),
             _ => new JniObjectReference(Add(value)),
         };
+        /// <summary>
+        /// A call from the Java side into a managed implementation of a bound Java interface: the interface method
+        /// registered under the Java name and signature is invoked on the peer.
+        /// </summary>
+        internal static object CallInterfaceMethod(object peer, string name, string signature, params object[] arguments) {
+            foreach(var type in peer?.GetType().GetInterfaces() ?? Type.EmptyTypes)
+                foreach(var method in type.GetMethods())
+                    if(Attribute.GetCustomAttribute(method, typeof(Android.Runtime.RegisterAttribute)) is Android.Runtime.RegisterAttribute r && r.Name == name && r.Signature == signature)
+                        return method.Invoke(peer, arguments);
+            return null;
+        }
         /// <summary>The JNI type letters of the parameters of a signature such as "(ILjava/lang/String;Z)V".</summary>
         internal static List<char> ParameterTypes(string signature) {
             var types = new List<char>();

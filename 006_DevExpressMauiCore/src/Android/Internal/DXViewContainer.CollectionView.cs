@@ -1,0 +1,52 @@
+using Android.Content;
+using Microsoft.Maui;
+using Microsoft.Maui.Controls;
+using Microsoft.Maui.Platform;
+
+namespace DevExpress.Maui.Core.Android.Internal {
+    /// <summary>
+    /// Native container of a MAUI view: it gives the view a handler with the MauiContext of the nearest ancestor that
+    /// has one (else the application's) and holds the view's native view. A templated item keeps the template it was
+    /// built from and its root element (the binding root, which may wrap the hosted view). Disposing it disconnects the
+    /// handler it created.
+    /// </summary>
+    public class DXViewContainer : global::Android.Widget.FrameLayout {
+        bool ownsHandler;
+
+        public DXViewContainer(Context context, VisualElement element) : this(context, element, null, null) { }
+        public DXViewContainer(Context context, VisualElement element, DataTemplate template, Element rootElement) : base(context) {
+            Element = element;
+            Template = template;
+            RootElement = rootElement ?? element;
+            IMauiContext mauiContext = element == null ? null : FindMauiContext(RootElement);
+            if(mauiContext == null)
+                return;
+            ownsHandler = element.Handler == null;
+            PlatformView = element.ToHandler(mauiContext).PlatformView;
+        }
+
+        public VisualElement Element { get; private set; }
+        public Element RootElement { get; private set; }
+        public DataTemplate Template { get; }
+        public global::Android.Views.View PlatformView { get; private set; }
+
+        static IMauiContext FindMauiContext(Element element) {
+            for(Element current = element; current != null; current = current.Parent) {
+                if(current.Handler?.MauiContext != null)
+                    return current.Handler.MauiContext;
+            }
+            return Application.Current?.Handler?.MauiContext;
+        }
+
+        protected override void Dispose(bool disposing) {
+            if(disposing && Element != null) {
+                if(ownsHandler)
+                    Element.Handler?.DisconnectHandler();
+                Element = null;
+                RootElement = null;
+                PlatformView = null;
+            }
+            base.Dispose(disposing);
+        }
+    }
+}
