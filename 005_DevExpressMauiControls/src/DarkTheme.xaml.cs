@@ -2,7 +2,6 @@ namespace DevExpress.Maui.Controls {
 	using Microsoft.Maui.Controls;
 	using Microsoft.Maui.Controls.Xaml;
 
-	[XamlFilePath("Themes/DarkTheme.xaml")]
 	public partial class DarkTheme : ResourceDictionary {
 		/// <summary>
 		/// Builds the dark theme dictionary from its XAML markup.

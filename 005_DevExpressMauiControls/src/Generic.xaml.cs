@@ -3,7 +3,6 @@ namespace DevExpress.Maui.Controls {
 	using Microsoft.Maui.Controls;
 	using Microsoft.Maui.Controls.Xaml;
 
-	[XamlFilePath("Themes/Generic.xaml")]
 	public partial class Generic : ResourceDictionary {
 		public Generic() {
 			// Code defaults are added before the XAML content loads.

@@ -2,7 +2,6 @@ namespace DevExpress.Maui.Controls {
 	using Microsoft.Maui.Controls;
 	using Microsoft.Maui.Controls.Xaml;
 
-	[XamlFilePath("Themes/LightTheme.xaml")]
 	public partial class LightTheme : ResourceDictionary {
 		/// <summary>
 		/// Builds the light theme dictionary from its XAML markup.

@@ -100,6 +100,8 @@ namespace DevExpress.Maui.Core {
         Right,
         /// <summary>The display element fits to the bottom.</summary>
         Bottom,
+        /// <summary>The display element is centred.</summary>
+        Center,
     }
     public enum UnboundDataType {
         Bound,

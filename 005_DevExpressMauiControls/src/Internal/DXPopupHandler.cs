@@ -254,7 +254,7 @@ namespace DevExpress.Maui.Controls.Internal {
                 DropDownContainer.PlacementTarget = null;
                 return;
             }
-            placementTargetNativeView = handler.PlatformView;
+            placementTargetNativeView = handler.PlatformView as View;
             DropDownContainer.PlacementTarget = placementTargetNativeView;
         }
         #endregion mapping

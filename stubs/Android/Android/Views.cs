@@ -5,7 +5,7 @@ namespace Android.Views {
     public partial class View : Java.Lang.Object {
         public View(Android.Content.Context context) { Context = context; }
         public Android.Content.Context Context { get; }
-        public ViewStates Visibility { get; set; }
+        public virtual ViewStates Visibility { get; set; }
         public bool Enabled { get; set; } = true;
     }
 }

@@ -26,7 +26,7 @@ namespace Microsoft.Maui.Platform {
         }
         public static global::Android.Graphics.Color ToPlatform(this Graphics.Color color) => color.ToPlatform(Graphics.Colors.Transparent);
 
-        public static double ToPixels(this Context context, double dp) => dp * context.Density;
+        public static float ToPixels(this Context context, double dp) => (float)(dp * context.Density);
         public static double FromPixels(this Context context, double pixels) => pixels / context.Density;
 
         /// <summary>The handler of the view, created on first use as the Android layer does.</summary>

@@ -21,6 +21,8 @@ namespace DevExpress.Maui.Controls.Android.Internal {
                     return DXPlacement.Right;
                 case Placement.Bottom:
                     return DXPlacement.Bottom;
+                case Placement.Center:
+                    return DXPlacement.Center;
             }
             // Unmatched values yield -1 cast to the enum rather than throwing, so callers receive
             // an out-of-range value.
