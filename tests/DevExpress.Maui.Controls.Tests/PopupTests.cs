@@ -14,7 +14,7 @@ using Microsoft.Maui.Platform;
 namespace DevExpress.Maui.Controls.Tests;
 
 public class PopupTests {
-    static readonly IMauiContext context = CreateContext();
+    internal static readonly IMauiContext context = CreateContext();
 
     static IMauiContext CreateContext() {
         DispatcherProvider.SetCurrent(new InlineDispatcherProvider());
@@ -23,7 +23,7 @@ public class PopupTests {
     }
 
     static (DXPopup popup, DXDropdownContainer dropdown, List<string> events) Create() {
-        var popup = new DXPopup { Content = new DXPopup(), Placement = DevExpress.Maui.Core.Placement.Center, CornerRadius = 10 };
+        var popup = new DXPopup { Content = new SimpleButton { Text = "OK" }, Placement = DevExpress.Maui.Core.Placement.Center };
         popup.ToHandler(context);
         var handler = (DXPopupHandler)popup.Handler;
         var events = new List<string>();
@@ -38,10 +38,13 @@ public class PopupTests {
     public void IsOpenOpensAndClosesTheDropdownWithItsContent() {
         var (popup, dropdown, events) = Create();
         Assert.Equal(DXPlacement.Center, dropdown.Placement);
-        Assert.Equal(10f, dropdown.CornerRadius);
+        Assert.Equal(28f, dropdown.CornerRadius);
+        Assert.Equal("#FFF3EDF7", dropdown.BackgroundColor.ToString());
         popup.IsOpen = true;
         Assert.True(dropdown.DropdownOpen);
-        Assert.Same(popup.Content, ((DXViewContainer)dropdown.ContentView).Element);
+        var content = (DXViewContainer)dropdown.ContentView;
+        Assert.Same(popup.Content, content.Element);
+        Assert.Equal("OK", ((DevExpress.Android.Editors.SimpleButton)content.GetChildAt(0)).Text);
         popup.IsOpen = false;
         Assert.False(dropdown.DropdownOpen);
         Assert.Equal(new[] { "Opening", "Opened", "Closing", "Closed" }, events);

@@ -1,17 +1,8 @@
 using System;
-using Android.Text;
-using Android.Text.Method;
 using Android.Views;
-using Android.Views.InputMethods;
 using Android.Widget;
 using DevExpress.Android.Editors;
-using DevExpress.Android.Editors.Input;
-using DevExpress.Android.Editors.ScrollableDatePicker;
-using DevExpress.Android.Editors.WheelDatePickers;
-using DevExpress.Android.Editors.WheelDatePickers.Internal;
 using DevExpress.Maui.Controls.Android.Internal;
-using DevExpress.Maui.Core.Native.Touch;
-using Android.OS;
 
 namespace DevExpress.Maui.Controls.Internal {
     /// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using Android.Content;
 using Android.Graphics.Drawables;
-using Android.OS;
 using Android.Util;
 using Android.Widget;
 using DevExpress.Android.Editors;

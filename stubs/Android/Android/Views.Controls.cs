@@ -1,5 +1,31 @@
-// Stand-in for the members of Android.Views.View that the controls part (005) uses: alpha, background, measure and layout.
+// Stand-in for what the controls part (005) uses of Android.Views: View's alpha, background, measure, layout, click and touch
+// listeners; ViewGroup's children and clipping; MotionEvent.
+using System.Collections.Generic;
+
 namespace Android.Views {
+    public partial class ViewGroup : View {
+        readonly List<View> children = new List<View>();
+        public ViewGroup(Android.Content.Context context) : base(context) { }
+        public int ChildCount => children.Count;
+        public View GetChildAt(int index) => index >= 0 && index < children.Count ? children[index] : null;
+        public void AddView(View child) { children.Add(child); }
+        public void RemoveAllViews() { children.Clear(); }
+        public bool ClipToPadding { get; private set; } = true;
+        public bool ClipChildren { get; private set; } = true;
+        public void SetClipToPadding(bool clipToPadding) { ClipToPadding = clipToPadding; }
+        public void SetClipChildren(bool clipChildren) { ClipChildren = clipChildren; }
+    }
+
+    public enum MotionEventActions { Down = 0, Up = 1, Move = 2, Cancel = 3 }
+
+    public partial class MotionEvent : Java.Lang.Object {
+        MotionEvent(MotionEventActions action, float x, float y) { ActionMasked = action; RawX = x; RawY = y; }
+        public MotionEventActions ActionMasked { get; }
+        public float RawX { get; }
+        public float RawY { get; }
+        public static MotionEvent Obtain(long downTime, long eventTime, MotionEventActions action, float x, float y, int metaState) => new MotionEvent(action, x, y);
+    }
+
     public partial class View {
         public virtual float Alpha { get; set; } = 1f;
         public Android.Graphics.Drawables.Drawable Background { get; set; }
@@ -16,5 +42,33 @@ namespace Android.Views {
             MeasuredHeight = measuredHeight;
         }
         protected virtual void OnLayout(bool changed, int left, int top, int right, int bottom) { }
+
+        public interface IOnClickListener {
+            void OnClick(View v);
+        }
+        public interface IOnTouchListener {
+            bool OnTouch(View v, MotionEvent e);
+        }
+        IOnClickListener clickListener;
+        IOnTouchListener touchListener;
+        public void SetOnClickListener(IOnClickListener listener) { clickListener = listener; }
+        public void SetOnTouchListener(IOnTouchListener listener) { touchListener = listener; }
+        /// <summary>Calls the click listener, as a tap does; false when there is none.</summary>
+        public bool PerformClick() {
+            if(clickListener == null)
+                return false;
+            clickListener.OnClick(this);
+            return true;
+        }
+        /// <summary>
+        /// The touch listener sees the event first; unless it consumes it, a lift on an enabled view is a click.
+        /// </summary>
+        public bool DispatchTouchEvent(MotionEvent e) {
+            if(touchListener != null && touchListener.OnTouch(this, e))
+                return true;
+            if(e.ActionMasked == MotionEventActions.Up && Enabled)
+                return PerformClick();
+            return false;
+        }
     }
 }

@@ -11,7 +11,7 @@ namespace Android.Views {
 }
 
 namespace Android.Widget {
-    public partial class FrameLayout : Android.Views.View {
+    public partial class FrameLayout : Android.Views.ViewGroup {
         public FrameLayout(Android.Content.Context context) : base(context) { }
     }
 }

@@ -6,22 +6,35 @@ using Microsoft.Maui.Platform;
 namespace DevExpress.Maui.Core.Android.Internal {
     /// <summary>
     /// Native container of a MAUI view: it gives the view a handler with the MauiContext of the
-    /// nearest ancestor that has one (else the application's) and holds the view's native view.
+    /// nearest ancestor that has one (else the application's) and holds the view's native view as
+    /// its child.
     /// Disposing it disconnects the handler it created.
     /// </summary>
     public class DXViewContainer : global::Android.Widget.FrameLayout {
         bool ownsHandler;
 
-        public DXViewContainer(Context context, View element) : base(context) {
+        public DXViewContainer(Context context, View element) : this(context, element, null, null) { }
+        /// <summary>
+        /// The root element wraps the element (as a swipe container wraps an item view) and is the view
+        /// that gets the handler; without one the element is the root. The template is the one the
+        /// element was made from, if any.
+        /// </summary>
+        public DXViewContainer(Context context, View element, DataTemplate template, View rootElement) : base(context) {
             Element = element;
-            IMauiContext mauiContext = FindMauiContext(element);
+            Template = template;
+            RootElement = rootElement ?? element;
+            IMauiContext mauiContext = FindMauiContext(RootElement);
             if(mauiContext == null)
                 return;
-            ownsHandler = element.Handler == null;
-            PlatformView = element.ToHandler(mauiContext).PlatformView;
+            ownsHandler = RootElement.Handler == null;
+            PlatformView = RootElement.ToHandler(mauiContext).PlatformView;
+            if(PlatformView != null)
+                AddView(PlatformView);
         }
 
         public View Element { get; private set; }
+        public View RootElement { get; private set; }
+        public DataTemplate Template { get; }
         public global::Android.Views.View PlatformView { get; private set; }
 
         static IMauiContext FindMauiContext(Element element) {
@@ -35,8 +48,10 @@ namespace DevExpress.Maui.Core.Android.Internal {
         protected override void Dispose(bool disposing) {
             if(disposing && Element != null) {
                 if(ownsHandler)
-                    Element.Handler?.DisconnectHandler();
+                    RootElement.Handler?.DisconnectHandler();
+                RemoveAllViews();
                 Element = null;
+                RootElement = null;
                 PlatformView = null;
             }
             base.Dispose(disposing);
