@@ -1,4 +1,5 @@
 using Android.Content;
+using DevExpress.Maui.Core.Internal;
 using Microsoft.Maui;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Platform;
@@ -6,8 +7,8 @@ using Microsoft.Maui.Platform;
 namespace DevExpress.Maui.Core.Android.Internal {
     /// <summary>
     /// Native container of a MAUI view: it gives the view a handler with the MauiContext of the
-    /// nearest ancestor that has one (else the application's) and holds the view's native view as
-    /// its child.
+    /// view or its nearest ancestor that has one (else the application's) and holds the view's
+    /// native view as its child.
     /// Disposing it disconnects the handler it created.
     /// </summary>
     public class DXViewContainer : global::Android.Widget.FrameLayout {
@@ -23,7 +24,7 @@ namespace DevExpress.Maui.Core.Android.Internal {
             Element = element;
             Template = template;
             RootElement = rootElement ?? element;
-            IMauiContext mauiContext = FindMauiContext(RootElement);
+            IMauiContext mauiContext = ViewHelper.GetMauiContext(RootElement);
             if(mauiContext == null)
                 return;
             ownsHandler = RootElement.Handler == null;
@@ -36,14 +37,6 @@ namespace DevExpress.Maui.Core.Android.Internal {
         public View RootElement { get; private set; }
         public DataTemplate Template { get; }
         public global::Android.Views.View PlatformView { get; private set; }
-
-        static IMauiContext FindMauiContext(Element element) {
-            for(Element current = element.Parent; current != null; current = current.Parent) {
-                if(current.Handler?.MauiContext != null)
-                    return current.Handler.MauiContext;
-            }
-            return Application.Current?.Handler?.MauiContext;
-        }
 
         protected override void Dispose(bool disposing) {
             if(disposing && Element != null) {
