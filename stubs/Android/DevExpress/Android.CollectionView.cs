@@ -67,7 +67,6 @@ namespace DevExpress.Android.CollectionView {
         /// <summary>The managed implementation of the Java ListViewListener interface (001's IListViewListener).</summary>
         public global::Android.Runtime.IJavaObject NativeListener { get; set; }
         public Swipes.ISwipeViewListener SwipeViewListener { get; set; }
-        public global::Android.Graphics.Color BackgroundColor { get; private set; }
         public bool AllowCascadeUpdate { get; set; }
         public DXLOrientation Orientation { get; set; }
         public bool ReduceSizeToContent { get; set; }
@@ -87,7 +86,6 @@ namespace DevExpress.Android.CollectionView {
         /// <summary>The item views shown, by visible index.</summary>
         public IReadOnlyList<global::Android.Views.View> ShownViews => shownViews;
 
-        public void SetBackgroundColor(global::Android.Graphics.Color color) { BackgroundColor = color; }
 
         public void Rebuild() {
             var provider = ItemsViewProvider;
