@@ -133,7 +133,7 @@ namespace DevExpress.Maui.DataGrid {
         public object Item { get { return dataArgs.Row; } }
         public int RowHandle { get { return dataArgs.RowHandle; } }
         public int GroupRowHandle { get { return dataArgs.GroupRowHandle; } }
-        public DataSummaryProcess SummaryProcess { get { return dataArgs.SummaryProcess; } }
+        public DataSummaryProcess SummaryProcess { get { return (DataSummaryProcess)dataArgs.SummaryProcess; } }
         /// <summary>
         /// TotalValue and TotalValueReady write straight through to the wrapped arguments, which is
         /// how a handler's result reaches the summary calculation.

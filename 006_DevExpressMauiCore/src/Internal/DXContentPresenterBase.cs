@@ -45,5 +45,5 @@ namespace DevExpress.Maui.Core {
     }
 
     /// <summary>The view model a filtering form is bound to.</summary>
-    public class FilteringUIFormViewModel { }
+    public partial class FilteringUIFormViewModel { }
 }
