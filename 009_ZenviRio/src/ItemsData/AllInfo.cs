@@ -1,4 +1,3 @@
-using Connect1C.CustomFunctions;
 using SQLite;
 
 namespace ZenviRio.ItemsData

@@ -1,4 +1,3 @@
-using DevExpress.Maui.Editors;
 using System.ComponentModel;
 using SQLite;
 

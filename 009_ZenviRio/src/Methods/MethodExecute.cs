@@ -1,6 +1,4 @@
-using Connect1C.CustomFunctions;
 using RestSharp;
-using static ZenviRio.ItemsData.CompressString;
 using System.Net;
 using ZenviRio.ItemsData;
 using Newtonsoft.Json;
@@ -21,7 +19,7 @@ namespace ZenviRio.Methods
 
                 RestRequest request = new()
                 {
-                    Timeout = 0,
+                    Timeout = System.Threading.Timeout.InfiniteTimeSpan,
                     Method = Method.Get
                 };
 
@@ -56,7 +54,7 @@ namespace ZenviRio.Methods
 
                 RestRequest request = new("/api/savegood")
                 {
-                    Timeout = 0,
+                    Timeout = System.Threading.Timeout.InfiniteTimeSpan,
                     Method = Method.Post
                 };
 
@@ -102,7 +100,7 @@ namespace ZenviRio.Methods
 
                 var request = new RestRequest("/api/saveprice")
                 {
-                    Timeout = 0,
+                    Timeout = System.Threading.Timeout.InfiniteTimeSpan,
                     Method = Method.Post
                 };
 
@@ -144,7 +142,7 @@ namespace ZenviRio.Methods
 
                 var request = new RestRequest("/api/savebarcode")
                 {
-                    Timeout = 0,
+                    Timeout = System.Threading.Timeout.InfiniteTimeSpan,
                     Method = Method.Post
                 };
 
@@ -157,7 +155,7 @@ namespace ZenviRio.Methods
 
                 var responseResult = JsonConvert.DeserializeObject<BarcodesItems>(response.Content);
 
-                App.Database.DeleteItemGood(brcd.ID);
+                App.Database.DeleteItemBarcode(brcd.ID);
                 App.Database.InsertBarcodes(responseResult);
 
                 brcd.ID = responseResult.ID;
@@ -194,7 +192,7 @@ namespace ZenviRio.Methods
 
                 RestRequest request = new("/api/saveoperation")
                 {
-                    Timeout = 0,
+                    Timeout = System.Threading.Timeout.InfiniteTimeSpan,
                     Method = Method.Post
                 };
 
@@ -226,7 +224,7 @@ namespace ZenviRio.Methods
 
                 RestRequest request = new("/api/collectbarcode")
                 {
-                    Timeout = 0,
+                    Timeout = System.Threading.Timeout.InfiniteTimeSpan,
                     Method = Method.Post
                 };
 
@@ -262,7 +260,7 @@ namespace ZenviRio.Methods
 
                 RestRequest request = new()
                 {
-                    Timeout = 10000,
+                    Timeout = TimeSpan.FromMilliseconds(10000),
                     Method = Method.Get
                 };
 

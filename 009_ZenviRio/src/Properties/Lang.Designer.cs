@@ -192,6 +192,15 @@ namespace ZenviRio.Properties {
         }
         
         /// <summary>
+        ///   Ищет локализованную строку, похожую на Завершить создание документа и отправить его?.
+        /// </summary>
+        internal static string ЗавершитьСозданиеДокументаИОтправитьЕгоВObtaRiaNO {
+            get {
+                return ResourceManager.GetString("ЗавершитьСозданиеДокументаИОтправитьЕгоВObtaRiaNO", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Ищет локализованную строку, похожую на Заказ поставщику.
         /// </summary>
         internal static string ЗаказПоставщику {
