@@ -247,6 +247,8 @@ namespace ZenviRio.ItemsData
 
                                 if (good == null)
                                     return null;
+
+                                AttributeID = attribute.ID;
                             }
                         }
                     }
@@ -266,6 +268,10 @@ namespace ZenviRio.ItemsData
                             return null;
                     }
                 }
+
+                // A weight scan leaves its weight in CurrentQuantity: a plain scan counts one.
+                if (good != null)
+                    good.CurrentQuantity = 1;
             }
 
             if (good == null)
