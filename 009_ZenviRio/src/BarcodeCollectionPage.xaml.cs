@@ -1,5 +1,4 @@
 using ZenviRio.Properties;
-using ZenviRio.Models;
 using ZenviRio.ItemsData;
 using ZenviRio.Methods;
 

@@ -1,8 +1,6 @@
-using DevExpress.Maui.CollectionView;
 using ZenviRio.ItemsData;
 using ZenviRio.Methods;
 using Microsoft.Maui.Controls.Shapes;
-using ZenviRio.Pages;
 using ZenviRio.Properties;
 
 namespace ZenviRio;
@@ -95,6 +93,8 @@ public partial class MainPage : ContentPage
         });
     }
 
+#if false // Clashes with btnDelete_Clicked of MainPage.xaml.cs, the fuller copy, which the page keeps: it also takes the
+          // row off the list and deletes the document's lines by number, object and type.
     private async void btnDelete_Clicked(object sender, EventArgs e)
     {
         try
@@ -120,6 +120,7 @@ public partial class MainPage : ContentPage
         }
 
     }
+#endif
 }
 
 

@@ -5,7 +5,7 @@ using DevExpress.Maui.Editors;
 using ZenviRio.Methods;
 using ZenviRio.Properties;
 using ZenviRio.Views;
-using static ZenviRio.ItemsData;
+using ZenviRio.ItemsData;
 
 namespace ZenviRio;
 
@@ -98,7 +98,7 @@ public partial class RevisionPage : ContentPage
         BarcodeText = tbBarcode.Text;
         // The search is made with SearchByBarcode set to false; the attribute found comes back
         // through AttributeID.
-        GoodsItems good = Settings.allInfo.GoodsItem(BarcodeText, out int AttributeID, Settings.CurrentObject.ID, SearchByBarcode: false);
+        GoodsItems good = Settings.allInfo.GoodsItem(BarcodeText, out int AttributeID, Settings.CurrentObject.ID, isAllData: false);
         SelectGood(good, AttributeID);
     }
 

@@ -196,6 +196,14 @@ public class DataBaseRepository
     {
         database.DeleteAll<BarcodeCollection>();
     }
+    /// <summary>
+    /// Saves a mark's tick of FileViewPage; the table is made on first use.
+    /// </summary>
+    public int UpdateFileCintent(FilesContent content)
+    {
+        database.CreateTable<FilesContent>();
+        return database.Update(content);
+    }
     public void WriteAll(AllInfo allInfo)
     {
         database.InsertAll(allInfo.GoodsItems, true);

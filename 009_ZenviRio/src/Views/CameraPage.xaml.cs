@@ -145,11 +145,12 @@ public partial class CameraPage : ContentPage
         EntryHandler.Mapper.AppendToMapping("MyCustomization", (handler, view) =>
         {
 
-            handler.PlatformView.EditorAction += (s, e) =>
+            // The handler's PlatformView is typed object on net10.0; on Android it is the EditText.
+            (handler.PlatformView as EditText)?.EditorAction += (s, e) =>
             {
 
                 //Hide input keyboard
-                handler.PlatformView.InputType = InputTypes.Null;
+                ((EditText)handler.PlatformView).InputType = InputTypes.Null;
 
                 return;
             };

@@ -1,7 +1,4 @@
 using ZenviRio.Properties;
-using ZenviRioLibrary;
-using ZenviRioLibrary.Server.Functions;
-using ZenviRioLibrary.Server;
 using System.Text.Json;
 using Application = Microsoft.Maui.Controls.Application;
 using Button = Microsoft.Maui.Controls.Button;

@@ -1,5 +1,4 @@
 using Microsoft.Maui.Controls;
-using ZenviRio.Functions;
 using ZenviRio.ItemsData;
 using System;
 using System.Linq;
