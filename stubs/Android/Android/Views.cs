@@ -5,13 +5,13 @@ namespace Android.Views {
     public partial class View : Java.Lang.Object {
         public View(Android.Content.Context context) { Context = context; }
         public Android.Content.Context Context { get; }
-        public ViewStates Visibility { get; set; }
+        public virtual ViewStates Visibility { get; set; }
         public bool Enabled { get; set; } = true;
     }
 }
 
 namespace Android.Widget {
-    public partial class FrameLayout : Android.Views.View {
+    public partial class FrameLayout : Android.Views.ViewGroup {
         public FrameLayout(Android.Content.Context context) : base(context) { }
     }
 }
