@@ -82,9 +82,14 @@ namespace ZenviRio
             if (Settings.SaveUser && Settings.CurrentUser.ID == 0)
                 Settings.GetUser(Preferences.Get("userID", 0));
             if (Settings.CurrentUser.ID == 0)
+            {
                 btnChangeUser_Clicked(sender, e);
+            }
             else
+            {
                 Title = Settings.CurrentUser.DisplayName;
+                ButtonsIsVisible(true);
+            }
 
             await GetConnectionStatus(false);
         }
