@@ -1,4 +1,3 @@
-using Connect1C.CustomFunctions;
 using SQLite;
 
 namespace ZenviRio.ItemsData
@@ -248,6 +247,8 @@ namespace ZenviRio.ItemsData
 
                                 if (good == null)
                                     return null;
+
+                                AttributeID = attribute.ID;
                             }
                         }
                     }
@@ -267,6 +268,10 @@ namespace ZenviRio.ItemsData
                             return null;
                     }
                 }
+
+                // A weight scan leaves its weight in CurrentQuantity: a plain scan counts one.
+                if (good != null)
+                    good.CurrentQuantity = 1;
             }
 
             if (good == null)

@@ -1,4 +1,4 @@
-// Stand-in for the Android.Content, Android.Content.Res and Android.App types of the Android runtime that the editors use: resources, system services, activities.
+// Stand-in for the Android.Content, Android.Content.Res and Android.App types of the Android runtime that the editors use: resources, system services, an activity's window.
 namespace Android.Content {
     public partial class Context {
         public const string InputMethodService = "input_method";
@@ -9,10 +9,6 @@ namespace Android.Content {
             name == InputMethodService ? inputMethodManager ??= new Android.Views.InputMethods.InputMethodManager() : null;
     }
 
-    public partial class ContextWrapper : Context {
-        public ContextWrapper(Context baseContext) { BaseContext = baseContext; }
-        public Context BaseContext { get; }
-    }
 }
 
 namespace Android.Content.Res {
@@ -24,8 +20,7 @@ namespace Android.Content.Res {
 }
 
 namespace Android.App {
-    public partial class Activity : Android.Content.ContextWrapper {
-        public Activity() : base(null) { }
+    public partial class Activity {
         public Android.Views.Window Window { get; } = new Android.Views.Window();
     }
 }

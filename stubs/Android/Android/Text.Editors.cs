@@ -25,8 +25,6 @@ namespace Android.Text {
 }
 
 namespace Android.Util {
-    public enum ComplexUnitType { Px = 0, Dip = 1, Sp = 2, Pt = 3, In = 4, Mm = 5 }
-
     public partial class DisplayMetrics : Java.Lang.Object {
         public float Density { get; set; } = 1f;
         public float ScaledDensity { get; set; } = 1f;

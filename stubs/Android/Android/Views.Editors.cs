@@ -1,17 +1,11 @@
-// Stand-in for the Android.Views and Android.Views.InputMethods types of the Android runtime that the editors use: view tree, focus, keys, gravity, window, soft keyboard.
+// Stand-in for the Android.Views and Android.Views.InputMethods types of the Android runtime that the editors use: view parents, layout
+// params, keys, autofill, focus search, gravity, window, soft keyboard.
 using System;
 using System.Collections.Generic;
 
 namespace Android.Views {
-    public interface IViewParent { }
-
     public partial class View {
-        View focusHolder;
-        IOnFocusChangeListener onFocusChangeListener;
-        readonly Android.OS.Binder windowToken = new Android.OS.Binder();
-
-        public interface IOnClickListener { void OnClick(View v); }
-        public interface IOnFocusChangeListener { void OnFocusChange(View v, bool hasFocus); }
+        Android.OS.Binder windowToken;
 
         public sealed class KeyEventArgs : EventArgs {
             public KeyEventArgs(bool handled, Keycode keyCode, KeyEvent e) { Handled = handled; KeyCode = keyCode; Event = e; }
@@ -20,47 +14,13 @@ namespace Android.Views {
             public KeyEvent Event { get; }
         }
 
-        public IViewParent Parent { get; internal set; }
         public ViewGroup.LayoutParams LayoutParameters { get; set; }
-        public bool Focusable { get; set; }
         public ImportantForAutofill ImportantForAutofill { get; set; }
         public string[] AutofillHints { get; private set; }
         public event EventHandler<KeyEventArgs> KeyPress;
-        public IOnFocusChangeListener OnFocusChangeListener { get => onFocusChangeListener; set => onFocusChangeListener = value; }
+        /// <summary>One token per window (the top of the view's tree).</summary>
+        public Android.OS.IBinder WindowToken => Root.windowToken ??= new Android.OS.Binder();
 
-        /// <summary>The top of this view's tree: it stands for the window, which has one token and one focused view.</summary>
-        View Root { get { View v = this; while(v.Parent is View p) v = p; return v; } }
-        public Android.OS.IBinder WindowToken => Root.windowToken;
-        public bool IsFocused => Root.focusHolder == this;
-        /// <summary>The focused view of the window if it is this view or one inside it.</summary>
-        public View FindFocus() {
-            for(View v = Root.focusHolder; v != null; v = v.Parent as View)
-                if(v == this)
-                    return Root.focusHolder;
-            return null;
-        }
-        public virtual bool OnCheckIsTextEditor() => false;
-
-        /// <summary>Moves the window's focus here: the view that had it hears false, this one true.</summary>
-        public virtual bool RequestFocus() {
-            if(!Enabled || !Focusable || Visibility != ViewStates.Visible)
-                return false;
-            var root = Root;
-            var old = root.focusHolder;
-            if(old == this)
-                return true;
-            root.focusHolder = this;
-            old?.onFocusChangeListener?.OnFocusChange(old, false);
-            onFocusChangeListener?.OnFocusChange(this, true);
-            return true;
-        }
-        public virtual void ClearFocus() {
-            var root = Root;
-            if(root.focusHolder != this)
-                return;
-            root.focusHolder = null;
-            onFocusChangeListener?.OnFocusChange(this, false);
-        }
         public void SetAutofillHints(params string[] autofillHints) { AutofillHints = autofillHints; }
 
         /// <summary>Delivers a key to the view's KeyPress subscribers; true when one of them handled it.</summary>
@@ -71,20 +31,7 @@ namespace Android.Views {
         }
     }
 
-    public partial class ViewGroup : View, IViewParent {
-        readonly List<View> children = new List<View>();
-        public ViewGroup(Android.Content.Context context) : base(context) { }
-        public bool ClipChildren { get; private set; } = true;
-        public bool ClipToPadding { get; private set; } = true;
-        public int ChildCount => children.Count;
-        public View GetChildAt(int index) => children[index];
-        public void AddView(View child) {
-            children.Add(child);
-            child.Parent = this;
-        }
-        public void SetClipChildren(bool clipChildren) { ClipChildren = clipChildren; }
-        public void SetClipToPadding(bool clipToPadding) { ClipToPadding = clipToPadding; }
-
+    public partial class ViewGroup {
         public partial class LayoutParams : Java.Lang.Object {
             public const int MatchParent = -1;
             public const int WrapContent = -2;

@@ -30,8 +30,6 @@ using Java.Lang;
 
 namespace DevExpress.Android.Editors {
     public enum DXBorderMode { Outlined, Filled }
-    public enum DXCornerMode { Round, Cut }
-    public enum DXIconVisibility { Never, Always, Auto, HasText, WhileFocused }
     public enum DXCharacterCasing { Normal, Upper, Lower }
 
     public interface IOnEditActionListener { bool OnEditorAction(ImeAction actionId); }
@@ -88,7 +86,7 @@ namespace DevExpress.Android.Editors {
         public DXCharacterCasing CharacterCasing { get; set; }
         public ImeAction ImeActionOptions { get; set; } = ImeAction.Done;
         public DXBorderMode BorderMode { get; set; }
-        public DXCornerMode CornerMode { get; set; }
+        public Buttons.DXCornerMode CornerMode { get; set; }
         public string LabelText { get; set; }
         public string Placeholder { get; set; }
         public string HelpText { get; set; }

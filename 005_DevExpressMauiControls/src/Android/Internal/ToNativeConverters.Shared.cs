@@ -1,6 +1,7 @@
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using DevExpress.Android.Editors;
+using DevExpress.Android.Editors.Buttons;
 using DevExpress.Maui.Core;
 
 namespace DevExpress.Maui.Controls.Android.Internal {
