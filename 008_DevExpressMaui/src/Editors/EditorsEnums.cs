@@ -22,4 +22,21 @@ namespace DevExpress.Maui.Editors {
         None,
         Password,
     }
+    /// <summary>The texts of the editors that EditorLocalizer holds.</summary>
+    public enum EditorStringId {
+        DataForm_ValidationExceptionMessage,
+        ComboBox_NotFound,
+        DateEdit_Picker_OK,
+        DateEdit_Picker_CANCEL,
+        FormPickerItem_ApplyButtonText,
+        FormPickerItem_SearchPlaceholderText,
+        FormPickerItem_CancelButtonText,
+        FormPickerItem_OkButtonText,
+        FormPickerItem_ClearButtonText,
+        DetailEditFormPage_Save,
+        DetailNewFormPage_Title,
+        DetailEditFormPage_Title,
+        DetailFormPage_Title,
+        FilteringUIForm_PageTitle,
+    }
 }
