@@ -1,0 +1,145 @@
+// The phone: starts the app as Android does (the [Application] class through its (IntPtr, JniHandleOwnership)
+// constructor and OnCreate, then the manifest's launcher activity), supplies the main thread, the dispatcher and
+// Essentials, shows the screen and takes the person's typed actions. Everything else happens in the app's code.
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Android.App;
+using Android.Runtime;
+using Microsoft.Maui;
+using Microsoft.Maui.Dispatching;
+
+namespace Host {
+    public sealed class Phone : IDisposable {
+        public const string Help = """
+            commands (NAME is an x:Name on the screen):
+              tap NAME [ROW]          tap a button, toolbar item, check box, list row or tappable view
+              type NAME TEXT          type TEXT into a field (it replaces the field's text)
+              done NAME               press the keyboard's done key in a field
+              pick NAME ITEM          pick ITEM in a picker
+              swipe NAME ROW ITEM     swipe a grid row and tap its swipe item
+              answer TEXT             click a button or item of the open alert
+              back                    the back button
+              help, quit
+            """;
+        static readonly TimeSpan Quiet = TimeSpan.FromMilliseconds(150);
+        static readonly TimeSpan Patience = TimeSpan.FromSeconds(5);
+        static bool dispatcherSet;
+
+        readonly Looper looper = new("main");
+        readonly TextWriter output;
+        readonly System.Collections.Concurrent.ConcurrentQueue<string> notes = new();
+        readonly object printing = new();
+        string lastScreen;
+        Activity activity;
+
+        Phone(TextWriter output) { this.output = output; }
+
+        /// <summary>Non-zero when the app crashed.</summary>
+        public int ExitCode { get; private set; }
+
+        public static Phone Start(Type applicationType, TextWriter output, string preferencesFile) {
+            var phone = new Phone(output);
+            if(!dispatcherSet)
+                dispatcherSet = DispatcherProvider.SetCurrent(new Looper.Provider());
+            Essentials.Supply(phone.looper, preferencesFile, phone.notes.Enqueue);
+            phone.Guard(() => phone.looper.Run(() => {
+                var application = (Application)Activator.CreateInstance(applicationType, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null,
+                    new object[] { IntPtr.Zero, JniHandleOwnership.DoNotTransfer }, null);
+                application.OnCreate();
+                var launcher = applicationType.Assembly.GetTypes().First(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
+                phone.activity = (Activity)Activator.CreateInstance(launcher);
+                phone.activity.PerformCreate(null);
+            }));
+            phone.Refresh(force: true);
+            return phone;
+        }
+
+        Microsoft.Maui.Controls.Window Window => (Microsoft.Maui.Controls.Window)((MauiAppCompatActivity)activity)?.Window;
+
+        /// <summary>Prints the screen when it changed since the last print (or always when forced), with the notes since then.</summary>
+        public void Refresh(bool force = false) {
+            if(Window == null || looper.Crash != null)
+                return;
+            lock(printing) {
+                looper.WaitIdle(Quiet);
+                string screen = null;
+                looper.Run(() => screen = string.Join(Environment.NewLine, Screen.Render(Window)));
+                while(notes.TryDequeue(out var note))
+                    output.WriteLine(note);
+                if(force || screen != lastScreen)
+                    output.WriteLine(screen);
+                lastScreen = screen;
+                output.Flush();
+            }
+        }
+
+        /// <summary>Carries out one typed command; false when the phone is done (quit, the app closed or crashed).</summary>
+        public bool Do(string command) {
+            var words = command.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            if(words.Length == 0 || activity == null)
+                return activity != null;
+            string error = null;
+            switch(words[0]) {
+                case "quit":
+                    return false;
+                case "help":
+                    output.WriteLine(Help);
+                    return true;
+                case "back":
+                    Guard(() => looper.Run(() => activity.OnBackPressed()));
+                    break;
+                case "answer" when words.Length > 1:
+                    string text = string.Join(" ", words.Skip(1));
+                    var dialog = Wait(() => AlertDialog.Showing.LastOrDefault());
+                    error = dialog == null ? "no alert is open" : null;
+                    Guard(() => looper.Run(() => error ??= dialog.Click(text) ? null : $"the alert has no '{text}'"));
+                    break;
+                case "tap" or "type" or "done" or "pick" or "swipe" when words.Length > 1:
+                    var element = Wait(() => Screen.Find(Window, words[1]));
+                    error = element == null ? $"no {words[1]} on the screen" : null;
+                    if(element != null)
+                        Guard(() => looper.Run(() => error = Screen.Act(element, words[0], words.Skip(2).ToArray())));
+                    break;
+                default:
+                    error = "unknown command; type help";
+                    break;
+            }
+            if(error != null)
+                output.WriteLine("! " + error);
+            Refresh();
+            if(looper.Crash != null)
+                Guard(() => throw looper.Crash);
+            if(ExitCode == 0 && activity.IsFinishing)
+                output.WriteLine("(the app is closed)");
+            return ExitCode == 0 && !activity.IsFinishing;
+        }
+
+        /// <summary>Asks on the main thread until there is an answer or the patience runs out (the app may still be working).</summary>
+        T Wait<T>(Func<T> find) where T : class {
+            var until = DateTime.UtcNow + Patience;
+            while(true) {
+                looper.WaitIdle(Quiet);
+                T found = null;
+                looper.Run(() => found = find());
+                if(found != null || DateTime.UtcNow > until)
+                    return found;
+                System.Threading.Thread.Sleep(50);
+            }
+        }
+
+        /// <summary>An exception from the app's code ends the app, as on Android.</summary>
+        void Guard(Action action) {
+            try {
+                action();
+            } catch(Exception e) {
+                ExitCode = 1;
+                output.WriteLine("! the app crashed: " + e);
+                output.Flush();
+            }
+        }
+
+        public void Dispose() => looper.Quit();
+    }
+}

@@ -1,0 +1,208 @@
+// The phone's screen on a terminal: what the current page shows, read from MAUI's visual tree, and the person's
+// actions on it by x:Name, carried out through MAUI's own controllers, as the Android handlers do on a touch.
+// A native stand-in view that implements Android.Stubs.IScreenView prints and acts for itself (the one place for them).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Android.Stubs;
+using Microsoft.Maui;
+using Microsoft.Maui.Controls;
+
+namespace Host {
+    static class Screen {
+        public static Page CurrentPage(Window window) {
+            var page = window.Page;
+            if(page?.Navigation.ModalStack.LastOrDefault() is Page modal)
+                page = modal;
+            while(true) {
+                var inner = page switch {
+                    IPageContainer<Page> container => container.CurrentPage,
+                    FlyoutPage flyout => flyout.Detail,
+                    _ => null,
+                };
+                if(inner == null || inner == page)
+                    return page;
+                page = inner;
+            }
+        }
+
+        public static List<string> Render(Window window) {
+            var lines = new List<string>();
+            var page = CurrentPage(window);
+            if(page == null)
+                return lines;
+            bool canGoBack = page.Navigation.NavigationStack.Count > 1 || page.Navigation.ModalStack.Count > 0;
+            lines.Add($"== {(canGoBack ? "< " : "")}{page.Title} ==");
+            var items = page.ToolbarItems.ToList();
+            if(items.Any(i => i.Order != ToolbarItemOrder.Secondary))
+                lines.Add("toolbar: " + string.Join(" | ", items.Where(i => i.Order != ToolbarItemOrder.Secondary).Select(Describe)));
+            if(items.Any(i => i.Order == ToolbarItemOrder.Secondary))
+                lines.Add("menu: " + string.Join(" | ", items.Where(i => i.Order == ToolbarItemOrder.Secondary).Select(Describe)));
+            if(page is ContentPage content)
+                Walk(content.Content, "  ", lines);
+            else
+                foreach(var child in ((IVisualTreeElement)page).GetVisualChildren())
+                    Walk(child as Element, "  ", lines);
+            foreach(var dialog in Android.App.AlertDialog.Showing) {
+                lines.Add($"alert: {dialog.Title}" + (string.IsNullOrEmpty(dialog.Message) ? "" : $" - {dialog.Message}"));
+                lines.AddRange(dialog.Items.Select(i => $"  - {i}"));
+                if(dialog.Buttons.Length > 0)
+                    lines.Add("  " + string.Join(" ", dialog.Buttons.Select(b => $"[{b}]")));
+            }
+            return lines;
+        }
+
+        static void Walk(Element element, string indent, List<string> lines) {
+            if(element == null || element is VisualElement { IsVisible: false })
+                return;
+            string name = Name(element);
+            if(NativeView(element) is IScreenView native) {
+                lines.AddRange(native.ScreenLines.Select(l => $"{indent}{name}{l}"));
+                if(!native.ShowsContent)
+                    return;
+                indent += "  ";
+            } else if(Describe(element) is string line) {
+                lines.Add(indent + name + line);
+            }
+            if(element is ListView list) {
+                int row = 0;
+                foreach(var cell in ((ITemplatedItemsView<Cell>)list).TemplatedItems)
+                    lines.Add($"{indent}  #{++row}: {CellText(cell)}");
+                return;
+            }
+            foreach(var child in ((IVisualTreeElement)element).GetVisualChildren())
+                Walk(child as Element, indent, lines);
+        }
+
+        static string Name(Element element) => string.IsNullOrEmpty(element.StyleId) ? "" : element.StyleId + " ";
+
+        static object NativeView(Element element) => (element as IElement)?.Handler?.PlatformView;
+
+        static string Describe(ToolbarItem item) => $"{Name(item)}\"{item.Text}\"{(item.IsEnabled ? "" : " (disabled)")}";
+
+        static string Describe(Element element) {
+            string disabled = element is VisualElement { IsEnabled: false } ? " (disabled)" : "";
+            return element switch {
+                Label label => $"\"{label.Text ?? label.FormattedText?.ToString()}\"",
+                Button button => $"[{button.Text}]{disabled}",
+                ImageButton => $"[image]{disabled}",
+                InputView input => $"<{(string.IsNullOrEmpty(input.Text) ? input.Placeholder : input.Text)}>{disabled}",
+                Picker picker => $"<{picker.SelectedItem switch { null => "", _ => picker.Items.ElementAtOrDefault(picker.SelectedIndex) }}> of {string.Join(" / ", picker.Items.Take(12))}{(picker.Items.Count > 12 ? " ..." : "")}{disabled}",
+                CheckBox box => (box.IsChecked ? "[x]" : "[ ]") + disabled,
+                Switch toggle => (toggle.IsToggled ? "(on)" : "(off)") + disabled,
+                RadioButton radio => $"({(radio.IsChecked ? "*" : " ")}) {radio.Content}{disabled}",
+                ActivityIndicator { IsRunning: true } => "(loading...)",
+                ListView => $"list{disabled}",
+                _ => null,
+            };
+        }
+
+        static string CellText(Cell cell) => cell switch {
+            TextCell text => string.Join(" | ", new[] { text.Text, text.Detail }.Where(t => !string.IsNullOrEmpty(t))),
+            ViewCell view => string.Join(" | ", Texts(view.View)),
+            _ => cell.ToString(),
+        };
+
+        static IEnumerable<string> Texts(Element element) {
+            var lines = new List<string>();
+            Walk(element, "", lines);
+            return lines;
+        }
+
+        /// <summary>The named element as the person sees it: null when there is none or it is hidden.</summary>
+        public static Element Find(Window window, string name) {
+            var page = CurrentPage(window);
+            var element = page?.FindByName(name) as Element;
+            return element != null && IsShown(element) ? element : null;
+        }
+
+        static bool IsShown(Element element) {
+            if(element is ToolbarItem)
+                return true;
+            for(var e = element; e != null; e = e.Parent) {
+                if(e is VisualElement { IsVisible: false })
+                    return false;
+                if(e != element && NativeView(e) is IScreenView { ShowsContent: false })
+                    return false;
+            }
+            return true;
+        }
+
+        static VisualElement focused;
+
+        /// <summary>Carries out the action on the element; returns what went wrong, or null.</summary>
+        public static string Act(Element element, string action, string[] words) {
+            string name = element.StyleId;
+            if(NativeView(element) is IScreenView native)
+                return native.Act(action, words) ? null : $"{name} has no '{action}' with '{string.Join(" ", words)}'";
+            if(element is VisualElement { IsEnabled: false } || element is MenuItem { IsEnabled: false })
+                return $"{name} is disabled";
+            string text = string.Join(" ", words);
+            switch(action, element) {
+                case ("tap", MenuItem item):
+                    ((IMenuItemController)item).Activate();
+                    return null;
+                case ("tap", IButton button):
+                    button.Pressed();
+                    button.Released();
+                    button.Clicked();
+                    return null;
+                case ("tap", CheckBox box):
+                    box.IsChecked = !box.IsChecked;
+                    return null;
+                case ("tap", Switch toggle):
+                    toggle.IsToggled = !toggle.IsToggled;
+                    return null;
+                case ("tap", RadioButton radio):
+                    radio.IsChecked = true;
+                    return null;
+                case ("tap", ListView list):
+                    var cells = ((ITemplatedItemsView<Cell>)list).TemplatedItems;
+                    if(!int.TryParse(text, out int row) || row < 1 || row > cells.Count)
+                        return $"tap {name} ROW: a row number from 1 to {cells.Count}";
+                    list.NotifyRowTapped(row - 1, cells[row - 1]);
+                    return null;
+                case ("tap", View view) when view.GestureRecognizers.OfType<TapGestureRecognizer>().Any():
+                    var sendTapped = typeof(TapGestureRecognizer).GetMethod("SendTapped", BindingFlags.NonPublic | BindingFlags.Instance);
+                    foreach(var recognizer in view.GestureRecognizers.OfType<TapGestureRecognizer>().ToList())
+                        sendTapped.Invoke(recognizer, new object[] { view, null });
+                    return null;
+                case ("type", InputView input):
+                    Focus(input);
+                    ((ITextInput)input).Text = text;
+                    return null;
+                case ("done", IEntry entry):
+                    entry.Completed();
+                    return null;
+                case ("done", IEditor editor):
+                    editor.Completed();
+                    return null;
+                case ("done", ISearchBar search):
+                    search.SearchButtonPressed();
+                    return null;
+                case ("pick", Picker picker):
+                    int index = picker.Items.ToList().FindIndex(i => string.Equals(i, text, StringComparison.OrdinalIgnoreCase));
+                    if(index < 0)
+                        return $"{name} has no item '{text}'";
+                    Focus(picker);
+                    if(picker.IsFocused)
+                        picker.SelectedIndex = index;
+                    Focus(null);
+                    return null;
+            }
+            return $"{name} takes no '{action}'";
+        }
+
+        /// <summary>Moves the input focus as a touch on a field does: the field that had it loses it.</summary>
+        static void Focus(VisualElement element) {
+            if(focused == element)
+                return;
+            if(focused != null)
+                ((IView)focused).IsFocused = false;
+            focused = element;
+            if(element != null)
+                ((IView)element).IsFocused = true;
+        }
+    }
+}

@@ -1,0 +1,42 @@
+using System;
+using System.IO;
+
+namespace Host.Tests;
+
+public class HostTests {
+    static (Phone, StringWriter, string) Start() {
+        var screen = new StringWriter();
+        string preferences = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json");
+        return (Phone.Start(typeof(TestApplication), screen, preferences), screen, preferences);
+    }
+
+    [Fact]
+    public void StartShowsTheFirstPageAndATapRunsTheButtonsHandler() {
+        var (phone, screen, preferences) = Start();
+        using(phone) {
+            Assert.Contains("== Start ==", screen.ToString());
+            Assert.Contains("toolbar: btnNext \"Next\"", screen.ToString());
+            Assert.Contains("btnTap [Tap]", screen.ToString());
+            Assert.True(phone.Do("tap btnTap"));
+            Assert.Contains("lblCount \"1 taps\"", screen.ToString());
+            Assert.Contains("\"taps\":\"1\"", File.ReadAllText(preferences));
+        }
+    }
+
+    [Fact]
+    public void AlertIsAnsweredFromTheTerminalAndBackLeavesPageThenApp() {
+        var (phone, screen, _) = Start();
+        using(phone) {
+            phone.Do("tap btnAsk");
+            Assert.Contains("alert: Sure? - Go on", screen.ToString());
+            phone.Do("answer yes");
+            Assert.Contains("lblCount \"yes\"", screen.ToString());
+            phone.Do("tap btnNext");
+            Assert.Contains("== < Next ==", screen.ToString());
+            Assert.True(phone.Do("back"));
+            Assert.EndsWith("== Start ==", screen.ToString().Split("toolbar")[^2].Trim());
+            Assert.False(phone.Do("back"));
+            Assert.Contains("(the app is closed)", screen.ToString());
+        }
+    }
+}
