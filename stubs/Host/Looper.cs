@@ -67,7 +67,7 @@ namespace Host {
             });
             done.Wait();
             if(error != null)
-                throw error;
+                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Throw(error);
         }
 
         /// <summary>Waits until the loop has had nothing to run for the quiet time.</summary>

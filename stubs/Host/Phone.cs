@@ -80,32 +80,14 @@ namespace Host {
             var words = command.Split(' ', StringSplitOptions.RemoveEmptyEntries);
             if(words.Length == 0 || activity == null)
                 return activity != null;
-            string error = null;
-            switch(words[0]) {
-                case "quit":
-                    return false;
-                case "help":
-                    output.WriteLine(Help);
-                    return true;
-                case "back":
-                    Guard(() => looper.Run(() => activity.OnBackPressed()));
-                    break;
-                case "answer" when words.Length > 1:
-                    string text = string.Join(" ", words.Skip(1));
-                    var dialog = Wait(() => AlertDialog.Showing.LastOrDefault());
-                    error = dialog == null ? "no alert is open" : null;
-                    Guard(() => looper.Run(() => error ??= dialog.Click(text) ? null : $"the alert has no '{text}'"));
-                    break;
-                case "tap" or "type" or "done" or "pick" or "swipe" when words.Length > 1:
-                    var element = Wait(() => Screen.Find(Window, words[1]));
-                    error = element == null ? $"no {words[1]} on the screen" : null;
-                    if(element != null)
-                        Guard(() => looper.Run(() => error = Screen.Act(element, words[0], words.Skip(2).ToArray())));
-                    break;
-                default:
-                    error = "unknown command; type help";
-                    break;
+            if(words[0] == "quit")
+                return false;
+            if(words[0] == "help") {
+                output.WriteLine(Help);
+                return true;
             }
+            string error = null;
+            Guard(() => error = Command(words));
             if(error != null)
                 output.WriteLine("! " + error);
             Refresh();
@@ -114,6 +96,31 @@ namespace Host {
             if(ExitCode == 0 && activity.IsFinishing)
                 output.WriteLine("(the app is closed)");
             return ExitCode == 0 && !activity.IsFinishing;
+        }
+
+        /// <summary>Carries out a command of the screen; returns what went wrong, or null.</summary>
+        string Command(string[] words) {
+            string error = null;
+            switch(words[0]) {
+                case "back":
+                    looper.Run(() => activity.OnBackPressed());
+                    return null;
+                case "answer" when words.Length > 1:
+                    string text = string.Join(" ", words.Skip(1));
+                    var dialog = Wait(() => AlertDialog.Showing.LastOrDefault());
+                    if(dialog == null)
+                        return "no alert is open";
+                    looper.Run(() => error = dialog.Click(text) ? null : $"the alert has no '{text}'");
+                    return error;
+                case "tap" or "type" or "done" or "pick" or "swipe" when words.Length > 1:
+                    var element = Wait(() => Screen.Find(Window, words[1]));
+                    if(element == null)
+                        return $"no {words[1]} on the screen";
+                    looper.Run(() => error = Screen.Act(element, words[0], words.Skip(2).ToArray()));
+                    return error;
+                default:
+                    return "unknown command; type help";
+            }
         }
 
         /// <summary>Asks on the main thread until there is an answer or the patience runs out (the app may still be working).</summary>

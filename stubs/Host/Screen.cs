@@ -1,5 +1,5 @@
 // The phone's screen on a terminal: what the current page shows, read from MAUI's visual tree, and the person's
-// actions on it by x:Name, carried out through MAUI's own controllers, as the Android handlers do on a touch.
+// actions on it by x:Name (StyleId), carried out through MAUI's own controllers, as the Android handlers do on a touch.
 // A native stand-in view that implements Android.Stubs.IScreenView prints and acts for itself (the one place for them).
 using System;
 using System.Collections.Generic;
@@ -113,8 +113,20 @@ namespace Host {
         /// <summary>The named element as the person sees it: null when there is none or it is hidden.</summary>
         public static Element Find(Window window, string name) {
             var page = CurrentPage(window);
-            var element = page?.FindByName(name) as Element;
+            if(page == null)
+                return null;
+            var element = page.ToolbarItems.FirstOrDefault(i => i.StyleId == name) ?? Named(page, name);
             return element != null && IsShown(element) ? element : null;
+        }
+
+        /// <summary>The element with the x:Name (XAML gives it as StyleId) among the visual descendants.</summary>
+        static Element Named(Element element, string name) {
+            if(element.StyleId == name)
+                return element;
+            foreach(var child in ((IVisualTreeElement)element).GetVisualChildren())
+                if(child is Element e && Named(e, name) is Element found)
+                    return found;
+            return null;
         }
 
         static bool IsShown(Element element) {

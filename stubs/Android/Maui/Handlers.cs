@@ -22,10 +22,16 @@ namespace Microsoft.Maui.Platform {
                 if(registration.ImplementationType?.Assembly.GetName().Name.StartsWith("Microsoft.Maui") != true)
                     continue;
                 collection.Remove(registration);
-                collection.AddHandler(registration.ServiceType,
-                    typeof(IView).IsAssignableFrom(registration.ServiceType) ? typeof(AndroidViewHandler) : typeof(AndroidElementHandler));
+                Add(collection, registration.ServiceType);
             }
+            // Some MAUI views name their handler in an attribute instead of a registration.
+            foreach(var type in typeof(Element).Assembly.GetExportedTypes())
+                if(type.GetCustomAttributes(false).Any(a => a.GetType().Name.StartsWith("ElementHandlerAttribute")))
+                    Add(collection, type);
         }
+
+        static void Add(IMauiHandlersCollection collection, Type type)
+            => collection.AddHandler(type, typeof(IView).IsAssignableFrom(type) ? typeof(AndroidViewHandler) : typeof(AndroidElementHandler));
     }
 
     /// <summary>A built-in MAUI view: a plain Android view whose children get their handlers.</summary>
