@@ -71,9 +71,12 @@ namespace Host {
                     lines.Add($"{indent}  #{++row}: {CellText(cell)}");
                 return;
             }
-            foreach(var child in ((IVisualTreeElement)element).GetVisualChildren())
+            foreach(var child in Children(element))
                 Walk(child as Element, indent, lines);
         }
+
+        static IEnumerable<object> Children(Element element)
+            => (NativeView(element) as IScreenView)?.ScreenContent ?? ((IVisualTreeElement)element).GetVisualChildren();
 
         static string Name(Element element) => string.IsNullOrEmpty(element.StyleId) ? "" : element.StyleId + " ";
 
@@ -123,7 +126,7 @@ namespace Host {
         static Element Named(Element element, string name) {
             if(element.StyleId == name)
                 return element;
-            foreach(var child in ((IVisualTreeElement)element).GetVisualChildren())
+            foreach(var child in Children(element))
                 if(child is Element e && Named(e, name) is Element found)
                     return found;
             return null;

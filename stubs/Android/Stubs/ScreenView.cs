@@ -8,6 +8,8 @@ namespace Android.Stubs {
         IEnumerable<string> ScreenLines { get; }
         /// <summary>Whether the MAUI content inside the view is on the screen now (false for a closed dropdown or popup).</summary>
         bool ShowsContent { get; }
+        /// <summary>The MAUI elements shown inside the view, when they are not its visual children (e.g. a popup's content); null for its visual children.</summary>
+        IEnumerable<object> ScreenContent => null;
         /// <summary>
         /// Carries out a typed action on the native view as the person's finger would, raising the native callbacks the
         /// handler listens to: "tap" (words: maybe a row), "type" (the text), "done" (the editor's done key), "pick" (an item),
