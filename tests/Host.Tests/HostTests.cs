@@ -39,4 +39,16 @@ public class HostTests {
             Assert.Contains("(the app is closed)", screen.ToString());
         }
     }
+
+    [Fact]
+    public void NativeStandInShowsAndActsForItself() {
+        var (phone, screen, _) = Start();
+        using(phone) {
+            Assert.Contains("cnt (counter)", screen.ToString());
+            phone.Do("tap cnt");
+            Assert.Contains("lblCount \"counted\"", screen.ToString());
+            phone.Do("swipe cnt 1 Delete");
+            Assert.Contains("! cnt has no 'swipe' with '1 Delete'", screen.ToString());
+        }
+    }
 }

@@ -1,4 +1,7 @@
 using System;
+using System.Collections.Generic;
+using Android.Stubs;
+using Microsoft.Maui.Handlers;
 using Android.App;
 using Android.Runtime;
 using Microsoft.Maui;
@@ -13,7 +16,8 @@ namespace Host.Tests;
 [Application]
 public class TestApplication : MauiApplication {
     public TestApplication(IntPtr handle, JniHandleOwnership ownership) : base(handle, ownership) { }
-    protected override MauiApp CreateMauiApp() => MauiApp.CreateBuilder().UseMauiApp<TestApp>().Build();
+    protected override MauiApp CreateMauiApp()
+        => MauiApp.CreateBuilder().UseMauiApp<TestApp>().ConfigureMauiHandlers(h => h.AddHandler<Counter, CounterHandler>()).Build();
 }
 
 [Activity(MainLauncher = true)]
@@ -31,5 +35,29 @@ public partial class TestPage : ContentPage {
         Preferences.Set("taps", taps);
     }
     async void OnAsk(object sender, EventArgs e) => lblCount.Text = await DisplayAlert("Sure?", "Go on", "Yes", "No") ? "yes" : "no";
+    void OnCounted(object sender, EventArgs e) => lblCount.Text = "counted";
     async void OnNext(object sender, EventArgs e) => await Navigation.PushAsync(new ContentPage { Title = "Next" });
+}
+
+/// <summary>A control of a part, whose native stand-in view shows and acts for itself on the host's screen.</summary>
+public class Counter : View {
+    public event EventHandler Tapped;
+    internal void SendTapped() => Tapped?.Invoke(this, EventArgs.Empty);
+}
+
+class CounterHandler : ViewHandler<Counter, NativeCounter> {
+    public CounterHandler() : base(new PropertyMapper<Counter, CounterHandler>()) { }
+    protected override NativeCounter CreatePlatformView() => new NativeCounter { Clicked = VirtualView.SendTapped };
+}
+
+class NativeCounter : Android.Views.View, IScreenView {
+    public NativeCounter() : base(Android.App.Application.Context) { }
+    public Action Clicked;
+    public IEnumerable<string> ScreenLines => new[] { "(counter)" };
+    public bool ShowsContent => true;
+    public bool Act(string action, string[] words) {
+        if(action == "tap")
+            Clicked();
+        return action == "tap";
+    }
 }
