@@ -33,7 +33,7 @@ namespace Host {
             readonly Dictionary<string, Dictionary<string, string>> stores;
             public FilePreferences(string file) {
                 this.file = file;
-                stores = File.Exists(file) ? JsonSerializer.Deserialize<Dictionary<string, Dictionary<string, string>>>(File.ReadAllText(file)) : new();
+                stores = File.Exists(file) && new FileInfo(file).Length > 0 ? JsonSerializer.Deserialize<Dictionary<string, Dictionary<string, string>>>(File.ReadAllText(file)) : new();
             }
             Dictionary<string, string> Store(string sharedName) {
                 lock(stores) {
@@ -83,10 +83,10 @@ namespace Host {
             public DeviceType DeviceType => DeviceType.Virtual;
         }
 
-        /// <summary>A portrait phone screen of 1080x2340 pixels at 2.75 pixels per unit.</summary>
+        /// <summary>A portrait phone screen of 411x891 units, at the stand-in context's one pixel per unit.</summary>
         sealed class Display : IDeviceDisplay {
             public bool KeepScreenOn { get; set; }
-            public DisplayInfo MainDisplayInfo { get; } = new DisplayInfo(1080, 2340, 2.75, DisplayOrientation.Portrait, DisplayRotation.Rotation0, 60);
+            public DisplayInfo MainDisplayInfo { get; } = new DisplayInfo(411, 891, 1, DisplayOrientation.Portrait, DisplayRotation.Rotation0, 60);
             public event EventHandler<DisplayInfoChangedEventArgs> MainDisplayInfoChanged;
         }
 

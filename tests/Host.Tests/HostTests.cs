@@ -44,7 +44,7 @@ public class HostTests {
     public void NativeStandInShowsAndActsForItself() {
         var (phone, screen, _) = Start();
         using(phone) {
-            Assert.Contains("cnt (counter)", screen.ToString());
+            Assert.Contains("cnt (counter on TestActivity)", screen.ToString());
             phone.Do("tap cnt");
             Assert.Contains("lblCount \"counted\"", screen.ToString());
             phone.Do("swipe cnt 1 Delete");

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Android.Stubs;
 using Microsoft.Maui.Handlers;
+using Microsoft.Maui.Platform;
 using Android.App;
 using Android.Runtime;
 using Microsoft.Maui;
@@ -47,13 +48,13 @@ public class Counter : View {
 
 class CounterHandler : ViewHandler<Counter, NativeCounter> {
     public CounterHandler() : base(new PropertyMapper<Counter, CounterHandler>()) { }
-    protected override NativeCounter CreatePlatformView() => new NativeCounter { Clicked = VirtualView.SendTapped };
+    protected override NativeCounter CreatePlatformView() => new NativeCounter(MauiContext.Context) { Clicked = VirtualView.SendTapped };
 }
 
 class NativeCounter : Android.Views.View, IScreenView {
-    public NativeCounter() : base(Android.App.Application.Context) { }
+    public NativeCounter(Android.Content.Context context) : base(context) { }
     public Action Clicked;
-    public IEnumerable<string> ScreenLines => new[] { "(counter)" };
+    public IEnumerable<string> ScreenLines => new[] { $"(counter on {Context.GetType().Name})" };
     public bool ShowsContent => true;
     public bool Act(string action, string[] words) {
         if(action == "tap")

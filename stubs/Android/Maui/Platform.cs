@@ -15,8 +15,8 @@ namespace Microsoft.Maui {
 namespace Microsoft.Maui.Platform {
     public static partial class AndroidPlatformExtensions {
         extension(IMauiContext mauiContext) {
-            /// <summary>The Android context of the app: one for the whole process here.</summary>
-            public Context Context => global::Android.App.Application.Context;
+            /// <summary>The Android context: the activity for a window's views, else the application.</summary>
+            public Context Context => mauiContext.Services?.GetService(typeof(Context)) as Context ?? (Context)MauiApplication.Current ?? global::Android.App.Application.Context;
         }
 
         public static global::Android.Graphics.Color ToPlatform(this Graphics.Color color, Graphics.Color defaultColor) {
