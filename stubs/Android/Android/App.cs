@@ -19,7 +19,7 @@ namespace Android.App {
     }
 
     /// <summary>A screen of the app. Android calls its lifecycle methods; the host does it here through the Perform methods.</summary>
-    public partial class Activity : Android.Content.Context {
+    public partial class Activity {
         public bool IsFinishing { get; private set; }
         protected virtual void OnCreate(Android.OS.Bundle savedInstanceState) { }
         protected virtual void OnStart() { }
