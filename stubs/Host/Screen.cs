@@ -1,5 +1,6 @@
-// The phone's screen on a terminal: what the current page shows, read from MAUI's visual tree, and the person's
-// actions on it by x:Name (StyleId), carried out through MAUI's own controllers, as the Android handlers do on a touch.
+// The phone's screen on a terminal: what the current page shows, read from MAUI's visual tree (an element whose Android
+// view is hidden, or inside a hidden one such as a closed popup's content, is left out), and the person's actions on it
+// by x:Name (StyleId), carried out through MAUI's own controllers, as the Android handlers do on a touch.
 // A native stand-in view that implements Android.Stubs.IScreenView prints and acts for itself (the one place for them).
 using System;
 using System.Collections.Generic;
@@ -54,12 +55,23 @@ namespace Host {
         }
 
         static void Walk(Element element, string indent, List<string> lines) {
-            if(element == null || element is VisualElement { IsVisible: false })
+            var native = NativeView(element) as Android.Views.View;
+            if(element == null || native == null && element is VisualElement { IsVisible: false })
                 return;
             string name = Name(element);
-            if(NativeView(element) is IScreenView native) {
-                lines.AddRange(native.ScreenLines.Select(l => $"{indent}{name}{l}"));
-                if(!native.ShowsContent)
+            // A hidden native view is not drawn (e.g. a popup's placeholder), but its content may be drawn over the page.
+            if(native?.IsShownOnScreen == false) {
+                var over = new List<string>();
+                foreach(var child in Children(element))
+                    Walk(child as Element, indent + "  ", over);
+                if(over.Count > 0)
+                    lines.Add($"{indent}{name}(over the page):");
+                lines.AddRange(over);
+                return;
+            }
+            if(native is IScreenView screenView) {
+                lines.AddRange(screenView.ScreenLines.Select(l => $"{indent}{name}{l}"));
+                if(!screenView.ShowsContent)
                     return;
                 indent += "  ";
             } else if(Describe(element) is string line) {
@@ -132,13 +144,16 @@ namespace Host {
             return null;
         }
 
+        /// <summary>Shown when its Android view and the views it is inside are visible; for an element without one, when MAUI shows it.</summary>
         static bool IsShown(Element element) {
             if(element is ToolbarItem)
                 return true;
             for(var e = element; e != null; e = e.Parent) {
-                if(e is VisualElement { IsVisible: false })
-                    return false;
                 if(e != element && NativeView(e) is IScreenView { ShowsContent: false })
+                    return false;
+                if(NativeView(e) is Android.Views.View native)
+                    return native.IsShownOnScreen;
+                if(e is VisualElement { IsVisible: false })
                     return false;
             }
             return true;

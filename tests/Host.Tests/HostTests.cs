@@ -51,4 +51,16 @@ public class HostTests {
             Assert.Contains("! cnt has no 'swipe' with '1 Delete'", screen.ToString());
         }
     }
+
+    [Fact]
+    public void PopupContentShowsOverThePageWhileOpen() {
+        var (phone, screen, _) = Start();
+        using(phone) {
+            Assert.DoesNotContain("Inside", screen.ToString());
+            phone.Do("tap btnOpen");
+            Assert.Contains("PopupInfo (over the page):\n    \"Inside\"\n    btnClose [Close]", screen.ToString().Replace("\r", ""));
+            phone.Do("tap btnClose");
+            Assert.EndsWith("btnOpen [Open]", screen.ToString().TrimEnd());
+        }
+    }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Android.Stubs;
+using DevExpress.Maui;
 using Microsoft.Maui.Handlers;
 using Microsoft.Maui.Platform;
 using Android.App;
@@ -18,7 +19,7 @@ namespace Host.Tests;
 public class TestApplication : MauiApplication {
     public TestApplication(IntPtr handle, JniHandleOwnership ownership) : base(handle, ownership) { }
     protected override MauiApp CreateMauiApp()
-        => MauiApp.CreateBuilder().UseMauiApp<TestApp>().ConfigureMauiHandlers(h => h.AddHandler<Counter, CounterHandler>()).Build();
+        => MauiApp.CreateBuilder().UseMauiApp<TestApp>().UseDevExpress().ConfigureMauiHandlers(h => h.AddHandler<Counter, CounterHandler>()).Build();
 }
 
 [Activity(MainLauncher = true)]
@@ -36,6 +37,8 @@ public partial class TestPage : ContentPage {
         Preferences.Set("taps", taps);
     }
     async void OnAsk(object sender, EventArgs e) => lblCount.Text = await DisplayAlert("Sure?", "Go on", "Yes", "No") ? "yes" : "no";
+    void OnOpen(object sender, EventArgs e) => PopupInfo.IsOpen = true;
+    void OnClose(object sender, EventArgs e) => PopupInfo.IsOpen = false;
     void OnCounted(object sender, EventArgs e) => lblCount.Text = "counted";
     async void OnNext(object sender, EventArgs e) => await Navigation.PushAsync(new ContentPage { Title = "Next" });
 }

@@ -8,8 +8,8 @@ namespace Android.Views {
         public ViewGroup(Android.Content.Context context) : base(context) { }
         public int ChildCount => children.Count;
         public View GetChildAt(int index) => index >= 0 && index < children.Count ? children[index] : null;
-        public void AddView(View child) { children.Add(child); }
-        public void RemoveAllViews() { children.Clear(); }
+        public void AddView(View child) { (child.Parent as ViewGroup)?.RemoveView(child); children.Add(child); child.Parent = this; }
+        public void RemoveAllViews() { children.ForEach(c => c.Parent = null); children.Clear(); }
         public bool ClipToPadding { get; private set; } = true;
         public bool ClipChildren { get; private set; } = true;
         public void SetClipToPadding(bool clipToPadding) { ClipToPadding = clipToPadding; }

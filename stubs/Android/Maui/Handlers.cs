@@ -17,6 +17,10 @@ namespace Microsoft.Maui.Platform {
         /// project's handlers (and any other non-MAUI one) stay.
         /// </summary>
         public static void Register(IMauiHandlersFactory factory) {
+            if(!visibilityMapped) {
+                ViewHandler.ViewMapper.AppendToMapping(nameof(IView.Visibility), MapVisibility);
+                visibilityMapped = true;
+            }
             var collection = factory.GetCollection();
             foreach(var registration in collection.ToList()) {
                 if(registration.ImplementationType?.Assembly.GetName().Name.StartsWith("Microsoft.Maui") != true)
@@ -30,14 +34,27 @@ namespace Microsoft.Maui.Platform {
                     Add(collection, type);
         }
 
+        static bool visibilityMapped;
+
+        /// <summary>A view's visibility goes to its Android view, as the Android layer's view mapper does for every handler.</summary>
+        public static void MapVisibility(IViewHandler handler, IView view) {
+            if(handler.PlatformView is global::Android.Views.View platformView)
+                platformView.Visibility = view.Visibility switch {
+                    Visibility.Hidden => global::Android.Views.ViewStates.Invisible,
+                    Visibility.Collapsed => global::Android.Views.ViewStates.Gone,
+                    _ => global::Android.Views.ViewStates.Visible,
+                };
+        }
+
         static void Add(IMauiHandlersCollection collection, Type type)
             => collection.AddHandler(type, typeof(IView).IsAssignableFrom(type) ? typeof(AndroidViewHandler) : typeof(AndroidElementHandler));
     }
 
-    /// <summary>A built-in MAUI view: a plain Android view whose children get their handlers.</summary>
+    /// <summary>A built-in MAUI view: a plain Android view group; its children get their handlers and their views go inside it.</summary>
     public partial class AndroidViewHandler : ViewHandler<IView, global::Android.Views.View> {
         public static readonly PropertyMapper<IView, AndroidViewHandler> Mapper = new() {
             [nameof(IContentView.Content)] = (handler, view) => handler.AddChild((view as IContentView)?.PresentedContent),
+            [nameof(IView.Visibility)] = AndroidHandlers.MapVisibility,
         };
         public static readonly CommandMapper<IView, AndroidViewHandler> Commands = new() {
             [nameof(ILayoutHandler.Add)] = (handler, view, args) => handler.AddChild((args as LayoutHandlerUpdate)?.View),
@@ -50,7 +67,7 @@ namespace Microsoft.Maui.Platform {
 
         public AndroidViewHandler() : base(Mapper, Commands) { }
 
-        protected override global::Android.Views.View CreatePlatformView() => new global::Android.Views.View(MauiContext.Context);
+        protected override global::Android.Views.View CreatePlatformView() => new global::Android.Views.ViewGroup(MauiContext.Context);
 
         protected override void ConnectHandler(global::Android.Views.View platformView) {
             base.ConnectHandler(platformView);
@@ -59,8 +76,8 @@ namespace Microsoft.Maui.Platform {
         }
 
         void AddChild(IView child) {
-            if(child != null && MauiContext != null)
-                child.ToPlatform(MauiContext);
+            if(child != null && MauiContext != null && child.ToPlatform(MauiContext) is global::Android.Views.View view && view != PlatformView)
+                ((global::Android.Views.ViewGroup)PlatformView).AddView(view);
         }
 
         /// <summary>Shows the top page of the requested stack and tells the navigation it is done, as the Android navigation view does.</summary>
