@@ -14,34 +14,34 @@ namespace DevExpress.Maui.Core.Android.Internal {
     public class DXViewContainer : global::Android.Widget.FrameLayout {
         bool ownsHandler;
 
-        public DXViewContainer(Context context, View element) : this(context, element, null, null) { }
+        public DXViewContainer(Context context, VisualElement element) : this(context, element, null, null) { }
         /// <summary>
-        /// The root element wraps the element (as a swipe container wraps an item view) and is the view
-        /// that gets the handler; without one the element is the root. The template is the one the
-        /// element was made from, if any.
+        /// The root element wraps the element (as a swipe container wraps an item view) and is the
+        /// binding root; the element is the view that gets the handler. Without a root the element is
+        /// the root. The template is the one the element was made from, if any.
         /// </summary>
-        public DXViewContainer(Context context, View element, DataTemplate template, View rootElement) : base(context) {
+        public DXViewContainer(Context context, VisualElement element, DataTemplate template, Element rootElement) : base(context) {
             Element = element;
             Template = template;
             RootElement = rootElement ?? element;
             IMauiContext mauiContext = ViewHelper.GetMauiContext(RootElement);
             if(mauiContext == null)
                 return;
-            ownsHandler = RootElement.Handler == null;
-            PlatformView = RootElement.ToHandler(mauiContext).PlatformView;
+            ownsHandler = Element.Handler == null;
+            PlatformView = Element.ToHandler(mauiContext).PlatformView;
             if(PlatformView != null)
                 AddView(PlatformView);
         }
 
-        public View Element { get; private set; }
-        public View RootElement { get; private set; }
+        public VisualElement Element { get; private set; }
+        public Element RootElement { get; private set; }
         public DataTemplate Template { get; }
         public global::Android.Views.View PlatformView { get; private set; }
 
         protected override void Dispose(bool disposing) {
             if(disposing && Element != null) {
                 if(ownsHandler)
-                    RootElement.Handler?.DisconnectHandler();
+                    Element.Handler?.DisconnectHandler();
                 RemoveAllViews();
                 Element = null;
                 RootElement = null;
