@@ -70,7 +70,7 @@ namespace Host {
                 return;
             }
             if(native is IScreenView screenView) {
-                lines.AddRange(screenView.ScreenLines.Select(l => $"{indent}{name}{l}"));
+                lines.AddRange(screenView.ScreenLines.Select((l, i) => i == 0 ? $"{indent}{name}{l}" : $"{indent}{l}"));
                 if(!screenView.ShowsContent)
                     return;
                 indent += "  ";
@@ -221,6 +221,11 @@ namespace Host {
                     Focus(null);
                     return null;
             }
+            // Any other Android view takes a tap as a touch: its touch listener, else its click listener.
+            if(action == "tap" && NativeView(element) is Android.Views.View touched
+                && touched.DispatchTouchEvent(Android.Views.MotionEvent.Obtain(0, 0, Android.Views.MotionEventActions.Down, 0, 0, 0))
+                    | touched.DispatchTouchEvent(Android.Views.MotionEvent.Obtain(0, 0, Android.Views.MotionEventActions.Up, 0, 0, 0)))
+                return null;
             return $"{name} takes no '{action}'";
         }
 
