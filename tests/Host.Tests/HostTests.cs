@@ -4,10 +4,20 @@ using System.IO;
 namespace Host.Tests;
 
 public class HostTests {
-    static (Phone, StringWriter, string) Start() {
+    static (Phone, StringWriter, string) Start(Type application = null) {
         var screen = new StringWriter();
         string preferences = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json");
-        return (Phone.Start(typeof(TestApplication), screen, preferences), screen, preferences);
+        return (Phone.Start(application ?? typeof(TestApplication), screen, preferences), screen, preferences);
+    }
+
+    [Fact]
+    public void ZenviRioStartsAsAndroidStartsIt() {
+        var (phone, screen, _) = Start(typeof(ZenviRio.MainApplication));
+        using(phone) {
+            Assert.Equal(0, phone.ExitCode);
+            Assert.StartsWith("== ", screen.ToString());
+            Assert.Equal(AndroidX.AppCompat.App.AppCompatDelegate.ModeNightYes, AndroidX.AppCompat.App.AppCompatDelegate.DefaultNightMode);
+        }
     }
 
     [Fact]
