@@ -1,17 +1,12 @@
 // Stand-in for the focus members of Android.Views.View of the Android runtime: the window (the top of a view's tree)
 // has one focused view; a focus move tells the old and the new view's focus listeners.
 namespace Android.Views {
-    public interface IViewParent { }
-
-    public partial class ViewGroup : IViewParent { }
-
     public partial class View {
         View focusHolder;
         IOnFocusChangeListener onFocusChangeListener;
 
         public interface IOnFocusChangeListener { void OnFocusChange(View v, bool hasFocus); }
 
-        public IViewParent Parent { get; internal set; }
         public bool Focusable { get; set; }
         public IOnFocusChangeListener OnFocusChangeListener { get => onFocusChangeListener; set => onFocusChangeListener = value; }
 

@@ -17,6 +17,8 @@
 //                                   the text is cleared.
 //   SimulatePasswordIconClick()     shows or hides the password (PasswordEdit only).
 //   RequestFocus() / ClearFocus()   move the focus into or out of the editor.
+// On the host's screen (Android.Editors.Screen.cs) these are "type NAME TEXT", "done NAME", "tap NAME" and
+// "tap NAME start|end|clear|password".
 using System;
 using Android.Content;
 using Android.Graphics;
