@@ -47,8 +47,8 @@ namespace ZenviRio
         };
 
         /// <summary>
-        /// Start: restores the saved settings, then asks for what is missing: the settings on a first start (no
-        /// address or no local data), else the password unless the user is remembered.
+        /// Start: restores the saved settings, then asks for the password unless the user is remembered; on a first
+        /// start (no address or no local data) the person opens the settings from the menu.
         /// </summary>
         private async void ContentPage_Loaded(object sender, EventArgs e)
         {
@@ -66,11 +66,9 @@ namespace ZenviRio
             Settings.ChangeTheme(true);
 
             Settings.allInfo = App.Database.GetAll();
+            // A first start (no address or no local data) shows the main page; the settings come from its menu.
             if (Settings.allInfo == null || string.IsNullOrWhiteSpace(Settings.ipPort))
-            {
-                btnSettings_Clicked(sender, e);
                 return;
-            }
             Settings.allInfo.GetAllData_v2();
             Settings.GetObject(Settings.objectID);
             if (Settings.CurrentObject.ID != 0)

@@ -11,12 +11,19 @@ public class HostTests {
     }
 
     [Fact]
-    public void ZenviRioStartsAsAndroidStartsIt() {
+    public void ZenviRioShowsMainPageAndItsSettingsPopup() {
+        // A first start: the app's database goes to a LocalApplicationData of its own.
+        Environment.SetEnvironmentVariable("XDG_DATA_HOME", Directory.CreateTempSubdirectory().FullName);
+        ZenviRio.App.database = null;
         var (phone, screen, _) = Start(typeof(ZenviRio.MainApplication));
         using(phone) {
             Assert.Equal(0, phone.ExitCode);
-            Assert.StartsWith("== ", screen.ToString());
-            Assert.Equal(AndroidX.AppCompat.App.AppCompatDelegate.ModeNightYes, AndroidX.AppCompat.App.AppCompatDelegate.DefaultNightMode);
+            Assert.Contains("toolbar: lblCountGood \"Товаров: 0\" | lblOnlineStatus \"OFFLINE\"\nmenu: btnSettings \"Настройки\"", screen.ToString().Replace("\r", ""));
+            Assert.Contains("btnSearchGood [Быстрый поиск]", screen.ToString());
+            Assert.Contains("btnPurchase [Приход]", screen.ToString());
+            Assert.DoesNotContain("PopupSettings", screen.ToString());
+            Assert.True(phone.Do("tap btnSettings"));
+            Assert.Contains("PopupSettings (over the page):\n    \"Настройки\"\n    \"IP-адрес\"\n    tbIP <>\n    BtnTestConnect [Тест]", screen.ToString().Replace("\r", ""));
         }
     }
 

@@ -32,6 +32,8 @@ namespace Microsoft.Maui.Platform {
             foreach(var type in typeof(Element).Assembly.GetExportedTypes())
                 if(type.GetCustomAttributes(false).Any(a => a.GetType().Name.StartsWith("ElementHandlerAttribute")))
                     Add(collection, type);
+            // The Android layer alone registers ListView (its compatibility renderer); net10.0's MAUI has none.
+            Add(collection, typeof(ListView));
         }
 
         static bool visibilityMapped;
