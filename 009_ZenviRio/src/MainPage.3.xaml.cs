@@ -70,6 +70,7 @@ public partial class MainPage : ContentPage
 
             var btnDelete = new Button
             {
+                StyleId = "btnDelete",
                 Text = "X",
                 BackgroundColor = Colors.Gray,
                 FontAttributes = FontAttributes.Bold,

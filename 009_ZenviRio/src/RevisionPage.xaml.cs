@@ -130,7 +130,7 @@ public partial class RevisionPage : ContentPage
         if (good == null)
             return;
         //Ищем такой товар в операциях
-        Operations curOp = Operations == null ? null : Operations.FirstOrDefault(x => x.GoodID == good.ID && x.ObjectID == Settings.CurrentObject.ID && x.DocNumber == DocNumber && x.OperType == OperType);
+        Operations curOp = Operations == null ? null : Operations.FirstOrDefault(x => x.GoodID == good.ID && x.AttributeID == AttributeID && x.ObjectID == Settings.CurrentObject.ID && x.DocNumber == DocNumber && x.OperType == OperType);
         //Если null, то товар не был в документе, добавляем
         if (curOp == null)
         {
@@ -170,7 +170,7 @@ public partial class RevisionPage : ContentPage
         else
         {
             //Обновляем текущее количество увеличивая на 1
-            Operations.FirstOrDefault(x => x.GoodID == good.ID && x.ObjectID == Settings.CurrentObject.ID && x.DocNumber == DocNumber && x.OperType == OperType).CurrentQuantity += good.CurrentQuantity;
+            Operations.FirstOrDefault(x => x.GoodID == good.ID && x.AttributeID == AttributeID && x.ObjectID == Settings.CurrentObject.ID && x.DocNumber == DocNumber && x.OperType == OperType).CurrentQuantity += good.CurrentQuantity;
             // The scanned good's CurrentQuantity is added to the line, and the line is saved again
             // after the grid is refreshed.
             var index = Operations.IndexOf(curOp);
@@ -218,13 +218,14 @@ public partial class RevisionPage : ContentPage
     }
 
     /// <summary>
-    /// The local lines are deleted right after SendDoc starts, because SendDoc is not awaited.
+    /// The local lines are deleted once SendDoc is done: its saves of the new goods' lines would
+    /// otherwise bring them back as a saved document.
     /// </summary>
-    private void SendAndDelete(string action)
+    private async Task SendAndDelete(string action)
     {
         if (action == Lang.ОтправитьИУдалитьСУстройства)
         {
-            SendDoc();
+            await SendDoc();
             App.Database.DeleteItemOperations(DocNumber, Settings.CurrentObject.ID, OperType);
         }
     }
@@ -233,7 +234,7 @@ public partial class RevisionPage : ContentPage
     /// New goods are sent first, then their non-zero prices, then new barcodes, and only then the
     /// lines, so the server knows every good the lines refer to.
     /// </summary>
-    private async void SendDoc()
+    private async Task SendDoc()
     {
         List<OperationsMobile> listopm = new List<OperationsMobile>();
         foreach (var op in Operations.Where(x => x.isNewGood))
@@ -310,7 +311,7 @@ public partial class RevisionPage : ContentPage
         // At most one of the send handlers matches the chosen action; cancel keeps the page open,
         // and every other choice closes it.
         string action = await DisplayActionSheet(Lang.ЗавершитьСозданиеДокументаИОтправитьЕгоВMiDaysUNO, Lang.Отмена, null, Lang.ОтправитьИУдалитьСУстройства, Lang.ОтправитьИОставитьНаУстройстве, Lang.НеОтправлятьПростоЗакрытьДокумент);
-        SendAndDelete(action);
+        await SendAndDelete(action);
         SendNotDelete(action);
         if (LeaveWinow(action))
             return;

@@ -113,7 +113,7 @@ namespace Host {
                     looper.Run(() => error = dialog.Click(text) ? null : $"the alert has no '{text}'");
                     return error;
                 case "tap" or "type" or "done" or "pick" or "swipe" when words.Length > 1:
-                    var element = Wait(() => Screen.Find(Window, words[1]));
+                    var element = Wait(() => Screen.Find(Window, words[1], words.Length > 2 && int.TryParse(words[2], out int row) ? row : 0));
                     if(element == null)
                         return $"no {words[1]} on the screen";
                     looper.Run(() => error = Screen.Act(element, words[0], words.Skip(2).ToArray()));

@@ -59,8 +59,11 @@ namespace Host {
             if(element == null || native == null && element is VisualElement { IsVisible: false })
                 return;
             string name = Name(element);
-            // A hidden native view is not drawn (e.g. a popup's placeholder), but its content may be drawn over the page.
+            // A hidden native view is not drawn (e.g. a popup's placeholder), but its content may be drawn over the page;
+            // a hidden list's rows (cells without Android views of their own) are not.
             if(native?.IsShownOnScreen == false) {
+                if(element is ListView)
+                    return;
                 var over = new List<string>();
                 foreach(var child in Children(element))
                     Walk(child as Element, indent + "  ", over);
@@ -126,22 +129,24 @@ namespace Host {
         }
 
         /// <summary>The named element as the person sees it: null when there is none or it is hidden.</summary>
-        public static Element Find(Window window, string name) {
+        /// <summary>A ROW (from 1) picks among the elements of a name that a list's rows repeat.</summary>
+        public static Element Find(Window window, string name, int row = 0) {
             var page = CurrentPage(window);
             if(page == null)
                 return null;
-            var element = page.ToolbarItems.FirstOrDefault(i => i.StyleId == name) ?? Named(page, name);
+            var named = Named(page, name).ToList();
+            var element = page.ToolbarItems.FirstOrDefault(i => i.StyleId == name) ?? (named.Count > 1 && row > 0 ? named.ElementAtOrDefault(row - 1) : named.FirstOrDefault());
             return element != null && IsShown(element) ? element : null;
         }
 
-        /// <summary>The element with the x:Name (XAML gives it as StyleId) among the visual descendants.</summary>
-        static Element Named(Element element, string name) {
+        /// <summary>The elements with the x:Name (XAML gives it as StyleId) among the visual descendants.</summary>
+        static IEnumerable<Element> Named(Element element, string name) {
             if(element.StyleId == name)
-                return element;
+                yield return element;
             foreach(var child in Children(element))
-                if(child is Element e && Named(e, name) is Element found)
-                    return found;
-            return null;
+                if(child is Element e)
+                    foreach(var found in Named(e, name))
+                        yield return found;
         }
 
         /// <summary>Shown when its Android view and the views it is inside are visible; for an element without one, when MAUI shows it.</summary>
