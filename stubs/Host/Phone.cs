@@ -20,6 +20,7 @@ namespace Host {
               pick NAME ITEM          pick ITEM in a picker
               swipe NAME ROW ITEM     swipe a grid row and tap its swipe item
               answer TEXT             click a button or item of the open alert
+              scan TEXT               the camera on the screen reads the barcode TEXT
               back                    the back button
               help, quit
             """;
@@ -111,6 +112,12 @@ namespace Host {
                     if(dialog == null)
                         return "no alert is open";
                     looper.Run(() => error = dialog.Click(text) ? null : $"the alert has no '{text}'");
+                    return error;
+                case "scan" when words.Length > 1:
+                    var camera = Wait(() => Screen.Camera(Window));
+                    if(camera == null)
+                        return "no camera on the screen";
+                    looper.Run(() => error = Screen.Act(camera, words[0], words.Skip(1).ToArray()));
                     return error;
                 case "tap" or "type" or "done" or "pick" or "swipe" when words.Length > 1:
                     var element = Wait(() => Screen.Find(Window, words[1]));

@@ -109,6 +109,7 @@ namespace Host {
                 RadioButton radio => $"({(radio.IsChecked ? "*" : " ")}) {radio.Content}{disabled}",
                 ActivityIndicator { IsRunning: true } => "(loading...)",
                 ListView => $"list{disabled}",
+                ZXing.Net.Maui.Controls.CameraBarcodeReaderView reader => reader.IsDetecting ? "(camera: reading barcodes)" : "(camera)",
                 _ => null,
             };
         }
@@ -159,6 +160,10 @@ namespace Host {
             return true;
         }
 
+        /// <summary>The camera barcode reader on the current page (the stand-in's SimulateDetected plays what it reads), or null.</summary>
+        public static ZXing.Net.Maui.Controls.CameraBarcodeReaderView Camera(Window window)
+            => CurrentPage(window) is Page page ? ((IVisualTreeElement)page).GetVisualTreeDescendants().OfType<ZXing.Net.Maui.Controls.CameraBarcodeReaderView>().FirstOrDefault(IsShown) : null;
+
         static VisualElement focused;
 
         /// <summary>Carries out the action on the element; returns what went wrong, or null.</summary>
@@ -198,6 +203,8 @@ namespace Host {
                     foreach(var recognizer in view.GestureRecognizers.OfType<TapGestureRecognizer>().ToList())
                         sendTapped.Invoke(recognizer, new object[] { view, null });
                     return null;
+                case ("scan", ZXing.Net.Maui.Controls.CameraBarcodeReaderView reader):
+                    return reader.SimulateDetected(text) ? null : "the camera is not reading";
                 case ("type", InputView input):
                     Focus(input);
                     ((ITextInput)input).Text = text;
