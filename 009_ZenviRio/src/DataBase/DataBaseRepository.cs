@@ -163,6 +163,8 @@ public class DataBaseRepository
     }
     public long DeleteItemGood(long id)
     {
+        // The good's prices go with it: a later new good given the same local ID must not inherit them.
+        database.Table<PriceItems>().Where(x => x.GoodID == id).Delete();
         return database.Delete<GoodsItems>(id);
     }
     public long DeleteItemPrice(long id)

@@ -69,6 +69,8 @@ namespace ZenviRio.Methods
 
                 App.Database.DeleteItemGood(good.ID);
                 App.Database.SaveGood(responseResult);
+                // The sent good itself, with its prices, stays the catalogue's entry under the server's ID.
+                Settings.allInfo.GoodsItems.Remove(responseResult);
 
                 good.ID = responseResult.ID;
 

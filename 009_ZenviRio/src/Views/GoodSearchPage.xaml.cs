@@ -43,6 +43,9 @@ public partial class GoodSearchPage : ContentPage
         else
         {
             btnPrices.IsVisible = false;
+            // A barcode passed by the caller (the camera) is the one a created or linked good gets.
+            if (!string.IsNullOrWhiteSpace(barcode))
+                tbBarcode.Text = barcode;
             string action = string.Empty;
             await Dispatcher.DispatchAsync(async () =>
             {
