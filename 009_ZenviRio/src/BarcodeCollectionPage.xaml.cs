@@ -53,6 +53,8 @@ public partial class BarcodeCollectionPage : ContentPage
         };
 
         App.database.InsertBarcodesCollection(newBarcodeCollection);
+        // The shared collection is a plain list that tells the grid nothing: the grid reads it again.
+        dgvOperations.RefreshData();
         // The index is found by this same instance, so it is only valid if
         // InsertBarcodesCollection put this object into the bound collection.
         int index = Settings.allInfo.BarcodeCollection.IndexOf(newBarcodeCollection);

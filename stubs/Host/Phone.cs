@@ -14,7 +14,7 @@ namespace Host {
     public sealed class Phone : IDisposable {
         public const string Help = """
             commands (NAME is an x:Name on the screen):
-              tap NAME [ROW]          tap a button, toolbar item, check box, list row or tappable view
+              tap NAME [ROW]          tap a button, toolbar item (an unnamed one by its text), check box, list row or tappable view
               type NAME TEXT          type TEXT into a field (it replaces the field's text)
               done NAME               press the keyboard's done key in a field
               pick NAME ITEM          pick ITEM in a picker

@@ -130,7 +130,7 @@ namespace Host {
             var page = CurrentPage(window);
             if(page == null)
                 return null;
-            var element = page.ToolbarItems.FirstOrDefault(i => i.StyleId == name) ?? Named(page, name);
+            var element = page.ToolbarItems.FirstOrDefault(i => i.StyleId == name || string.IsNullOrEmpty(i.StyleId) && i.Text == name) ?? Named(page, name);
             return element != null && IsShown(element) ? element : null;
         }
 
