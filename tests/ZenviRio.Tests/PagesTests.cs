@@ -9,7 +9,7 @@ namespace ZenviRio.Tests;
 
 /// <summary>Jobs 1-3 from the start, through the host's phone: typed actions and the screen's text.</summary>
 [Collection("server")]
-public class PagesTests(ServerFixture fx) : IDisposable
+public partial class PagesTests(ServerFixture fx) : IDisposable
 {
     readonly string home = Directory.CreateTempSubdirectory("zenvirio-home-").FullName;
     readonly StringWriter screen = new();
