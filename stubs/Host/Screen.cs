@@ -112,6 +112,7 @@ namespace Host {
                 RadioButton radio => $"({(radio.IsChecked ? "*" : " ")}) {radio.Content}{disabled}",
                 ActivityIndicator { IsRunning: true } => "(loading...)",
                 ListView => $"list{disabled}",
+                ZXing.Net.Maui.Controls.CameraBarcodeReaderView reader => reader.IsDetecting ? "(camera: reading barcodes)" : "(camera)",
                 _ => null,
             };
         }
@@ -128,14 +129,16 @@ namespace Host {
             return lines;
         }
 
-        /// <summary>The named element as the person sees it: null when there is none or it is hidden.</summary>
-        /// <summary>A ROW (from 1) picks among the elements of a name that a list's rows repeat.</summary>
+        /// <summary>
+        /// The named element as the person sees it: null when there is none or it is hidden. A ROW (from 1) picks among
+        /// the elements of a name that a list's rows repeat.
+        /// </summary>
         public static Element Find(Window window, string name, int row = 0) {
             var page = CurrentPage(window);
             if(page == null)
                 return null;
             var named = Named(page, name).ToList();
-            var element = page.ToolbarItems.FirstOrDefault(i => i.StyleId == name) ?? (named.Count > 1 && row > 0 ? named.ElementAtOrDefault(row - 1) : named.FirstOrDefault());
+            var element = page.ToolbarItems.FirstOrDefault(i => i.StyleId == name || string.IsNullOrEmpty(i.StyleId) && i.Text == name) ?? (named.Count > 1 && row > 0 ? named.ElementAtOrDefault(row - 1) : named.FirstOrDefault());
             return element != null && IsShown(element) ? element : null;
         }
 
@@ -163,6 +166,10 @@ namespace Host {
             }
             return true;
         }
+
+        /// <summary>The camera barcode reader on the current page (the stand-in's SimulateDetected plays what it reads), or null.</summary>
+        public static ZXing.Net.Maui.Controls.CameraBarcodeReaderView Camera(Window window)
+            => CurrentPage(window) is Page page ? ((IVisualTreeElement)page).GetVisualTreeDescendants().OfType<ZXing.Net.Maui.Controls.CameraBarcodeReaderView>().FirstOrDefault(IsShown) : null;
 
         static VisualElement focused;
 
@@ -203,6 +210,8 @@ namespace Host {
                     foreach(var recognizer in view.GestureRecognizers.OfType<TapGestureRecognizer>().ToList())
                         sendTapped.Invoke(recognizer, new object[] { view, null });
                     return null;
+                case ("scan", ZXing.Net.Maui.Controls.CameraBarcodeReaderView reader):
+                    return reader.SimulateDetected(text) ? null : "the camera is not reading";
                 case ("type", InputView input):
                     Focus(input);
                     ((ITextInput)input).Text = text;

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text.Json;
-using System.Threading;
 using System.Threading.Tasks;
 using ZenviRio.ItemsData;
 
@@ -11,14 +10,6 @@ namespace ZenviRio.Tests;
 /// <summary>Job 4 from the start: documents (stocktake, purchase, supplier and customer orders).</summary>
 public partial class PagesTests
 {
-    /// <summary>Waits for what the app does off the main thread (a document's send) and tells whether it came.</summary>
-    static bool Eventually(Func<bool> done)
-    {
-        for (var i = 0; i < 100 && !done(); i++)
-            Thread.Sleep(100);
-        return done();
-    }
-
     /// <summary>The lines of the documents a server keeps: (document's type, good, quantity, attribute).</summary>
     static (int, long, decimal, int)[] SentLines(ServerFixture server)
     {
@@ -48,7 +39,8 @@ public partial class PagesTests
         Assert.DoesNotContain("Хлеб", Now);
         Do("tap btnSaveOperation", "answer Отправить и оставить на устройстве");
         Assert.Contains("lblZakazSupplierCount \"Сохраненных документов:: 1\"", Now);
-        Assert.True(Eventually(() => SentLines(fx).Contains((12, 1, 3m, 0))));
+        Until(() => SentLines(fx).Contains((12, 1, 3m, 0)));
+        Assert.Contains((12, 1L, 3m, 0), SentLines(fx));
         Do("tap btnZakazSupplier", "tap btnDelete 1", "answer ОK", "tap btnClose");
         Assert.DoesNotContain("lblZakazSupplierCount", Now);
         Assert.Empty(App.Database.GetOperations());
@@ -91,17 +83,17 @@ public partial class PagesTests
     [InlineData("Не отправлять, просто закрыть документ?", false, true)]
     public async Task SaveChoiceSendsAndKeepsLines(string choice, bool sent, bool kept)
     {
-        using var own = new ServerFixture();
-        await Loaded(user: "1");
-        File.WriteAllText(Path.Combine(home, "ZenviRio.preferences.json"), Prefs.Replace(fx.Address, own.Address));
+        using var own = await LoadedOwnServer();
         Start();
         Do("tap btnPurchase");
         Scan("4690000000019");
         Do("answer Создать товар", "type tbDisplayName Морс", "type tbPriceOut 50", "tap btnSave");
         Scan("4601234567893");
         Do("tap btnSaveOperation", $"answer {choice}");
-        Assert.True(Eventually(() => SentLines(own).SequenceEqual(sent ? [(1, 7, 1m, 0), (1, 1, 1m, 0)] : [])));
-        Assert.True(Eventually(() => Settings.allInfo.AllOperations.Count == (kept ? 2 : 0)));
+        (int, long, decimal, int)[] lines = sent ? [(1, 7, 1m, 0), (1, 1, 1m, 0)] : [];
+        Until(() => SentLines(own).SequenceEqual(lines) && Settings.allInfo.AllOperations.Count == (kept ? 2 : 0));
+        Assert.Equal(lines, SentLines(own));
+        Assert.Equal(kept ? 2 : 0, Settings.allInfo.AllOperations.Count);
         Assert.Equal(kept ? 2 : 0, App.Database.GetOperations().Count);
         Do("tap btnPurchase");
         Assert.Equal(kept, Now.Contains("PopupSelectDoc"));
