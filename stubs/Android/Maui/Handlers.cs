@@ -19,6 +19,7 @@ namespace Microsoft.Maui.Platform {
         public static void Register(IMauiHandlersFactory factory) {
             if(!visibilityMapped) {
                 ViewHandler.ViewMapper.AppendToMapping(nameof(IView.Visibility), MapVisibility);
+                ImageHandler.Mapper.AppendToMapping<IImage, IImageHandler>(nameof(IImage.Source), MapImageSource);
                 visibilityMapped = true;
             }
             var collection = factory.GetCollection();
