@@ -6,11 +6,8 @@ using Android.Content.Res;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
-using DevExpress.Android.Animation;
 using DevExpress.Android.Editors;
 using DevExpress.Android.Navigation;
-using DevExpress.Android.Navigation.ModalPopup;
-using DevExpress.Android.Navigation.Behaviors;
 using DevExpress.Maui.Controls;
 using DevExpress.Maui.Controls.Android.Internal;
 using DevExpress.Maui.Controls.Internal;
@@ -145,7 +142,7 @@ namespace DevExpress.Maui.Controls.Internal {
         void UpdateBehavior() {
             // The behaviour values are pushed as one group; any of them changing re-applies all
             // four.
-            BottomSheetDialog.HalfExpandedRatio = VirtualView.HalfExpandedRatio.ToFloat();
+            BottomSheetDialog.HalfExpandedRatio = (float)VirtualView.HalfExpandedRatio;
             BottomSheetDialog.AllowDismiss = VirtualView.AllowDismiss;
             BottomSheetDialog.IsModal = VirtualView.IsModal;
             BottomSheetDialog.AllowedState = VirtualView.AllowedState;
