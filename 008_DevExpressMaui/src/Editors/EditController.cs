@@ -11,6 +11,8 @@ namespace DevExpress.Maui.Editors {
         Clear,
         ShowPassword,
         HidePassword,
+        IncValue,
+        DecValue,
     }
 
     /// <summary>What an editor's handler asks of the editor: icon handlers, icon clicks and the end of editing.</summary>
@@ -26,6 +28,12 @@ namespace DevExpress.Maui.Editors {
         void SendCompleted();
         event EventHandler<IconClickedEventArgs> IconClickedHandlerChanged;
         event EventHandler<IconPropertyChangedArgs> IconPropertyChanged;
+    }
+
+    /// <summary>What the numeric editor's handler asks of it besides: its up and down icon taps; true when a handler took the tap.</summary>
+    interface INumericEditController : IEditController {
+        bool SendUpIconClicked();
+        bool SendDownIconClicked();
     }
 
     /// <summary>A property of one icon's image source changed.</summary>

@@ -39,4 +39,23 @@ namespace DevExpress.Maui.Editors {
         DetailFormPage_Title,
         FilteringUIForm_PageTitle,
     }
+    /// <summary>Where a CheckEdit's box stands beside its label.</summary>
+    public enum CheckBoxPosition {
+        Start,
+        End,
+        Top,
+        Bottom,
+    }
+    /// <summary>Which of CheckEdit's three box images a property change came from.</summary>
+    enum CheckEditIconType {
+        Checked,
+        Unchecked,
+        Indeterminate,
+    }
+    /// <summary>Where a NumericEdit's up and down icons stand: both at the start, both at the end, or down at the start and up at the end.</summary>
+    public enum UpDownIconAlignment {
+        Start,
+        End,
+        Both,
+    }
 }

@@ -12,9 +12,7 @@ namespace DevExpress.Maui.Editors {
 			AutoCompleteEdit.Init();
 			AutoCompleteTokenEdit.Init();
 #endif
-#if CHECK_EDIT
 			CheckEdit.Init();
-#endif
 #if DROPDOWN_EDITORS
 			ComboBoxEdit.Init();
 #endif
@@ -25,9 +23,7 @@ namespace DevExpress.Maui.Editors {
 			DateEdit.Init();
 #endif
 			MultilineEdit.Init();
-#if NUMERIC_EDIT
 			NumericEdit.Init();
-#endif
 			PasswordEdit.Init();
 			TextEdit.Init();
 #if DATE_TIME_EDITORS

@@ -5,6 +5,7 @@ using DevExpress.Android.Editors;
 using DevExpress.Maui.Core;
 using DevExpress.Maui.Core.Android.Internal;
 using DevExpress.Maui.Core.Internal;
+using DevExpress.Maui.Editors.Internal;
 using Microsoft.Maui.Controls;
 using Android = global::Android;
 using Font = Microsoft.Maui.Font;

@@ -10,6 +10,7 @@ using DevExpress.Maui.Editors.Android.Internal;
 using DevExpress.Maui.Editors.Internal;
 using Microsoft.Maui.Controls;
 using Android = global::Android;
+using Constants = DevExpress.Maui.Core.Android.Internal.Constants;
 
 namespace DevExpress.Maui.Editors {
     public class PasswordEditHandler : TextEditBaseHandler<PasswordEdit, DevExpress.Android.Editors.PasswordEdit> {

@@ -1,6 +1,5 @@
 using System;
 using DevExpress.Android.Editors;
-using DevExpress.Maui.Controls.Internal;
 using DevExpress.Maui.Core.Internal;
 
 namespace DevExpress.Maui.Editors.Internal {

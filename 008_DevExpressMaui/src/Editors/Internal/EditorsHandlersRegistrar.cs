@@ -13,9 +13,7 @@ namespace DevExpress.Maui.Editors.Internal {
             DevExpressHandlers.TryAddHandler<AutoCompleteEdit, AutoCompleteEditHandler>();
             DevExpressHandlers.TryAddHandler<AutoCompleteTokenEdit, AutoCompleteTokenEditHandler>();
 #endif
-#if CHECK_EDIT
             DevExpressHandlers.TryAddHandler<CheckEdit, CheckEditHandler>();
-#endif
 #if DROPDOWN_EDITORS
             DevExpressHandlers.TryAddHandler<ComboBoxEdit, ComboBoxEditHandler>();
 #endif
@@ -26,9 +24,7 @@ namespace DevExpress.Maui.Editors.Internal {
             DevExpressHandlers.TryAddHandler<DateEdit, DateEditHandler>();
 #endif
             DevExpressHandlers.TryAddHandler<MultilineEdit, MultilineEditHandler>();
-#if NUMERIC_EDIT
             DevExpressHandlers.TryAddHandler<NumericEdit, NumericEditHandler>();
-#endif
             DevExpressHandlers.TryAddHandler<PasswordEdit, PasswordEditHandler>();
             DevExpressHandlers.TryAddHandler<TextEdit, TextEditHandler>();
 #if DATE_TIME_EDITORS

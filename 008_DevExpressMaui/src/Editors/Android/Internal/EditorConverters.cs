@@ -56,4 +56,17 @@ namespace DevExpress.Maui.Editors.Android.Internal {
             }
         }
     }
+    /// <summary>
+    /// Formats the numeric editor's shown text from its manager's value with the DisplayFormat, so
+    /// the format applies to the value the text stands for.
+    /// </summary>
+    class DisplayTextNumericProvider : Java.Lang.Object, DevExpress.Android.Editors.IDisplayTextFormatter {
+        readonly DevExpress.Maui.Editors.Internal.NumericEditManager manager;
+        public DisplayTextNumericProvider(DevExpress.Maui.Editors.Internal.NumericEditManager manager) {
+            this.manager = manager;
+        }
+        public string FormatDisplayText(string text, string format) {
+            return DevExpress.Maui.Editors.Internal.NumericEditFormatter.GetDisplayText(manager.Value, format);
+        }
+    }
 }

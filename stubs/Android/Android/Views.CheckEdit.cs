@@ -1,0 +1,12 @@
+// Stand-in for Android.Views.View's padding (SetPadding and the Padding* it reads back), as the check editor's handler sets it.
+namespace Android.Views {
+    public partial class View {
+        public int PaddingLeft { get; private set; }
+        public int PaddingTop { get; private set; }
+        public int PaddingRight { get; private set; }
+        public int PaddingBottom { get; private set; }
+        public void SetPadding(int left, int top, int right, int bottom) {
+            PaddingLeft = left; PaddingTop = top; PaddingRight = right; PaddingBottom = bottom;
+        }
+    }
+}
