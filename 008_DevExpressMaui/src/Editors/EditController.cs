@@ -2,7 +2,7 @@ using System;
 using Microsoft.Maui.Controls;
 using DevExpress.Maui.Editors.Internal;
 
-namespace DevExpress.Maui.Editors {
+namespace DevExpress.Maui.Editors.Internal {
     /// <summary>The icons of an editor, as its icon notifications name them.</summary>
     enum IconType {
         Start,
@@ -13,8 +13,12 @@ namespace DevExpress.Maui.Editors {
         HidePassword,
         IncValue,
         DecValue,
+        Date,
+        Time,
     }
+}
 
+namespace DevExpress.Maui.Editors {
     /// <summary>What an editor's handler asks of the editor: icon handlers, icon clicks and the end of editing.</summary>
     interface IEditController : IElementController {
         bool HasStartIconClickedHandler { get; }

@@ -300,7 +300,6 @@ namespace DevExpress.Maui.Editors
             get { return (TextEditBase)base.Element; }
         }
     }
-#if DATE_TIME_EDITORS
     /// <summary>
     /// Appearance for the time editor; its icon color follows the general editor icon color by
     /// default.
@@ -330,7 +329,6 @@ namespace DevExpress.Maui.Editors
             return IconVisibility.Never;
         }
     }
-#endif
 #if DROPDOWN_EDITORS
     /// <summary>
     /// Resolves token colors and metrics from the editor's TokenAppearance object. User values are

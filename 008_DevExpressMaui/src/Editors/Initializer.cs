@@ -19,16 +19,12 @@ namespace DevExpress.Maui.Editors {
 #if DATAFORM
 			DataForm.DataFormView.Init();
 #endif
-#if DATE_TIME_EDITORS
 			DateEdit.Init();
-#endif
 			MultilineEdit.Init();
 			NumericEdit.Init();
 			PasswordEdit.Init();
 			TextEdit.Init();
-#if DATE_TIME_EDITORS
 			TimeEdit.Init();
-#endif
 #if DROPDOWN_EDITORS
 			TokenEdit.Init();
 #endif
@@ -38,10 +34,10 @@ namespace DevExpress.Maui.Editors {
 			InputChipGroup.Init();
 			FilterChipGroup.Init();
 #endif
-#if DATE_TIME_EDITORS
+#if CALENDAR
 			DXCalendar.Init();
-			CalendarHeaderAppearance.Init();
 #endif
+			CalendarHeaderAppearance.Init();
 #if DATAFORM
 			DataForm.DataFormGroup.Init();
 			DataForm.DataFormAutoCompleteItem.Init();

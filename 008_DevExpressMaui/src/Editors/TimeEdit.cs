@@ -4,7 +4,6 @@ using System;
 using System.Windows.Input;
 using System.ComponentModel;
 using DevExpress.Maui.Core.Internal;
-using DevExpress.Maui.Editors.Native.Internal;
 using Microsoft.Maui.Graphics;
 using SysDateTime = System.DateTime;
 

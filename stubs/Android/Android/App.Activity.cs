@@ -1,4 +1,4 @@
-// Stand-in for the Android activity chain of the Android runtime and AndroidX: ContextWrapper, Activity, AppCompatActivity.
+// Stand-in for the Android activity chain of the Android runtime and AndroidX: ContextWrapper, Activity, AppCompatActivity (a FragmentActivity, as in AndroidX).
 namespace Android.Content {
     public partial class ContextWrapper : Context {
         public ContextWrapper(Context baseContext) { BaseContext = baseContext; }
@@ -13,5 +13,5 @@ namespace Android.App {
 }
 
 namespace AndroidX.AppCompat.App {
-    public partial class AppCompatActivity : Android.App.Activity { }
+    public partial class AppCompatActivity : AndroidX.Fragment.App.FragmentActivity { }
 }

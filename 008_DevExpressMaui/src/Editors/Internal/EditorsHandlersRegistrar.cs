@@ -20,16 +20,12 @@ namespace DevExpress.Maui.Editors.Internal {
 #if DATAFORM
             DevExpressHandlers.TryAddHandler<DataFormView, DataFormViewHandler>();
 #endif
-#if DATE_TIME_EDITORS
             DevExpressHandlers.TryAddHandler<DateEdit, DateEditHandler>();
-#endif
             DevExpressHandlers.TryAddHandler<MultilineEdit, MultilineEditHandler>();
             DevExpressHandlers.TryAddHandler<NumericEdit, NumericEditHandler>();
             DevExpressHandlers.TryAddHandler<PasswordEdit, PasswordEditHandler>();
             DevExpressHandlers.TryAddHandler<TextEdit, TextEditHandler>();
-#if DATE_TIME_EDITORS
             DevExpressHandlers.TryAddHandler<TimeEdit, TimeEditHandler>();
-#endif
 #if DROPDOWN_EDITORS
             DevExpressHandlers.TryAddHandler<TokenEdit, TokenEditHandler>();
 #endif
@@ -44,7 +40,7 @@ namespace DevExpress.Maui.Editors.Internal {
             DevExpressHandlers.TryAddHandler<InputChipGroup, InputChipGroupHandler>();
             DevExpressHandlers.TryAddHandler<FilterChipGroup, ChipGroupHandler<FilterChipGroup>>();
 #endif
-#if DATE_TIME_EDITORS
+#if CALENDAR
             DevExpressHandlers.TryAddHandler<DXCalendar, DXCalendarHandler>();
 #endif
 #if RIPPLE_EFFECT

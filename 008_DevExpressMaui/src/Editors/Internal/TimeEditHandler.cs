@@ -1,6 +1,5 @@
 using System;
 using DevExpress.Android.Editors;
-using DevExpress.Android.Editors.Internal;
 using DevExpress.Maui.Controls.Android.Internal;
 using DevExpress.Maui.Core.Android.Internal;
 using DevExpress.Maui.Core.Internal;
