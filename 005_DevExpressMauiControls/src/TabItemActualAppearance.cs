@@ -2,7 +2,6 @@ namespace DevExpress.Maui.Controls {
     using DevExpress.Maui.Controls.Internal;
     using DevExpress.Maui.Core;
     using DevExpress.Maui.Core.Internal;
-    using DevExpress.Maui.Core.Themes.Internal;
     using Microsoft.Maui;
     using Microsoft.Maui.Controls;
     using Microsoft.Maui.Graphics;

@@ -4,7 +4,7 @@ namespace DevExpress.Maui.Controls {
 	/// </summary>
 	public enum TabItemLengthUnitType {
 		Absolute,
-		Star,
-		Auto
+		Auto,
+		Star
 	}
 }

@@ -19,19 +19,19 @@ namespace DevExpress.Maui.Controls {
         public static readonly BindableProperty ItemHeaderIconDataMemberProperty = BindingUtils.Instance.CreateBindableProperty<TabView, string>(o => o.ItemHeaderIconDataMember); 
         public static readonly BindableProperty ItemTemplateProperty = BindingUtils.Instance.CreateBindableProperty<TabView, DataTemplate>(o => o.ItemTemplate); 
         public static readonly BindableProperty ItemHeaderTemplateProperty = BindingUtils.Instance.CreateBindableProperty<TabView, DataTemplate>(o => o.ItemHeaderTemplate); 
-        public static readonly BindableProperty ItemHeaderVisibleElementsProperty = BindingUtils.Instance.CreateBindableProperty<TabView, HeaderElements>(o => o.ItemHeaderVisibleElements, HeaderElements.All); 
-        public static readonly BindableProperty ItemHeaderIconPositionProperty = BindingUtils.Instance.CreateBindableProperty<TabView, HeaderContentPosition>(o => o.ItemHeaderIconPosition, HeaderContentPosition.Before); 
+        public static readonly BindableProperty ItemHeaderVisibleElementsProperty = BindingUtils.Instance.CreateBindableProperty<TabView, HeaderElements>(o => o.ItemHeaderVisibleElements, HeaderElements.TextAndIcon); 
+        public static readonly BindableProperty ItemHeaderIconPositionProperty = BindingUtils.Instance.CreateBindableProperty<TabView, HeaderContentPosition>(o => o.ItemHeaderIconPosition, HeaderContentPosition.Left); 
         /// <summary>
         /// Both selection properties are two-way, so a tap or swipe writes back to the bound
         /// source.
         /// </summary>
         public static readonly BindableProperty SelectedItemProperty = BindingUtils.Instance.CreateBindableProperty<TabView, object>(o => o.SelectedItem, null, BindingMode.TwoWay);
         public static readonly BindableProperty SelectedItemIndexProperty = BindingUtils.Instance.CreateBindableProperty<TabView, int>(o => o.SelectedItemIndex, DefaultSelectedItemIndex, BindingMode.TwoWay);
-        public static readonly BindableProperty HeaderPanelPositionProperty = BindingUtils.Instance.CreateBindableProperty<TabView, HeaderContentPosition>(o => o.HeaderPanelPosition, HeaderContentPosition.Before); 
+        public static readonly BindableProperty HeaderPanelPositionProperty = BindingUtils.Instance.CreateBindableProperty<TabView, HeaderContentPosition>(o => o.HeaderPanelPosition, HeaderContentPosition.Top); 
         public static readonly BindableProperty HeaderPanelContentAlignmentProperty = BindingUtils.Instance.CreateBindableProperty<TabView, HeaderContentAlignment>(o => o.HeaderPanelContentAlignment, HeaderContentAlignment.Start); 
         public static readonly BindableProperty ScrollAnimationEnabledProperty = BindingUtils.Instance.CreateBindableProperty<TabView, bool>(o => o.ScrollAnimationEnabled, true);
         public static readonly BindableProperty SwipeEnabledProperty = BindingUtils.Instance.CreateBindableProperty<TabView, bool>(o => o.SwipeEnabled, true);
-        public static readonly BindableProperty ItemHeaderPlacementOnSelectionProperty = BindingUtils.Instance.CreateBindableProperty<TabView, ItemHeaderPlacement>(o => o.ItemHeaderPlacementOnSelection, ItemHeaderPlacement.None);
+        public static readonly BindableProperty ItemHeaderPlacementOnSelectionProperty = BindingUtils.Instance.CreateBindableProperty<TabView, ItemHeaderPlacement>(o => o.ItemHeaderPlacementOnSelection, ItemHeaderPlacement.Center);
         public static readonly BindableProperty ItemHeaderWidthProperty = BindingUtils.Instance.CreateBindableProperty<TabView, TabItemLength>(o => o.ItemHeaderWidth, TabItemLength.Auto);
         /// <summary>
         /// -1 means no limit is set for the min and max header sizes; 0 would be a real bound.

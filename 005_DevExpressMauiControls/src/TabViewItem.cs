@@ -15,9 +15,9 @@ namespace DevExpress.Maui.Controls {
         /// TwoWay binding means a change made by the control itself propagates back to the bound
         /// source.
         /// </summary>
-        public static readonly BindableProperty ContentProperty = BindingUtils.Instance.CreateBindableProperty<TabViewItem, View>((o) => o.Content, mode: BindingMode.TwoWay, propertyChanged: ContentChanged);
-        public static readonly BindableProperty HeaderTextProperty = BindingUtils.Instance.CreateBindableProperty<TabViewItem, string>((o) => o.HeaderText, mode: BindingMode.TwoWay);
-        public static readonly BindableProperty HeaderIconProperty = BindingUtils.Instance.CreateBindableProperty<TabViewItem, ImageSource>((o) => o.HeaderIcon, mode: BindingMode.TwoWay);
+        public static readonly BindableProperty ContentProperty = BindingUtils.Instance.CreateBindableProperty<TabViewItem, View>((o) => o.Content, defaultBindingMode: BindingMode.TwoWay, propertyChanged: ContentChanged);
+        public static readonly BindableProperty HeaderTextProperty = BindingUtils.Instance.CreateBindableProperty<TabViewItem, string>((o) => o.HeaderText, defaultBindingMode: BindingMode.TwoWay);
+        public static readonly BindableProperty HeaderIconProperty = BindingUtils.Instance.CreateBindableProperty<TabViewItem, ImageSource>((o) => o.HeaderIcon, defaultBindingMode: BindingMode.TwoWay);
         /// <summary>
         /// Empty on purpose; calling it forces the static initialisers of this type to run.
         /// </summary>

@@ -50,6 +50,11 @@ namespace DevExpress.Maui.Core.Internal {
             Lock();
             try { action(); } finally { Unlock(); }
         }
+        /// <summary>Runs the action holding the locker, unless it is already held (then the action is skipped).</summary>
+        public void DoLockedActionIfNotLocked(Action action) {
+            if(!IsLocked)
+                DoLockedAction(action);
+        }
         public static implicit operator bool(Locker locker) => locker.IsLocked;
     }
 

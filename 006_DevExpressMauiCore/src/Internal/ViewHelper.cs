@@ -15,7 +15,7 @@ namespace DevExpress.Maui.Core.Internal {
         /// Looks for a context on the element, then on each parent up to the application, and falls
         /// back to the current application's context.
         /// </summary>
-        internal static IMauiContext GetMauiContext(Element element) {
+        internal static IMauiContext GetMauiContext(this Element element) {
             var context = GetElementContextCore(element);
             if(context != null)
                 return context;

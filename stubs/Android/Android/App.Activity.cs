@@ -13,5 +13,5 @@ namespace Android.App {
 }
 
 namespace AndroidX.AppCompat.App {
-    public partial class AppCompatActivity : Android.App.Activity { }
+    public partial class AppCompatActivity : AndroidX.Fragment.App.FragmentActivity { }
 }

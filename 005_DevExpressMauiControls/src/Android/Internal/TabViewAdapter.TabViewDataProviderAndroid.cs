@@ -3,7 +3,6 @@ using DevExpress.Android.Navigation;
 using DevExpress.Android.Navigation.Tabcontrol;
 using DevExpress.Android.Navigation.Tabs.Models;
 using DevExpress.Maui.Controls.Internal;
-using DevExpress.Maui.Core.Helpers;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Controls.Compatibility.Platform.Android;
 using View = Microsoft.Maui.Controls.View;

@@ -6,6 +6,7 @@ using DevExpress.Maui.Controls.Internal;
 using DevExpress.Maui.Core.Internal;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Controls.Compatibility.Platform.Android;
+using Microsoft.Maui.Platform;
 using static DevExpress.Android.Navigation.Tabcontrol.ITabControlAdapter;
 using View = Microsoft.Maui.Controls.View;
 
@@ -88,7 +89,7 @@ namespace DevExpress.Maui.Controls.Android.Internal {
         /// </summary>
         protected override global::Android.Views.View WrapInContainer(VisualElement view) {
             view.Parent = parent;
-            return new Core.Internal.DXViewContainer(view.GetMauiContext().Context, view, null, null);
+            return new Core.Android.Internal.DXViewContainer(view.GetMauiContext().Context, view, null, null);
         }
         /// <summary>
         /// A templated header carries only its native view; the text stays empty and the icon null.
