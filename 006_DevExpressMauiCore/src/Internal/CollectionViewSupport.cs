@@ -31,9 +31,9 @@ namespace DevExpress.Maui.Core.Internal {
             return ((MemberExpression)body).Member.Name;
         }
         public BindableProperty CreateBindableProperty<TOwner, TProperty>(Expression<Func<TOwner, TProperty>> getter, TProperty defaultValue = default,
-            BindingMode mode = BindingMode.OneWay, BindableProperty.ValidateValueDelegate validateValue = null,
+            BindingMode defaultBindingMode = BindingMode.OneWay, BindableProperty.ValidateValueDelegate validateValue = null,
             BindableProperty.BindingPropertyChangedDelegate propertyChanged = null) {
-            return BindableProperty.Create(GetName(getter), typeof(TProperty), typeof(TOwner), defaultValue, mode, validateValue, propertyChanged);
+            return BindableProperty.Create(GetName(getter), typeof(TProperty), typeof(TOwner), defaultValue, defaultBindingMode, validateValue, propertyChanged);
         }
         public BindablePropertyKey CreateBindablePropertyReadOnly<TOwner, TProperty>(Expression<Func<TOwner, TProperty>> getter, TProperty defaultValue = default) {
             return BindableProperty.CreateReadOnly(GetName(getter), typeof(TProperty), typeof(TOwner), defaultValue);

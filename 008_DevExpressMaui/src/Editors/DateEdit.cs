@@ -233,8 +233,8 @@ namespace DevExpress.Maui.Editors {
                  })
                  .AsProperty();
 
-        public static readonly BindableProperty DateIconCommandProperty = BindingUtils.Instance.CreateBindableProperty<DateEdit, ICommand>(t => t.DateIconCommand, mode: BindingMode.OneWay);
-        public static readonly BindableProperty DateIconCommandParameterProperty = BindingUtils.Instance.CreateBindableProperty<DateEdit, object>(t => t.DateIconCommandParameter, mode: BindingMode.OneWay);
+        public static readonly BindableProperty DateIconCommandProperty = BindingUtils.Instance.CreateBindableProperty<DateEdit, ICommand>(t => t.DateIconCommand, defaultBindingMode: BindingMode.OneWay);
+        public static readonly BindableProperty DateIconCommandParameterProperty = BindingUtils.Instance.CreateBindableProperty<DateEdit, object>(t => t.DateIconCommandParameter, defaultBindingMode: BindingMode.OneWay);
 
         public static readonly BindableProperty DateChangedCommandProperty =
             builder.Create<ICommand>(t => t.DateChangedCommand)
