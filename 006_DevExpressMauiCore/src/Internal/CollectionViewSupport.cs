@@ -32,8 +32,10 @@ namespace DevExpress.Maui.Core.Internal {
         }
         public BindableProperty CreateBindableProperty<TOwner, TProperty>(Expression<Func<TOwner, TProperty>> getter, TProperty defaultValue = default,
             BindingMode defaultBindingMode = BindingMode.OneWay, BindableProperty.ValidateValueDelegate validateValue = null,
-            BindableProperty.BindingPropertyChangedDelegate propertyChanged = null) {
-            return BindableProperty.Create(GetName(getter), typeof(TProperty), typeof(TOwner), defaultValue, defaultBindingMode, validateValue, propertyChanged);
+            BindableProperty.BindingPropertyChangedDelegate propertyChanged = null, BindableProperty.BindingPropertyChangingDelegate propertyChanging = null,
+            BindableProperty.CoerceValueDelegate coerceValue = null, BindableProperty.CreateDefaultValueDelegate defaultValueCreator = null) {
+            return BindableProperty.Create(GetName(getter), typeof(TProperty), typeof(TOwner), defaultValue, defaultBindingMode, validateValue, propertyChanged,
+                propertyChanging, coerceValue, defaultValueCreator);
         }
         public BindablePropertyKey CreateBindablePropertyReadOnly<TOwner, TProperty>(Expression<Func<TOwner, TProperty>> getter, TProperty defaultValue = default) {
             return BindableProperty.CreateReadOnly(GetName(getter), typeof(TProperty), typeof(TOwner), defaultValue);

@@ -13,6 +13,7 @@ namespace DevExpress.Maui.Editors {
         HidePassword,
         IncValue,
         DecValue,
+        DropDown,
     }
 
     /// <summary>What an editor's handler asks of the editor: icon handlers, icon clicks and the end of editing.</summary>

@@ -331,7 +331,7 @@ namespace DevExpress.Maui.Editors
         }
     }
 #endif
-#if DROPDOWN_EDITORS
+#if AUTOCOMPLETE_TOKEN_EDITORS
     /// <summary>
     /// Resolves token colors and metrics from the editor's TokenAppearance object. User values are
     /// read from that object, not from the editor itself.

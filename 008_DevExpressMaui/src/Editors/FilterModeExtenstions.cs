@@ -12,11 +12,9 @@ namespace DevExpress.Maui.Editors {
 			switch(x) { 
 				case DataFilterCondition.StartsWith:
 					return FilterMode.StartsWith;
-				case DataFilterCondition.WordStartsWith:
-					return FilterMode.StartsWith;
 				case DataFilterCondition.Contains:
 					return FilterMode.Contains;
-				case DataFilterCondition.Equal:
+				case DataFilterCondition.Equals:
 					return FilterMode.Equals;
 				}
 			throw new System.NotImplementedException();
@@ -34,7 +32,7 @@ namespace DevExpress.Maui.Editors {
 				case FilterMode.Contains:
 					return DataFilterCondition.Contains;
 				case FilterMode.Equals:
-					return DataFilterCondition.Equal;
+					return DataFilterCondition.Equals;
 				}
 			throw new System.NotImplementedException();
 		}

@@ -8,7 +8,7 @@ namespace DevExpress.Maui.Editors {
 	/// </summary>
 	public static class Initializer {
 		public static void Init() {
-#if DROPDOWN_EDITORS
+#if AUTOCOMPLETE_TOKEN_EDITORS
 			AutoCompleteEdit.Init();
 			AutoCompleteTokenEdit.Init();
 #endif
@@ -29,7 +29,7 @@ namespace DevExpress.Maui.Editors {
 #if DATE_TIME_EDITORS
 			TimeEdit.Init();
 #endif
-#if DROPDOWN_EDITORS
+#if AUTOCOMPLETE_TOKEN_EDITORS
 			TokenEdit.Init();
 #endif
 #if CHIPS

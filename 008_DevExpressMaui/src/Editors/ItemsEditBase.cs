@@ -317,7 +317,7 @@ namespace DevExpress.Maui.Editors {
             // otherwise fire OnCollectionViewSelectionChanged with a spurious change.
             UnsubscribeCollectionView();
             CollectionView.SelectedItem = null;
-            CollectionView.ItemsSource = listData;
+            CollectionView.ItemsSource = (IEnumerable)listData;
             CollectionView.DisplayMember = HasEmptyItem ? string.Empty : DisplayMember;
             // The formatter is kept in step with the view's display member; the default item views
             // read text through ItemFormatter, not through the view.

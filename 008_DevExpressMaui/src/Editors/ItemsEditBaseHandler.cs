@@ -5,6 +5,7 @@ using DevExpress.Android.Editors;
 using DevExpress.Android.Editors.Collections;
 using DevExpress.Android.Editors.Popupmanagers;
 using DevExpress.Maui.Core.Internal;
+using DevExpress.Maui.Editors.Internal;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Handlers;
 using Microsoft.Maui.Platform;

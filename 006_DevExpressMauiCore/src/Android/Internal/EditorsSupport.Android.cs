@@ -5,8 +5,8 @@ using LayoutAlignment = Microsoft.Maui.Controls.LayoutAlignment;
 
 namespace DevExpress.Maui.Core.Android.Internal {
     public abstract partial class DXViewHandler<V, N> {
-        /// <summary>The native view under its earlier MAUI name.</summary>
-        public N NativeView => PlatformView;
+        /// <summary>The native view under its earlier MAUI name; already during Setup, before MAUI holds it as PlatformView.</summary>
+        public N NativeView => Control ?? PlatformView;
     }
 
     public static class KeyboardManager {

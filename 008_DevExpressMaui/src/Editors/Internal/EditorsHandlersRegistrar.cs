@@ -9,7 +9,7 @@ namespace DevExpress.Maui.Editors.Internal {
         /// Runs once, the first time the class is touched; Init does nothing but trigger this.
         /// </summary>
         static EditorsHandlersRegistrar() {
-#if DROPDOWN_EDITORS
+#if AUTOCOMPLETE_TOKEN_EDITORS
             DevExpressHandlers.TryAddHandler<AutoCompleteEdit, AutoCompleteEditHandler>();
             DevExpressHandlers.TryAddHandler<AutoCompleteTokenEdit, AutoCompleteTokenEditHandler>();
 #endif
@@ -30,7 +30,7 @@ namespace DevExpress.Maui.Editors.Internal {
 #if DATE_TIME_EDITORS
             DevExpressHandlers.TryAddHandler<TimeEdit, TimeEditHandler>();
 #endif
-#if DROPDOWN_EDITORS
+#if AUTOCOMPLETE_TOKEN_EDITORS
             DevExpressHandlers.TryAddHandler<TokenEdit, TokenEditHandler>();
 #endif
 #if CHIPS

@@ -94,6 +94,7 @@ namespace DevExpress.Maui.Editors.Internal {
             throw new NotImplementedException();
         }
     }
+#if AUTOCOMPLETE_TOKEN_EDITORS
     /// <summary>
     /// Autocomplete editors take their items once, at construction, and ApplyFilterText does
     /// nothing. Any filtering has to happen in the source the app supplies.
@@ -112,6 +113,7 @@ namespace DevExpress.Maui.Editors.Internal {
         public override void ApplyFilterText(string filterText) {
         }
     }
+#endif
     class ComboBoxEditDataProvider : ComboBoxEditDataProviderBase {
         public ComboBoxEditDataProvider(ComboBoxEdit comboBox): base(comboBox) {
             ApplyFilterText("");
@@ -121,6 +123,7 @@ namespace DevExpress.Maui.Editors.Internal {
             return GetDisplayMemberValue(ComboBoxEdit.SelectedItem);
         }
     }
+#if AUTOCOMPLETE_TOKEN_EDITORS
     class TokenEditDataProvider : ComboBoxEditDataProviderBase {
         public TokenEditDataProvider(TokenEdit itemsEdit) : base(itemsEdit) {
             ApplyFilterText("");
@@ -150,4 +153,5 @@ namespace DevExpress.Maui.Editors.Internal {
             return GetDisplayMemberValue(item);
         }
     }
+#endif
 }

@@ -1,0 +1,105 @@
+using System;
+using System.Linq;
+using DevExpress.Maui.Core.Internal;
+using Microsoft.Maui;
+using Microsoft.Maui.Controls;
+using Microsoft.Maui.Platform;
+
+namespace DevExpress.Maui.Editors {
+    /// <summary>Where a combo box shows its list: the drop-down under the box, or a page, popup or bottom sheet.</summary>
+    public enum DropDownShowMode { DropDown, Page, Popup, BottomSheet }
+
+    /// <summary>The legacy filter modes that FilterModeExtenstions maps onto DataFilterCondition.</summary>
+    public enum FilterMode { StartsWith, Contains, EndsWith, Equals }
+}
+
+namespace DevExpress.Maui.Core.Internal {
+    /// <summary>Reads the named public property of objects of one type; without such a property it reads null.</summary>
+    class PropertyAccessor {
+        readonly System.Reflection.PropertyInfo property;
+        PropertyAccessor(Type objectType, System.Reflection.PropertyInfo property) {
+            ObjectType = objectType;
+            this.property = property;
+        }
+        public Type ObjectType { get; }
+        public static PropertyAccessor Create(Type objectType, string propertyName) {
+            return new PropertyAccessor(objectType, objectType.GetProperty(propertyName, System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance));
+        }
+        public object GetValue(object obj) => property?.GetValue(obj);
+    }
+
+    /// <summary>Runs an update on the main thread: at once when already there, else posted to it.</summary>
+    static class ThreadUtils {
+        public static void RunSafe(Action action) {
+            var dispatcher = Application.Current?.Dispatcher ?? Microsoft.Maui.Dispatching.Dispatcher.GetForCurrentThread();
+            if(dispatcher == null)
+                action();
+            else
+                dispatcher.DispatchIfRequered(action);
+        }
+    }
+}
+
+namespace DevExpress.Maui.Editors.Internal {
+    /// <summary>What the drop-down appearance asks of an items editor.</summary>
+    interface IItemsController : IEditController {
+        bool IsDropDownItemPaddingSet();
+    }
+
+    /// <summary>What the combo box's native filtering asks of the editor: whether an item matches the typed text.</summary>
+    interface IComboBoxEditController : IItemsController {
+        bool SendFilterItemEvent(object item, string constraint);
+    }
+
+    /// <summary>Gives the native editor the editor's formatter, so the box shows an item as the list does.</summary>
+    class ItemFormatterWrapper : Java.Lang.Object, DevExpress.Android.Editors.Collections.IItemFormatter {
+        readonly ItemFormatter formatter;
+        public ItemFormatterWrapper(ItemFormatter formatter) { this.formatter = formatter; }
+        public string Format(object item) => formatter.Format(item);
+    }
+
+    /// <summary>
+    /// The combo box as the owner of the native drop-down: the list shown is the editor's DXCollectionView (built on
+    /// first use and filled by the data provider), through its handler in the editor's MAUI context.
+    /// </summary>
+    class ComboBoxCollectionViewOwnerWrapper : Java.Lang.Object, DevExpress.Android.Editors.Popupmanagers.ICollectionViewOwner {
+        readonly WeakReference<ComboBoxEdit> element;
+        readonly IMauiContext context;
+        public ComboBoxCollectionViewOwnerWrapper(ComboBoxEdit element, IMauiContext context) {
+            this.element = new WeakReference<ComboBoxEdit>(element);
+            this.context = context;
+        }
+        ComboBoxEdit Element => element.TryGetTarget(out var edit) ? edit : null;
+        public bool HasValue => Element?.SelectedItem != null;
+        public object SelectedItem => Element?.SelectedItem;
+        /// <summary>The list starts unfiltered with the selection shown; null when the editor is gone.</summary>
+        public global::Android.Views.View RequestCollectionView() {
+            var edit = Element;
+            if(edit == null)
+                return null;
+            edit.EnsureCollectionView();
+            edit.DataProvider.ApplyFilterText(edit.ActualIsFilterEnabled ? edit.FilterText : null);
+            edit.EnsureSelectionVisible();
+            return edit.CollectionView.ToHandler(context ?? ViewHelper.GetMauiContext(edit)).PlatformView;
+        }
+    }
+
+    /// <summary>Builds an item's view from a template and hands back its native view, in the Android context given.</summary>
+    class TemplatedViewProvider : TemplatedViewProviderBase<global::Android.Views.View> {
+        readonly global::Android.Content.Context context;
+        public TemplatedViewProvider(Element parent, DataTemplate template, bool isContent, global::Android.Content.Context context) : base(parent, template, isContent) {
+            this.context = context;
+        }
+        protected override global::Android.Views.View GetNativeView(VisualElement view) {
+            return view.ToHandler(ViewHelper.GetMauiContext(view)).PlatformView;
+        }
+    }
+
+    /// <summary>The default view of the selected row: the item view in the selected item's colours.</summary>
+    class DropDownSelectedItemView : DropDownItemView {
+        public DropDownSelectedItemView() {
+            Content.SetBinding(BackgroundColorProperty, new Binding("Appearance.DropDownSelectedItemBackgroundColor", source: this));
+            ((Grid)Content).Children.OfType<Label>().First().SetBinding(Label.TextColorProperty, new Binding("Appearance.DropDownSelectedItemTextColor", source: this));
+        }
+    }
+}

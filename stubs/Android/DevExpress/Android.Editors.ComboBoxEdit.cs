@@ -1,0 +1,205 @@
+// Stand-in for the vendor's native drop-down editors (DevExpress.Android.Editors.ItemsEditBase, ComboBoxEdit, its
+// drop-down state and filter-text events, the item formatter of DevExpress.Android.Editors.Collections and the owner
+// of the drop-down list of DevExpress.Android.Editors.Popupmanagers). The editor keeps its settings; told to open, it
+// shows the list its owner hands it (the MAUI list's native view) until an item is picked or it is dismissed, and
+// tells DropDownStateChange as the native popup would. Typed text while filtering is on goes to FilterTextChanged.
+//
+// How the host acts as the person at the phone (on the handler's PlatformView), besides the text editor's actions:
+//   SimulateTap()              a tap in the box opens the drop-down (closes it when open).
+//   SimulateTextInput("mi")    typed text: with filtering on it opens the drop-down and tells FilterTextChanged.
+//   SimulatePickItem(index)    a tap on the row index of the open list (the list tells its own listener).
+//   SimulateDismiss()          a tap outside: the drop-down closes.
+// On the host's screen: "tap NAME" opens and closes, "type NAME TEXT" filters, "pick NAME ITEM" picks a row by its
+// text (or number).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Android.Content;
+using Android.Graphics.Drawables;
+using Android.Views;
+using Android.Widget;
+using Java.Lang;
+using DevExpress.Android.Editors.Collections;
+using DevExpress.Android.Editors.Popupmanagers;
+
+namespace DevExpress.Android.Editors.Collections {
+    /// <summary>Turns an item of the list into the text the editor shows for it.</summary>
+    public interface IItemFormatter { string Format(object item); }
+}
+
+namespace DevExpress.Android.Editors.Popupmanagers {
+    /// <summary>What the editor asks of its owner: the list shown in the drop-down, the selected item and whether there is a value.</summary>
+    public interface ICollectionViewOwner {
+        bool HasValue { get; }
+        object SelectedItem { get; }
+        /// <summary>The native view of the list to show in the drop-down; asked each time it opens.</summary>
+        View RequestCollectionView();
+    }
+    /// <summary>Hosts the list in a page, popup or bottom sheet instead of the drop-down.</summary>
+    public interface IContentContainerController { }
+}
+
+namespace DevExpress.Android.Editors {
+    public partial class DropDownStateChangedEventArgs : EventArgs {
+        public DropDownStateChangedEventArgs(bool isDropDownOpened) { IsDropDownOpened = isDropDownOpened; }
+        public bool IsDropDownOpened { get; }
+    }
+
+    /// <summary>An editor with a list of items in a drop-down.</summary>
+    public partial class ItemsEditBase : TextEditBase {
+        readonly ImageView clearImage;
+        public ItemsEditBase(Context context) : base(context) { clearImage = new ImageView(context); }
+
+        public ICollectionViewOwner CollectionViewOwner { get; set; }
+        public bool KeepFocusOnItemSelection { get; set; } = true;
+        /// <summary>The clear icon's image, holding the editor's ClearIcon.</summary>
+        public ImageView ClearImage {
+            get {
+                clearImage.SetImageDrawable(ClearIcon);
+                return clearImage;
+            }
+        }
+    }
+
+    public partial class ComboBoxEdit : ItemsEditBase, global::Android.Stubs.IScreenView {
+        public sealed partial class FilterTextChangedEventArgs : EventArgs {
+            public FilterTextChangedEventArgs(ICharSequence filterText) { FilterText = filterText; }
+            public ICharSequence FilterText { get; }
+        }
+
+        string selectedText = string.Empty;
+        View dropDownList;
+
+        public ComboBoxEdit(Context context) : base(context) { }
+
+        public event EventHandler<DropDownStateChangedEventArgs> DropDownStateChange;
+        public event EventHandler<FilterTextChangedEventArgs> FilterTextChanged;
+
+        public IItemFormatter Formatter { get; set; }
+        public bool FilterEnabled { get; set; }
+        public bool DropDownIconVisible { get; set; } = true;
+        public Drawable DropDownIcon { get; set; }
+        public int DropDownIconColor { get; set; }
+        public int DisabledDropDownIconColor { get; set; }
+        public global::Android.Graphics.Color DropDownBackgroundColor { get; set; }
+        public View CustomInternalEditor { get; set; }
+        public IContentContainerController ContentContainerController { get; set; }
+        public bool IsDropDownShown => dropDownList != null;
+        /// <summary>The native list shown in the open drop-down; null while closed.</summary>
+        public View DropDownList => dropDownList;
+        public bool IsReleased { get; private set; }
+
+        /// <summary>While the person types a filter the typed text shows; otherwise the selected item's text.</summary>
+        public override string DisplayText => FilterEnabled && IsDropDownShown && Text.Length > 0 ? Text : selectedText;
+
+        /// <summary>Asks the owner for the list, shows it and tells DropDownStateChange.</summary>
+        public void ShowDropDown() {
+            if(IsDropDownShown || IsReleased || CollectionViewOwner == null)
+                return;
+            dropDownList = CollectionViewOwner.RequestCollectionView();
+            if(dropDownList == null)
+                return;
+            DropDownStateChange?.Invoke(this, new DropDownStateChangedEventArgs(true));
+        }
+        /// <summary>Closes the list and tells DropDownStateChange; the typed filter text is dropped.</summary>
+        public void DismissDropDown(bool animate) {
+            if(!IsDropDownShown)
+                return;
+            dropDownList = null;
+            if(FilterEnabled && Text.Length > 0)
+                Text = string.Empty;
+            DropDownStateChange?.Invoke(this, new DropDownStateChangedEventArgs(false));
+        }
+        /// <summary>The owner's selection changed: the shown text follows it; the list closes unless focus is kept.</summary>
+        public void HandleSelectionChanged() {
+            RefreshDisplayText();
+            if(!KeepFocusOnItemSelection)
+                ClearFocus();
+        }
+        public void SelectedItemUpdated() { RefreshDisplayText(); }
+        public void RefreshDisplayText() {
+            object item = CollectionViewOwner?.SelectedItem;
+            selectedText = item == null ? string.Empty : Formatter?.Format(item) ?? item.ToString();
+            InternalEditor.Text = DisplayText;
+        }
+        public void ReleaseResources() {
+            dropDownList = null;
+            IsReleased = true;
+        }
+
+        /// <summary>A tap in the box opens the drop-down, or closes it when it is open.</summary>
+        public new bool SimulateTap() {
+            if(EditorGestureListener != null && EditorGestureListener.OnSingleTapUp())
+                return true;
+            if(!Enabled || ReadOnly)
+                return false;
+            if(IsDropDownShown)
+                DismissDropDown(true);
+            else
+                ShowDropDown();
+            return true;
+        }
+        /// <summary>Typed text: with filtering on, the drop-down opens and FilterTextChanged hears the text.</summary>
+        public new bool SimulateTextInput(string typed) {
+            if(!FilterEnabled || !Enabled || ReadOnly)
+                return false;
+            RequestFocus();
+            ShowDropDown();
+            Text = typed ?? string.Empty;
+            SetSelection(Text.Length, Text.Length);
+            FilterTextChanged?.Invoke(this, new FilterTextChangedEventArgs(new Java.Lang.String(Text)));
+            return true;
+        }
+        /// <summary>A tap on a row of the open list: the list passes it to its listener as a touch would.</summary>
+        public bool SimulatePickItem(int index) {
+            if(dropDownList is not global::DevExpress.Android.CollectionView.DXListViewNative list || index < 0 || index >= list.ShownViews.Count)
+                return false;
+            list.TapItem(index);
+            return true;
+        }
+        /// <summary>The MAUI views of the shown rows (each row's container holds its view as Element).</summary>
+        IEnumerable<object> Rows => (dropDownList as global::DevExpress.Android.CollectionView.DXListViewNative)?.ShownViews
+            .Select(v => v.GetType().GetProperty("Element")?.GetValue(v)).Where(e => e != null) ?? Enumerable.Empty<object>();
+        static string RowText(object row) => row switch {
+            Microsoft.Maui.Controls.Label label => label.Text,
+            Microsoft.Maui.IVisualTreeElement element => element.GetVisualChildren().Select(RowText).FirstOrDefault(t => t != null),
+            _ => null,
+        };
+
+        IEnumerable<string> global::Android.Stubs.IScreenView.ScreenLines => ScreenLines.Concat(IsDropDownShown ? new[] { "  (drop-down open)" } : Enumerable.Empty<string>());
+        bool global::Android.Stubs.IScreenView.ShowsContent => IsDropDownShown;
+        IEnumerable<object> global::Android.Stubs.IScreenView.ScreenContent => Rows;
+        /// <summary>"tap" opens or closes the drop-down, "type TEXT" filters, "pick ITEM" picks a row by its text or number (from 1).</summary>
+        bool global::Android.Stubs.IScreenView.Act(string action, string[] words) {
+            string text = string.Join(" ", words);
+            switch(action) {
+                case "tap" when words.Length == 0:
+                    return SimulateTap();
+                case "type":
+                    return SimulateTextInput(text);
+                case "pick":
+                    ShowDropDown();
+                    var texts = Rows.Select(RowText).ToList();
+                    int index = texts.FindIndex(t => string.Equals(t, text, StringComparison.OrdinalIgnoreCase));
+                    if(index < 0 && int.TryParse(text, out int row))
+                        index = row - 1;
+                    return SimulatePickItem(index);
+            }
+            return Act(action, words);
+        }
+        protected override IEnumerable<string> ExtraIcons {
+            get {
+                if(DropDownIconVisible)
+                    yield return IsDropDownShown ? "[close]" : "[open]";
+            }
+        }
+
+        /// <summary>A tap outside the open drop-down closes it.</summary>
+        public bool SimulateDismiss() {
+            if(!IsDropDownShown)
+                return false;
+            DismissDropDown(true);
+            return true;
+        }
+    }
+}
