@@ -16,6 +16,7 @@ public class ComboBoxEditTests {
 
     // The list's rows are MAUI views: they get the Android layer's handlers, as on the phone.
     static ComboBoxEditTests() => AndroidHandlers.Register(Host.Context.Services.GetRequiredService<IMauiHandlersFactory>());
+    internal static void RegisterAndroidHandlers() { }
 
     static (ComboBoxEdit, Native.ComboBoxEdit) Create() {
         var edit = new ComboBoxEdit { ItemsSource = new List<Good> { Milk, Bread, Mint }, DisplayMember = "Name" };

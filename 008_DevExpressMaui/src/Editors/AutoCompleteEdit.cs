@@ -154,7 +154,7 @@ namespace DevExpress.Maui.Editors {
         public static readonly BindableProperty SubmitIconProperty = builder.Create(t => t.SubmitIcon).WithDefaultValue(null as ImageSource)
             .WhenChanged((AutoCompleteEdit e, ImageSource o, ImageSource n) => e.OnIconChanged(o, n, e.OnSubmitIconPropertyChanged)).AsProperty();
 
-        public static readonly BindableProperty SubmitIconVisibilityProperty = BindingUtils.Instance.CreateBindableProperty((AutoCompleteEdit t) => t.SubmitIconVisibility, IconVisibility.WhenEditorFocused, BindingMode.OneWay, null, null, null, null, null);
+        public static readonly BindableProperty SubmitIconVisibilityProperty = BindingUtils.Instance.CreateBindableProperty((AutoCompleteEdit t) => t.SubmitIconVisibility, IconVisibility.WhileFocused, BindingMode.OneWay, null, null, null, null, null);
         
         public ImageSource SubmitIcon { get { return (ImageSource)GetValue(SubmitIconProperty); } set { SetValue(SubmitIconProperty, value); } }
         public IconVisibility SubmitIconVisibility { get { return (IconVisibility)GetValue(SubmitIconVisibilityProperty); } set { SetValue(SubmitIconVisibilityProperty, value); } }

@@ -14,6 +14,7 @@ namespace DevExpress.Maui.Editors {
         IncValue,
         DecValue,
         DropDown,
+        Submit,
     }
 
     /// <summary>What an editor's handler asks of the editor: icon handlers, icon clicks and the end of editing.</summary>

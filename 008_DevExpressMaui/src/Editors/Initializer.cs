@@ -8,8 +8,10 @@ namespace DevExpress.Maui.Editors {
 	/// </summary>
 	public static class Initializer {
 		public static void Init() {
-#if AUTOCOMPLETE_TOKEN_EDITORS
+#if DROPDOWN_EDITORS
 			AutoCompleteEdit.Init();
+#endif
+#if AUTOCOMPLETE_TOKEN_EDITORS
 			AutoCompleteTokenEdit.Init();
 #endif
 			CheckEdit.Init();

@@ -46,6 +46,8 @@ namespace DevExpress.Maui.Core.Android.Internal {
     /// <summary>Drawable state sets: the checked state (android.R.attr.state_checked) and the default one that matches any state.</summary>
     public static class Constants {
         public static readonly int[] CheckedState = { 16842912 };
+        /// <summary>android.R.attr.state_activated: a row picked in a list.</summary>
+        public static readonly int[] ActivatedState = { 16843518 };
         public static readonly int[] DefaultState = { };
     }
 }

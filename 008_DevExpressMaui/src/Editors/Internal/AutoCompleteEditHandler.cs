@@ -7,6 +7,7 @@ using Microsoft.Maui;
 using DevExpress.Maui.Controls.Internal;
 using DevExpress.Maui.Controls.Android.Internal;
 using ColorExtensions = DevExpress.Maui.Core.Android.Internal.DXColorExtensions;
+using Constants = DevExpress.Maui.Core.Android.Internal.Constants;
 
 
 namespace DevExpress.Maui.Editors.Internal {

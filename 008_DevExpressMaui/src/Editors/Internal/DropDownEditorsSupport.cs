@@ -9,6 +9,17 @@ namespace DevExpress.Maui.Editors {
     /// <summary>Where a combo box shows its list: the drop-down under the box, or a page, popup or bottom sheet.</summary>
     public enum DropDownShowMode { DropDown, Page, Popup, BottomSheet }
 
+    /// <summary>Who ends the loading of suggestions: the editor when new items come (Auto), or the app.</summary>
+    public enum LoadingProgressMode { Auto, Manual }
+
+    /// <summary>Why an auto-complete editor's text changed.</summary>
+    public enum AutoCompleteEditTextChangeReason { UserInput, ItemSelected, ProgrammaticChange }
+
+    /// <summary>The reasons of a text change as the items-source providers name them.</summary>
+    static class TextChangedReason {
+        public const AutoCompleteEditTextChangeReason Input = AutoCompleteEditTextChangeReason.UserInput;
+    }
+
     /// <summary>The legacy filter modes that FilterModeExtenstions maps onto DataFilterCondition.</summary>
     public enum FilterMode { StartsWith, Contains, EndsWith, Equals }
 }
@@ -26,6 +37,11 @@ namespace DevExpress.Maui.Core.Internal {
             return new PropertyAccessor(objectType, objectType.GetProperty(propertyName, System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance));
         }
         public object GetValue(object obj) => property?.GetValue(obj);
+    }
+
+    /// <summary>An element told when a bindable child of it (a provider, an icon) is replaced.</summary>
+    interface IBindingContextParent {
+        void ChildChanged(BindableObject oldObj, BindableObject newObj);
     }
 
     /// <summary>Runs an update on the main thread: at once when already there, else posted to it.</summary>
@@ -49,6 +65,12 @@ namespace DevExpress.Maui.Editors.Internal {
     /// <summary>What the combo box's native filtering asks of the editor: whether an item matches the typed text.</summary>
     interface IComboBoxEditController : IItemsController {
         bool SendFilterItemEvent(object item, string constraint);
+    }
+
+    /// <summary>What the auto-complete handler tells the editor: typed, picked or set text, and a submitted query.</summary>
+    interface IAutoCompleteEditController : IItemsController {
+        void SendTextChanged(AutoCompleteEditTextChangeReason reason);
+        void SendQuerySubmited();
     }
 
     /// <summary>Gives the native editor the editor's formatter, so the box shows an item as the list does.</summary>
@@ -80,6 +102,29 @@ namespace DevExpress.Maui.Editors.Internal {
             edit.EnsureCollectionView();
             edit.DataProvider.ApplyFilterText(edit.ActualIsFilterEnabled ? edit.FilterText : null);
             edit.EnsureSelectionVisible();
+            return edit.CollectionView.ToHandler(context ?? ViewHelper.GetMauiContext(edit)).PlatformView;
+        }
+    }
+
+    /// <summary>
+    /// The auto-complete editor as the owner of the native drop-down: the list shown is the editor's DXCollectionView
+    /// with the suggestions its items source holds now.
+    /// </summary>
+    class AutoCompleteCollectionViewOwnerWrapper : Java.Lang.Object, DevExpress.Android.Editors.Popupmanagers.ICollectionViewOwner {
+        readonly WeakReference<AutoCompleteEdit> element;
+        readonly IMauiContext context;
+        public AutoCompleteCollectionViewOwnerWrapper(AutoCompleteEdit element, IMauiContext context) {
+            this.element = new WeakReference<AutoCompleteEdit>(element);
+            this.context = context;
+        }
+        AutoCompleteEdit Element => element.TryGetTarget(out var edit) ? edit : null;
+        public bool HasValue => !string.IsNullOrEmpty(Element?.Text);
+        public object SelectedItem => Element?.SelectedItem;
+        public global::Android.Views.View RequestCollectionView() {
+            var edit = Element;
+            if(edit == null)
+                return null;
+            edit.EnsureCollectionView();
             return edit.CollectionView.ToHandler(context ?? ViewHelper.GetMauiContext(edit)).PlatformView;
         }
     }

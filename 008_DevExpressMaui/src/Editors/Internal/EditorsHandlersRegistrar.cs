@@ -9,8 +9,10 @@ namespace DevExpress.Maui.Editors.Internal {
         /// Runs once, the first time the class is touched; Init does nothing but trigger this.
         /// </summary>
         static EditorsHandlersRegistrar() {
-#if AUTOCOMPLETE_TOKEN_EDITORS
+#if DROPDOWN_EDITORS
             DevExpressHandlers.TryAddHandler<AutoCompleteEdit, AutoCompleteEditHandler>();
+#endif
+#if AUTOCOMPLETE_TOKEN_EDITORS
             DevExpressHandlers.TryAddHandler<AutoCompleteTokenEdit, AutoCompleteTokenEditHandler>();
 #endif
             DevExpressHandlers.TryAddHandler<CheckEdit, CheckEditHandler>();

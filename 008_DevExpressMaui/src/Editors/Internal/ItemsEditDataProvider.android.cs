@@ -94,7 +94,6 @@ namespace DevExpress.Maui.Editors.Internal {
             throw new NotImplementedException();
         }
     }
-#if AUTOCOMPLETE_TOKEN_EDITORS
     /// <summary>
     /// Autocomplete editors take their items once, at construction, and ApplyFilterText does
     /// nothing. Any filtering has to happen in the source the app supplies.
@@ -113,7 +112,6 @@ namespace DevExpress.Maui.Editors.Internal {
         public override void ApplyFilterText(string filterText) {
         }
     }
-#endif
     class ComboBoxEditDataProvider : ComboBoxEditDataProviderBase {
         public ComboBoxEditDataProvider(ComboBoxEdit comboBox): base(comboBox) {
             ApplyFilterText("");
@@ -136,6 +134,7 @@ namespace DevExpress.Maui.Editors.Internal {
             return GetDisplayMemberValue(item);
         }
     }
+#endif
     class AutocompleteEditDataProvider : AutocompleteEditBaseDataProvider {
         public AutocompleteEditDataProvider(AutoCompleteEdit autocomplete) : base(autocomplete) {
         }
@@ -144,6 +143,7 @@ namespace DevExpress.Maui.Editors.Internal {
             return GetDisplayMemberValue(AutoCompleteEdit.SelectedItem);
         }
     }
+#if AUTOCOMPLETE_TOKEN_EDITORS
     class AutoCompleteTokenEditDataProvider : AutocompleteEditBaseDataProvider {
         public AutoCompleteTokenEditDataProvider(AutoCompleteTokenEdit itemsEdit) : base(itemsEdit) {
         }
