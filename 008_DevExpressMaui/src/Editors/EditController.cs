@@ -15,6 +15,8 @@ namespace DevExpress.Maui.Editors.Internal {
         DecValue,
         Date,
         Time,
+        DropDown,
+        Submit,
     }
 }
 

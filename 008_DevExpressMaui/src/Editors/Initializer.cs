@@ -10,6 +10,8 @@ namespace DevExpress.Maui.Editors {
 		public static void Init() {
 #if DROPDOWN_EDITORS
 			AutoCompleteEdit.Init();
+#endif
+#if AUTOCOMPLETE_TOKEN_EDITORS
 			AutoCompleteTokenEdit.Init();
 #endif
 			CheckEdit.Init();
@@ -25,7 +27,7 @@ namespace DevExpress.Maui.Editors {
 			PasswordEdit.Init();
 			TextEdit.Init();
 			TimeEdit.Init();
-#if DROPDOWN_EDITORS
+#if AUTOCOMPLETE_TOKEN_EDITORS
 			TokenEdit.Init();
 #endif
 #if CHIPS

@@ -5,8 +5,8 @@ using LayoutAlignment = Microsoft.Maui.Controls.LayoutAlignment;
 
 namespace DevExpress.Maui.Core.Android.Internal {
     public abstract partial class DXViewHandler<V, N> {
-        /// <summary>The native view under its earlier MAUI name.</summary>
-        public N NativeView => PlatformView;
+        /// <summary>The native view under its earlier MAUI name; already during Setup, before MAUI holds it as PlatformView.</summary>
+        public N NativeView => Control ?? PlatformView;
     }
 
     public static class KeyboardManager {
@@ -46,6 +46,8 @@ namespace DevExpress.Maui.Core.Android.Internal {
     /// <summary>Drawable state sets: the checked state (android.R.attr.state_checked) and the default one that matches any state.</summary>
     public static class Constants {
         public static readonly int[] CheckedState = { 16842912 };
+        /// <summary>android.R.attr.state_activated: a row picked in a list.</summary>
+        public static readonly int[] ActivatedState = { 16843518 };
         public static readonly int[] DefaultState = { };
     }
 }

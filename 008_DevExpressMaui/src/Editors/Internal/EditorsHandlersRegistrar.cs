@@ -11,6 +11,8 @@ namespace DevExpress.Maui.Editors.Internal {
         static EditorsHandlersRegistrar() {
 #if DROPDOWN_EDITORS
             DevExpressHandlers.TryAddHandler<AutoCompleteEdit, AutoCompleteEditHandler>();
+#endif
+#if AUTOCOMPLETE_TOKEN_EDITORS
             DevExpressHandlers.TryAddHandler<AutoCompleteTokenEdit, AutoCompleteTokenEditHandler>();
 #endif
             DevExpressHandlers.TryAddHandler<CheckEdit, CheckEditHandler>();
@@ -26,7 +28,7 @@ namespace DevExpress.Maui.Editors.Internal {
             DevExpressHandlers.TryAddHandler<PasswordEdit, PasswordEditHandler>();
             DevExpressHandlers.TryAddHandler<TextEdit, TextEditHandler>();
             DevExpressHandlers.TryAddHandler<TimeEdit, TimeEditHandler>();
-#if DROPDOWN_EDITORS
+#if AUTOCOMPLETE_TOKEN_EDITORS
             DevExpressHandlers.TryAddHandler<TokenEdit, TokenEditHandler>();
 #endif
 #if CHIPS
