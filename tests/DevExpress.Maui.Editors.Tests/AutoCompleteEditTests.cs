@@ -57,7 +57,7 @@ public class AutoCompleteEditTests {
         var (edit, native) = Create(provider);
         native.SimulateTextInput("b");
         native.SimulateTextInput("br");
-        for(int i = 0; i < 100 && edit.ItemsSource == null; i++)
+        for(int i = 0; i < 100 && (edit.ItemsSource == null || edit.IsLoadingInProgress); i++)
             await Task.Delay(20);
         Assert.Equal(new[] { "br" }, asked);
         Assert.Equal(new[] { Bread }, edit.ItemsSource.Cast<Good>());
