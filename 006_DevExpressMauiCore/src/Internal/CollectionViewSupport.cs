@@ -50,6 +50,16 @@ namespace DevExpress.Maui.Core.Internal {
             Lock();
             try { action(); } finally { Unlock(); }
         }
+        /// <summary>Runs the action only while not locked (it does not lock).</summary>
+        public void DoIfNotLocked(Action action) {
+            if(!IsLocked)
+                action();
+        }
+        /// <summary>Runs the action locked, unless already locked (then it is dropped).</summary>
+        public void DoLockedActionIfNotLocked(Action action) {
+            if(!IsLocked)
+                DoLockedAction(action);
+        }
         public static implicit operator bool(Locker locker) => locker.IsLocked;
     }
 

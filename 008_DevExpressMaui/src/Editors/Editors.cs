@@ -9,7 +9,6 @@ using System.Runtime.CompilerServices;
 
 namespace DevExpress.Maui.Editors
 {
-#if CHIPS
     /// <summary>
     /// Resolves the colors a selectable chip group actually draws with for its selected state. Each
     /// getter returns the user's value for the matching bindable property when one is set,
@@ -238,7 +237,6 @@ namespace DevExpress.Maui.Editors
             return (Microsoft.Maui.Graphics.Color)FindResource("Filled_Disabled_Background");
         }
     }
-#endif
     /// <summary>
     /// Adds the affix (prefix and suffix) appearance to the shared text-editor appearance.
     /// </summary>

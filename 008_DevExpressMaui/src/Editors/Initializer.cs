@@ -32,12 +32,10 @@ namespace DevExpress.Maui.Editors {
 #if DROPDOWN_EDITORS
 			TokenEdit.Init();
 #endif
-#if CHIPS
 			Chip.Init();
 			ChoiceChipGroup.Init();
 			InputChipGroup.Init();
 			FilterChipGroup.Init();
-#endif
 #if DATE_TIME_EDITORS
 			DXCalendar.Init();
 			CalendarHeaderAppearance.Init();

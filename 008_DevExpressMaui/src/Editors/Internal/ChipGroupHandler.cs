@@ -5,13 +5,13 @@ using System.Reflection;
 using DevExpress.Android.Editors;
 using DevExpress.Maui.Core.Android.Internal;
 using DevExpress.Maui.Core.Internal;
-using DevExpress.Maui.Editors.Platform.Internal;
 using DevExpress.Maui.Controls.Android.Internal;
 using Microsoft.Maui.Handlers;
 using Microsoft.Maui.Controls;
 using AGravity = Android.Views.GravityFlags;
 
 namespace DevExpress.Maui.Editors.Internal {
+    using Android = global::Android;
     /// <summary>
     /// Receives layout change notices from the native chip group and passes them to the element as
     /// a platform size change.

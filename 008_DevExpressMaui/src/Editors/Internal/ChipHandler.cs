@@ -69,7 +69,7 @@ namespace DevExpress.Maui.Editors.Internal {
         public override void UpdateValue(string property) {
             switch (property) {
                 case nameof(Chip.Text): AssignText(); break;
-                case nameof(VisualElement.FontAttributes): case nameof(VisualElement.FontFamily): case nameof(VisualElement.FontSize):
+                case nameof(Chip.FontAttributes): case nameof(Chip.FontFamily): case nameof(Chip.FontSize):
                     AssignFontSettings(); break;
                 case nameof(VisualElement.IsVisible): UpdateVisibility(); break;
                 case nameof(VisualElement.BackgroundColor): AssignBackgroundColor(); break;

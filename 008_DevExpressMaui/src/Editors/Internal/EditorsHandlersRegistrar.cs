@@ -33,17 +33,13 @@ namespace DevExpress.Maui.Editors.Internal {
 #if DROPDOWN_EDITORS
             DevExpressHandlers.TryAddHandler<TokenEdit, TokenEditHandler>();
 #endif
-#if CHIPS
             DevExpressHandlers.TryAddHandler<Chip, ChipHandler>();
-#endif
             // Each chip group type gets its own closed generic handler over the same handler
             // class.
-#if CHIPS
             DevExpressHandlers.TryAddHandler<ChipGroup, ChipGroupHandler<ChipGroup>>();
             DevExpressHandlers.TryAddHandler<ChoiceChipGroup, ChipGroupHandler<ChoiceChipGroup>>();
             DevExpressHandlers.TryAddHandler<InputChipGroup, InputChipGroupHandler>();
             DevExpressHandlers.TryAddHandler<FilterChipGroup, ChipGroupHandler<FilterChipGroup>>();
-#endif
 #if DATE_TIME_EDITORS
             DevExpressHandlers.TryAddHandler<DXCalendar, DXCalendarHandler>();
 #endif
