@@ -10,6 +10,8 @@ namespace DevExpress.Maui.Editors {
 		public static void Init() {
 #if DROPDOWN_EDITORS
 			AutoCompleteEdit.Init();
+#endif
+#if AUTOCOMPLETE_TOKEN_EDITORS
 			AutoCompleteTokenEdit.Init();
 #endif
 			CheckEdit.Init();
@@ -29,7 +31,7 @@ namespace DevExpress.Maui.Editors {
 #if DATE_TIME_EDITORS
 			TimeEdit.Init();
 #endif
-#if DROPDOWN_EDITORS
+#if AUTOCOMPLETE_TOKEN_EDITORS
 			TokenEdit.Init();
 #endif
 			Chip.Init();

@@ -11,6 +11,8 @@ namespace DevExpress.Maui.Editors.Internal {
         static EditorsHandlersRegistrar() {
 #if DROPDOWN_EDITORS
             DevExpressHandlers.TryAddHandler<AutoCompleteEdit, AutoCompleteEditHandler>();
+#endif
+#if AUTOCOMPLETE_TOKEN_EDITORS
             DevExpressHandlers.TryAddHandler<AutoCompleteTokenEdit, AutoCompleteTokenEditHandler>();
 #endif
             DevExpressHandlers.TryAddHandler<CheckEdit, CheckEditHandler>();
@@ -30,7 +32,7 @@ namespace DevExpress.Maui.Editors.Internal {
 #if DATE_TIME_EDITORS
             DevExpressHandlers.TryAddHandler<TimeEdit, TimeEditHandler>();
 #endif
-#if DROPDOWN_EDITORS
+#if AUTOCOMPLETE_TOKEN_EDITORS
             DevExpressHandlers.TryAddHandler<TokenEdit, TokenEditHandler>();
 #endif
             DevExpressHandlers.TryAddHandler<Chip, ChipHandler>();

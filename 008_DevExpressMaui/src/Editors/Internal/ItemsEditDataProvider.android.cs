@@ -121,6 +121,7 @@ namespace DevExpress.Maui.Editors.Internal {
             return GetDisplayMemberValue(ComboBoxEdit.SelectedItem);
         }
     }
+#if AUTOCOMPLETE_TOKEN_EDITORS
     class TokenEditDataProvider : ComboBoxEditDataProviderBase {
         public TokenEditDataProvider(TokenEdit itemsEdit) : base(itemsEdit) {
             ApplyFilterText("");
@@ -133,6 +134,7 @@ namespace DevExpress.Maui.Editors.Internal {
             return GetDisplayMemberValue(item);
         }
     }
+#endif
     class AutocompleteEditDataProvider : AutocompleteEditBaseDataProvider {
         public AutocompleteEditDataProvider(AutoCompleteEdit autocomplete) : base(autocomplete) {
         }
@@ -141,6 +143,7 @@ namespace DevExpress.Maui.Editors.Internal {
             return GetDisplayMemberValue(AutoCompleteEdit.SelectedItem);
         }
     }
+#if AUTOCOMPLETE_TOKEN_EDITORS
     class AutoCompleteTokenEditDataProvider : AutocompleteEditBaseDataProvider {
         public AutoCompleteTokenEditDataProvider(AutoCompleteTokenEdit itemsEdit) : base(itemsEdit) {
         }
@@ -150,4 +153,5 @@ namespace DevExpress.Maui.Editors.Internal {
             return GetDisplayMemberValue(item);
         }
     }
+#endif
 }
