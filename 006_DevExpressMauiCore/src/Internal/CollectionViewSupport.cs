@@ -52,6 +52,11 @@ namespace DevExpress.Maui.Core.Internal {
             Lock();
             try { action(); } finally { Unlock(); }
         }
+        /// <summary>Runs the action only while not locked (it does not lock).</summary>
+        public void DoIfNotLocked(Action action) {
+            if(!IsLocked)
+                action();
+        }
         /// <summary>Runs the action holding the locker, unless it is already held (then the action is skipped).</summary>
         public void DoLockedActionIfNotLocked(Action action) {
             if(!IsLocked)

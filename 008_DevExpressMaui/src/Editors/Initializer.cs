@@ -30,12 +30,10 @@ namespace DevExpress.Maui.Editors {
 #if AUTOCOMPLETE_TOKEN_EDITORS
 			TokenEdit.Init();
 #endif
-#if CHIPS
 			Chip.Init();
 			ChoiceChipGroup.Init();
 			InputChipGroup.Init();
 			FilterChipGroup.Init();
-#endif
 #if CALENDAR
 			DXCalendar.Init();
 #endif

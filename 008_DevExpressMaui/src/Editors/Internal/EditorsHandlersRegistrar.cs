@@ -31,17 +31,13 @@ namespace DevExpress.Maui.Editors.Internal {
 #if AUTOCOMPLETE_TOKEN_EDITORS
             DevExpressHandlers.TryAddHandler<TokenEdit, TokenEditHandler>();
 #endif
-#if CHIPS
             DevExpressHandlers.TryAddHandler<Chip, ChipHandler>();
-#endif
             // Each chip group type gets its own closed generic handler over the same handler
             // class.
-#if CHIPS
             DevExpressHandlers.TryAddHandler<ChipGroup, ChipGroupHandler<ChipGroup>>();
             DevExpressHandlers.TryAddHandler<ChoiceChipGroup, ChipGroupHandler<ChoiceChipGroup>>();
             DevExpressHandlers.TryAddHandler<InputChipGroup, InputChipGroupHandler>();
             DevExpressHandlers.TryAddHandler<FilterChipGroup, ChipGroupHandler<FilterChipGroup>>();
-#endif
 #if CALENDAR
             DevExpressHandlers.TryAddHandler<DXCalendar, DXCalendarHandler>();
 #endif
