@@ -75,9 +75,7 @@ namespace DevExpress.Maui.Editors {
 			FormListPickerItem.Init();
 			FormSwitchItem.Init();
 #endif
-#if RIPPLE_EFFECT
 			RippleEffectView.Init();
-#endif
 		}
 	}
 }

@@ -19,7 +19,7 @@ namespace Android.Views {
     public enum MotionEventActions { Down = 0, Up = 1, Move = 2, Cancel = 3 }
 
     public partial class MotionEvent : Java.Lang.Object {
-        MotionEvent(MotionEventActions action, float x, float y) { ActionMasked = action; RawX = x; RawY = y; }
+        MotionEvent(MotionEventActions action, float x, float y) { ActionMasked = action; RawX = X = x; RawY = Y = y; }
         public MotionEventActions ActionMasked { get; }
         public float RawX { get; }
         public float RawY { get; }
@@ -61,14 +61,12 @@ namespace Android.Views {
             return true;
         }
         /// <summary>
-        /// The touch listener sees the event first; unless it consumes it, a lift on an enabled view is a click.
+        /// The touch listener sees the event first; unless it consumes it, the view's OnTouchEvent has it.
         /// </summary>
         public bool DispatchTouchEvent(MotionEvent e) {
             if(touchListener != null && touchListener.OnTouch(this, e))
                 return true;
-            if(e.ActionMasked == MotionEventActions.Up && Enabled)
-                return PerformClick();
-            return false;
+            return OnTouchEvent(e);
         }
     }
 }

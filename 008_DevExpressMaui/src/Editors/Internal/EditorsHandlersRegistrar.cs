@@ -41,9 +41,7 @@ namespace DevExpress.Maui.Editors.Internal {
 #if CALENDAR
             DevExpressHandlers.TryAddHandler<DXCalendar, DXCalendarHandler>();
 #endif
-#if RIPPLE_EFFECT
             DevExpressHandlers.TryAddHandler<RippleEffectView, RippleEffectViewHandler>();
-#endif
         }
         /// <summary>
         /// Call this before any editor is created so the handlers are registered in time.

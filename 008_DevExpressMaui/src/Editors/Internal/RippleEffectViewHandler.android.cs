@@ -2,7 +2,6 @@ using System;
 using Android.Content;
 using Android.Graphics.Drawables;
 using Android.Views;
-using DevExpress.Data.Internal;
 using DevExpress.Maui.Core.Android.Internal;
 using Microsoft.Maui;
 using Microsoft.Maui.Handlers;
@@ -36,12 +35,12 @@ namespace DevExpress.Maui.Editors.Internal {
         /// </summary>
         new public DevExpress.Maui.Editors.Android.Internal.DXRippleEffectViewGroup PlatformView => (DevExpress.Maui.Editors.Android.Internal.DXRippleEffectViewGroup)base.PlatformView;
 
-        protected override void ConnectHandler(ContentViewGroup platformView) {
+        protected override void ConnectHandler(object platformView) {
             base.ConnectHandler(platformView);
             // Subscribed after the base connects, so the platform view exists by then.
             PlatformView.Tap += OnTap;
         }
-        protected override void DisconnectHandler(ContentViewGroup platformView) {
+        protected override void DisconnectHandler(object platformView) {
             // Checks the type because the base signature takes any ContentViewGroup; unsubscribing
             // stops a detached view from still reaching the old virtual view.
             if (platformView is DevExpress.Maui.Editors.Android.Internal.DXRippleEffectViewGroup renderer) {
@@ -50,7 +49,7 @@ namespace DevExpress.Maui.Editors.Internal {
             base.DisconnectHandler(platformView);
         }
         protected override DevExpress.Maui.Editors.Android.Internal.DXRippleEffectViewGroup CreatePlatformView(){
-            return new DevExpress.Maui.Editors.Android.Internal.DXRippleEffectViewGroup(Context);
+            return new DevExpress.Maui.Editors.Android.Internal.DXRippleEffectViewGroup(MauiContext.Context);
         }
         void OnTap(object sender, EventArgs e){
             // AllowTap is read again at tap time as well as being passed to the platform view.
