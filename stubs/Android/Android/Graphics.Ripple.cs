@@ -83,12 +83,6 @@ namespace Android.Views {
         public void Invalidate() { InvalidateCount++; }
         public virtual void InvalidateDrawable(Android.Graphics.Drawables.Drawable who) { }
         public virtual void OnDrawForeground(Android.Graphics.Canvas canvas) { }
-        /// <summary>Draws the view's background and, unless it will not draw, its foreground.</summary>
-        public void Draw(Android.Graphics.Canvas canvas) {
-            Background?.Draw(canvas);
-            if(!WillNotDraw)
-                OnDrawForeground(canvas);
-        }
         /// <summary>The width the last layout gave the view; 0 until it is laid out.</summary>
         public int Width { get; private set; }
         /// <summary>Places the view (coordinates in its parent), as the layout pass does.</summary>
