@@ -1,3 +1,4 @@
+using Microsoft.Maui;
 using Microsoft.Maui.Controls;
 using DevExpress.Maui.CollectionView;
 using Microsoft.Maui.Graphics;

@@ -34,9 +34,7 @@ namespace DevExpress.Maui.Editors {
 			ChoiceChipGroup.Init();
 			InputChipGroup.Init();
 			FilterChipGroup.Init();
-#if CALENDAR
 			DXCalendar.Init();
-#endif
 			CalendarHeaderAppearance.Init();
 #if DATAFORM
 			DataForm.DataFormGroup.Init();

@@ -2,6 +2,7 @@ using Android.Views;
 using Android.Views.InputMethods;
 using Microsoft.Maui;
 using LayoutAlignment = Microsoft.Maui.Controls.LayoutAlignment;
+using TextAlignment = Microsoft.Maui.TextAlignment;
 
 namespace DevExpress.Maui.Core.Android.Internal {
     public abstract partial class DXViewHandler<V, N> {

@@ -38,9 +38,7 @@ namespace DevExpress.Maui.Editors.Internal {
             DevExpressHandlers.TryAddHandler<ChoiceChipGroup, ChipGroupHandler<ChoiceChipGroup>>();
             DevExpressHandlers.TryAddHandler<InputChipGroup, InputChipGroupHandler>();
             DevExpressHandlers.TryAddHandler<FilterChipGroup, ChipGroupHandler<FilterChipGroup>>();
-#if CALENDAR
             DevExpressHandlers.TryAddHandler<DXCalendar, DXCalendarHandler>();
-#endif
 #if RIPPLE_EFFECT
             DevExpressHandlers.TryAddHandler<RippleEffectView, RippleEffectViewHandler>();
 #endif
