@@ -39,9 +39,7 @@ namespace DevExpress.Maui.Editors.Internal {
             DevExpressHandlers.TryAddHandler<InputChipGroup, InputChipGroupHandler>();
             DevExpressHandlers.TryAddHandler<FilterChipGroup, ChipGroupHandler<FilterChipGroup>>();
             DevExpressHandlers.TryAddHandler<DXCalendar, DXCalendarHandler>();
-#if RIPPLE_EFFECT
             DevExpressHandlers.TryAddHandler<RippleEffectView, RippleEffectViewHandler>();
-#endif
         }
         /// <summary>
         /// Call this before any editor is created so the handlers are registered in time.
