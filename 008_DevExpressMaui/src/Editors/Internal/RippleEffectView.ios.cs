@@ -1,12 +1,10 @@
 using System;
-using CoreGraphics;
 using DevExpress.Maui.Core.Internal;
 using Microsoft.Maui;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Controls.Platform;
 using Microsoft.Maui.Graphics;
 using Microsoft.Maui.Graphics.Platform;
-using UIKit;
 
 namespace DevExpress.Maui.Editors.Internal {
 	[ContentProperty("Content")]
