@@ -128,7 +128,7 @@ public class JobsTests(ServerFixture fx)
         Assert.Equal(2, (await MethodExecute.GetListBarcodes()).Single(x => x.Barcode == brcd.Barcode).GoodID);
     }
 
-    /// <summary>Sent empty: a line (OperationsMobile) reads DeviceInfo.Name, which has no public implementation on net10.0.</summary>
+    /// <summary>The object and type of a document reach the server; PagesTests.Documents sends documents with their lines through the app.</summary>
     [Fact]
     public async Task DocumentIsSentForCurrentObjectAndType()
     {
