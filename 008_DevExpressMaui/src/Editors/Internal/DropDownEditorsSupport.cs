@@ -81,28 +81,40 @@ namespace DevExpress.Maui.Editors.Internal {
     }
 
     /// <summary>
+    /// An items editor as the owner of its native drop-down, held weakly: the list shown is the editor's
+    /// DXCollectionView through its handler in the editor's MAUI context.
+    /// </summary>
+    abstract class CollectionViewOwnerWrapper<T> : Java.Lang.Object, DevExpress.Android.Editors.Popupmanagers.ICollectionViewOwner where T : ItemsEditBase {
+        readonly WeakReference<T> element;
+        readonly IMauiContext context;
+        protected CollectionViewOwnerWrapper(T element, IMauiContext context) {
+            this.element = new WeakReference<T>(element);
+            this.context = context;
+        }
+        protected T Element => element.TryGetTarget(out var edit) ? edit : null;
+        public abstract bool HasValue { get; }
+        public abstract object SelectedItem { get; }
+        public abstract global::Android.Views.View RequestCollectionView();
+        protected global::Android.Views.View NativeView(T edit) => edit.CollectionView.ToHandler(context ?? ViewHelper.GetMauiContext(edit)).PlatformView;
+    }
+
+    /// <summary>
     /// The combo box as the owner of the native drop-down: the list shown is the editor's DXCollectionView (built on
     /// first use and filled by the data provider), through its handler in the editor's MAUI context.
     /// </summary>
-    class ComboBoxCollectionViewOwnerWrapper : Java.Lang.Object, DevExpress.Android.Editors.Popupmanagers.ICollectionViewOwner {
-        readonly WeakReference<ComboBoxEdit> element;
-        readonly IMauiContext context;
-        public ComboBoxCollectionViewOwnerWrapper(ComboBoxEdit element, IMauiContext context) {
-            this.element = new WeakReference<ComboBoxEdit>(element);
-            this.context = context;
-        }
-        ComboBoxEdit Element => element.TryGetTarget(out var edit) ? edit : null;
-        public bool HasValue => Element?.SelectedItem != null;
-        public object SelectedItem => Element?.SelectedItem;
+    class ComboBoxCollectionViewOwnerWrapper : CollectionViewOwnerWrapper<ComboBoxEdit> {
+        public ComboBoxCollectionViewOwnerWrapper(ComboBoxEdit element, IMauiContext context) : base(element, context) { }
+        public override bool HasValue => Element?.SelectedItem != null;
+        public override object SelectedItem => Element?.SelectedItem;
         /// <summary>The list starts unfiltered with the selection shown; null when the editor is gone.</summary>
-        public global::Android.Views.View RequestCollectionView() {
+        public override global::Android.Views.View RequestCollectionView() {
             var edit = Element;
             if(edit == null)
                 return null;
             edit.EnsureCollectionView();
             edit.DataProvider.ApplyFilterText(edit.ActualIsFilterEnabled ? edit.FilterText : null);
             edit.EnsureSelectionVisible();
-            return edit.CollectionView.ToHandler(context ?? ViewHelper.GetMauiContext(edit)).PlatformView;
+            return NativeView(edit);
         }
     }
 
@@ -110,22 +122,16 @@ namespace DevExpress.Maui.Editors.Internal {
     /// The auto-complete editor as the owner of the native drop-down: the list shown is the editor's DXCollectionView
     /// with the suggestions its items source holds now.
     /// </summary>
-    class AutoCompleteCollectionViewOwnerWrapper : Java.Lang.Object, DevExpress.Android.Editors.Popupmanagers.ICollectionViewOwner {
-        readonly WeakReference<AutoCompleteEdit> element;
-        readonly IMauiContext context;
-        public AutoCompleteCollectionViewOwnerWrapper(AutoCompleteEdit element, IMauiContext context) {
-            this.element = new WeakReference<AutoCompleteEdit>(element);
-            this.context = context;
-        }
-        AutoCompleteEdit Element => element.TryGetTarget(out var edit) ? edit : null;
-        public bool HasValue => !string.IsNullOrEmpty(Element?.Text);
-        public object SelectedItem => Element?.SelectedItem;
-        public global::Android.Views.View RequestCollectionView() {
+    class AutoCompleteCollectionViewOwnerWrapper : CollectionViewOwnerWrapper<AutoCompleteEdit> {
+        public AutoCompleteCollectionViewOwnerWrapper(AutoCompleteEdit element, IMauiContext context) : base(element, context) { }
+        public override bool HasValue => !string.IsNullOrEmpty(Element?.Text);
+        public override object SelectedItem => Element?.SelectedItem;
+        public override global::Android.Views.View RequestCollectionView() {
             var edit = Element;
             if(edit == null)
                 return null;
             edit.EnsureCollectionView();
-            return edit.CollectionView.ToHandler(context ?? ViewHelper.GetMauiContext(edit)).PlatformView;
+            return NativeView(edit);
         }
     }
 

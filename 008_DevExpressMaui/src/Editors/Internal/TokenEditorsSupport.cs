@@ -20,18 +20,12 @@ namespace DevExpress.Maui.Editors.Internal {
     /// The token editor as the owner of the native drop-down: the list shown is the editor's DXCollectionView (built on
     /// first use, filtered by the typed text) with every token's item selected.
     /// </summary>
-    class TokenEditCollectionViewOwnerWrapper : Java.Lang.Object, DevExpress.Android.Editors.Popupmanagers.ICollectionViewOwner {
-        readonly WeakReference<TokenEdit> element;
-        readonly IMauiContext context;
-        public TokenEditCollectionViewOwnerWrapper(TokenEdit element, IMauiContext context) {
-            this.element = new WeakReference<TokenEdit>(element);
-            this.context = context;
-        }
-        TokenEdit Element => element.TryGetTarget(out var edit) ? edit : null;
-        public bool HasValue => Element?.SelectedItems?.Count > 0;
+    class TokenEditCollectionViewOwnerWrapper : CollectionViewOwnerWrapper<TokenEdit> {
+        public TokenEditCollectionViewOwnerWrapper(TokenEdit element, IMauiContext context) : base(element, context) { }
+        public override bool HasValue => Element?.SelectedItems?.Count > 0;
         /// <summary>The first token's item, the one the data provider's display text names.</summary>
-        public object SelectedItem => HasValue ? Element.SelectedItems[0] : null;
-        public global::Android.Views.View RequestCollectionView() {
+        public override object SelectedItem => HasValue ? Element.SelectedItems[0] : null;
+        public override global::Android.Views.View RequestCollectionView() {
             var edit = Element;
             if(edit == null)
                 return null;
@@ -39,7 +33,7 @@ namespace DevExpress.Maui.Editors.Internal {
             edit.DataProvider.ApplyFilterText(edit.ActualIsFilterEnabled ? edit.FilterText : null);
             edit.SetCollectionViewSelection();
             edit.EnsureSelectionVisible();
-            return edit.CollectionView.ToHandler(context ?? ViewHelper.GetMauiContext(edit)).PlatformView;
+            return NativeView(edit);
         }
     }
 
@@ -47,23 +41,17 @@ namespace DevExpress.Maui.Editors.Internal {
     /// The auto-complete token editor as the owner of the native drop-down: the list shown is the editor's
     /// DXCollectionView with the suggestions its items source holds now, every token's item selected.
     /// </summary>
-    class AutoCompleteTokenEditCollectionViewOwnerWrapper : Java.Lang.Object, DevExpress.Android.Editors.Popupmanagers.ICollectionViewOwner {
-        readonly WeakReference<AutoCompleteTokenEdit> element;
-        readonly IMauiContext context;
-        public AutoCompleteTokenEditCollectionViewOwnerWrapper(AutoCompleteTokenEdit element, IMauiContext context) {
-            this.element = new WeakReference<AutoCompleteTokenEdit>(element);
-            this.context = context;
-        }
-        AutoCompleteTokenEdit Element => element.TryGetTarget(out var edit) ? edit : null;
-        public bool HasValue => Element?.SelectedItems?.Count > 0;
-        public object SelectedItem => HasValue ? Element.SelectedItems[0] : null;
-        public global::Android.Views.View RequestCollectionView() {
+    class AutoCompleteTokenEditCollectionViewOwnerWrapper : CollectionViewOwnerWrapper<AutoCompleteTokenEdit> {
+        public AutoCompleteTokenEditCollectionViewOwnerWrapper(AutoCompleteTokenEdit element, IMauiContext context) : base(element, context) { }
+        public override bool HasValue => Element?.SelectedItems?.Count > 0;
+        public override object SelectedItem => HasValue ? Element.SelectedItems[0] : null;
+        public override global::Android.Views.View RequestCollectionView() {
             var edit = Element;
             if(edit == null)
                 return null;
             edit.EnsureCollectionView();
             edit.SetCollectionViewSelection();
-            return edit.CollectionView.ToHandler(context ?? ViewHelper.GetMauiContext(edit)).PlatformView;
+            return NativeView(edit);
         }
     }
 }
