@@ -18,7 +18,7 @@ namespace Host {
               type NAME TEXT          type TEXT into a field (it replaces the field's text)
               done NAME               press the keyboard's done key in a field
               pick NAME ITEM          pick ITEM in a picker
-              swipe NAME ROW ITEM     swipe a grid row and tap its swipe item
+              swipe NAME ROW ITEM     swipe a grid's or list's row and tap its swipe item
               answer TEXT             click a button or item of the open alert
               scan TEXT               the camera on the screen reads the barcode TEXT
               back                    the back button
