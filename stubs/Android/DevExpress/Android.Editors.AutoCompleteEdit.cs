@@ -159,8 +159,10 @@ namespace DevExpress.Android.Editors {
             _ => null,
         };
         IEnumerable<string> global::Android.Stubs.IScreenView.ScreenLines => ScreenLines.Concat(IsDropDownShown ? new[] { "  (suggestions)" } : Enumerable.Empty<string>());
-        bool global::Android.Stubs.IScreenView.ShowsContent => IsDropDownShown;
-        IEnumerable<object> global::Android.Stubs.IScreenView.ScreenContent => Rows;
+        /// <summary>A custom editor in the box (the token editors' tokens) shows inside it, the open list's rows below.</summary>
+        bool global::Android.Stubs.IScreenView.ShowsContent => IsDropDownShown || CustomInternalEditor != null;
+        IEnumerable<object> global::Android.Stubs.IScreenView.ScreenContent
+            => new[] { CustomInternalEditor?.GetType().GetProperty("Element")?.GetValue(CustomInternalEditor) }.Where(e => e != null).Concat(IsDropDownShown ? Rows : Enumerable.Empty<object>());
         /// <summary>"type TEXT" types, "pick ITEM" picks a suggestion by its text or number (from 1), the rest as a text editor.</summary>
         bool global::Android.Stubs.IScreenView.Act(string action, string[] words) {
             string text = string.Join(" ", words);

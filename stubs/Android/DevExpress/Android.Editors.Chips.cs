@@ -159,14 +159,16 @@ namespace DevExpress.Android.Editors {
         /// <summary>The native chip shown by an item view (itself or inside its container).</summary>
         static Chip FindChip(View view) => view as Chip ?? (view is ViewGroup group ? Enumerable.Range(0, group.ChildCount).Select(i => FindChip(group.GetChildAt(i))).FirstOrDefault(c => c != null) : null);
 
-        public IEnumerable<string> ScreenLines { get { yield return "chips:"; } }
+        /// <summary>The input view among the item views (an input chip group's editor), or null.</summary>
+        global::Android.Stubs.IScreenView Input => Enumerable.Range(0, itemViews.Count).Where(i => provider.GetViewTypeByIndex(i) == ChipItemsProviderViewType.InputView).Select(i => itemViews[i]).FirstOrDefault() as global::Android.Stubs.IScreenView;
+
+        /// <summary>"chips:", with the input view's text when the group has one.</summary>
+        public IEnumerable<string> ScreenLines { get { yield return Input is { } input ? "chips: " + input.ScreenLines.First() : "chips:"; } }
         public bool ShowsContent => true;
         /// <summary>"tap TEXT" on the chip with that text, "tap TEXT remove" on its remove icon; other actions go to the input view.</summary>
         public bool Act(string action, string[] words) {
-            if(action != "tap") {
-                var input = Enumerable.Range(0, itemViews.Count).Where(i => provider.GetViewTypeByIndex(i) == ChipItemsProviderViewType.InputView).Select(i => itemViews[i]).FirstOrDefault();
-                return input is global::Android.Stubs.IScreenView screen && screen.Act(action, words);
-            }
+            if(action != "tap")
+                return Input?.Act(action, words) == true;
             bool remove = words.Length > 1 && words[^1] == "remove";
             string text = string.Join(" ", remove ? words[..^1] : words);
             var chip = itemViews.Where(v => v.Visibility == ViewStates.Visible).Select(FindChip).FirstOrDefault(c => c != null && c.Text == text);

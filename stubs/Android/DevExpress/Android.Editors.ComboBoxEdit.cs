@@ -167,8 +167,10 @@ namespace DevExpress.Android.Editors {
         };
 
         IEnumerable<string> global::Android.Stubs.IScreenView.ScreenLines => ScreenLines.Concat(IsDropDownShown ? new[] { "  (drop-down open)" } : Enumerable.Empty<string>());
-        bool global::Android.Stubs.IScreenView.ShowsContent => IsDropDownShown;
-        IEnumerable<object> global::Android.Stubs.IScreenView.ScreenContent => Rows;
+        /// <summary>A custom editor in the box (the token editors' tokens) shows inside it, the open list's rows below.</summary>
+        bool global::Android.Stubs.IScreenView.ShowsContent => IsDropDownShown || CustomInternalEditor != null;
+        IEnumerable<object> global::Android.Stubs.IScreenView.ScreenContent
+            => new[] { CustomInternalEditor?.GetType().GetProperty("Element")?.GetValue(CustomInternalEditor) }.Where(e => e != null).Concat(IsDropDownShown ? Rows : Enumerable.Empty<object>());
         /// <summary>"tap" opens or closes the drop-down, "type TEXT" filters, "pick ITEM" picks a row by its text or number (from 1).</summary>
         bool global::Android.Stubs.IScreenView.Act(string action, string[] words) {
             string text = string.Join(" ", words);

@@ -1,0 +1,104 @@
+// The native stand-ins of the Controls and CollectionView parts on the host's terminal screen: the vendor's button
+// (its text; a tap is a touch), shimmer view (loading or not, with the child it shows), list (its rows as their views
+// show them, with the swipe items a row offers; a tap or a swipe item's tap goes to the handler's listeners as on the
+// phone) and Android's ImageView (the DXImage's source and tint as its handler set them). Rows are numbered from 1.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Android.Views;
+using Microsoft.Maui;
+
+namespace Android.Stubs {
+    static class ScreenViews {
+        /// <summary>The MAUI element a part's view container (DXViewContainer) shows.</summary>
+        public static object Element(View view) => view?.GetType().GetProperty("Element")?.GetValue(view);
+
+        /// <summary>The texts of the labels inside a MAUI element, in order.</summary>
+        public static IEnumerable<string> Texts(object element) => element switch {
+            Microsoft.Maui.Controls.Label label => new[] { label.Text },
+            IVisualTreeElement tree => tree.GetVisualChildren().SelectMany(Texts),
+            _ => Enumerable.Empty<string>(),
+        };
+
+        /// <summary>A finger put down and lifted; false when the view took neither touch.</summary>
+        public static bool Touch(View view)
+            => view.DispatchTouchEvent(MotionEvent.Obtain(0, 0, MotionEventActions.Down, 0, 0, 0))
+                | view.DispatchTouchEvent(MotionEvent.Obtain(0, 0, MotionEventActions.Up, 0, 0, 0));
+    }
+}
+
+namespace DevExpress.Android.Editors {
+    public partial class SimpleButton : global::Android.Stubs.IScreenView {
+        IEnumerable<string> global::Android.Stubs.IScreenView.ScreenLines { get { yield return Enabled ? $"[{Text}]" : $"[{Text}] (disabled)"; } }
+        bool global::Android.Stubs.IScreenView.ShowsContent => false;
+        /// <summary>"tap": a touch on the button.</summary>
+        bool global::Android.Stubs.IScreenView.Act(string action, string[] words) => action == "tap" && words.Length == 0 && global::Android.Stubs.ScreenViews.Touch(this);
+    }
+
+    public partial class DXShimmerView : global::Android.Stubs.IScreenView {
+        IEnumerable<string> global::Android.Stubs.IScreenView.ScreenLines { get { yield return Loading ? "(shimmer: loading)" : "(shimmer)"; } }
+        bool global::Android.Stubs.IScreenView.ShowsContent => true;
+        IEnumerable<object> global::Android.Stubs.IScreenView.ScreenContent
+            => Enumerable.Range(0, ChildCount).Select(i => global::Android.Stubs.ScreenViews.Element(GetChildAt(i))).Where(e => e != null);
+        bool global::Android.Stubs.IScreenView.Act(string action, string[] words) => false;
+    }
+}
+
+namespace DevExpress.Android.CollectionView {
+    public partial class DXListViewNative : global::Android.Stubs.IScreenView {
+        IEnumerable<string> global::Android.Stubs.IScreenView.ScreenLines {
+            get {
+                yield return "list:";
+                for(int row = 0; row < shownViews.Count; row++) {
+                    var swipes = SwipeCaptions(row, Swipes.DXSwipeGroup.Start).Concat(SwipeCaptions(row, Swipes.DXSwipeGroup.End)).Select(c => $"[{c}]").ToList();
+                    yield return $"  #{row + 1}: {string.Join(" | ", global::Android.Stubs.ScreenViews.Texts(global::Android.Stubs.ScreenViews.Element(shownViews[row])))}"
+                        + (swipes.Count > 0 ? "   swipe: " + string.Join(" ", swipes) : "");
+                }
+            }
+        }
+        bool global::Android.Stubs.IScreenView.ShowsContent => false;
+
+        /// <summary>The captions of the row's swipe items on one side, when the row may be swiped to it.</summary>
+        List<string> SwipeCaptions(int row, Swipes.DXSwipeGroup side) {
+            if(SwipeItemsViewProvider?.IsSwipeAllowed(row, side)?.BooleanValue() != true)
+                return new List<string>();
+            return SwipeItemsViewProvider.GetSwipeViews(row, side).Select(v => string.Join(" ", global::Android.Stubs.ScreenViews.Texts(global::Android.Stubs.ScreenViews.Element(v)))).ToList();
+        }
+
+        /// <summary>"tap ROW" taps a row; "swipe ROW ITEM" swipes the row to the side that has the item and taps it.</summary>
+        bool global::Android.Stubs.IScreenView.Act(string action, string[] words) {
+            if(words.Length == 0 || !int.TryParse(words[0], out int row) || row < 1 || row > shownViews.Count)
+                return false;
+            row--;
+            if(action == "tap" && words.Length == 1) {
+                TapItem(row);
+                return true;
+            }
+            string item = string.Join(" ", words.Skip(1));
+            if(action != "swipe" || item.Length == 0 || SwipeViewListener == null)
+                return false;
+            foreach(var side in new[] { Swipes.DXSwipeGroup.Start, Swipes.DXSwipeGroup.End }) {
+                int index = SwipeCaptions(row, side).FindIndex(c => string.Equals(c, item, StringComparison.OrdinalIgnoreCase));
+                if(index >= 0) {
+                    SwipeViewListener.SwipeItemTap(row, index, side);
+                    return true;
+                }
+            }
+            return false;
+        }
+    }
+}
+
+namespace Android.Widget {
+    public partial class ImageView : global::Android.Stubs.IScreenView {
+        IEnumerable<string> global::Android.Stubs.IScreenView.ScreenLines {
+            get {
+                var source = (Drawable as Microsoft.Maui.Platform.ImageSourceDrawable)?.Source;
+                string name = (source as Microsoft.Maui.IFileImageSource)?.File ?? source?.ToString() ?? "none";
+                yield return ColorFilterColor is Android.Graphics.Color tint ? $"(image {name}, tint {tint})" : $"(image {name})";
+            }
+        }
+        bool global::Android.Stubs.IScreenView.ShowsContent => false;
+        bool global::Android.Stubs.IScreenView.Act(string action, string[] words) => false;
+    }
+}
