@@ -9,7 +9,6 @@ using System.Linq.Expressions;
 using Microsoft.Maui;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Graphics;
-using Microsoft.Maui.Controls.Primitives;
 using DevExpress.Maui.Editors.Internal;
 
 namespace DevExpress.Maui.DataForm {

@@ -18,9 +18,7 @@ namespace DevExpress.Maui.Editors {
 #if DROPDOWN_EDITORS
 			ComboBoxEdit.Init();
 #endif
-#if DATAFORM
 			DataForm.DataFormView.Init();
-#endif
 			DateEdit.Init();
 			MultilineEdit.Init();
 			NumericEdit.Init();
@@ -36,7 +34,6 @@ namespace DevExpress.Maui.Editors {
 			FilterChipGroup.Init();
 			DXCalendar.Init();
 			CalendarHeaderAppearance.Init();
-#if DATAFORM
 			DataForm.DataFormGroup.Init();
 			DataForm.DataFormAutoCompleteItem.Init();
 			DataForm.DataFormCheckBoxItem.Init();
@@ -50,7 +47,6 @@ namespace DevExpress.Maui.Editors {
 			DataForm.DataFormSwitchItem.Init();
 			DataForm.DataFormTextItem.Init();
 			DataForm.DataFormTimeItem.Init();
-#endif
 #if DROPDOWN_EDITORS
 			DropDownItemsAppearanceContext.Init();
 #endif

@@ -14,6 +14,7 @@ using DevExpress.Maui.Editors.Android.Internal;
 using EditorsAndroidInternal = DevExpress.Maui.Editors.Android.Internal;
 using Element = Microsoft.Maui.Controls.Element;
 using DevExpress.Maui.Core.Android.Internal;
+using DXViewContainer = DevExpress.Maui.Core.Android.Internal.DXViewContainer;
 
 namespace DevExpress.Maui.DataForm.Internal {
     /// <summary>

@@ -26,7 +26,7 @@ namespace DevExpress.Maui.Editors {
 
 namespace DevExpress.Maui.Core.Internal {
     /// <summary>Reads the named public property of objects of one type; without such a property it reads null.</summary>
-    class PropertyAccessor {
+    partial class PropertyAccessor {
         readonly System.Reflection.PropertyInfo property;
         PropertyAccessor(Type objectType, System.Reflection.PropertyInfo property) {
             ObjectType = objectType;

@@ -1,7 +1,5 @@
-#if DATAFORM
 using DevExpress.Maui.DataForm;
 using DevExpress.Maui.DataForm.Internal;
-#endif
 
 namespace DevExpress.Maui.Editors.Internal {
     static class EditorsHandlersRegistrar {
@@ -19,9 +17,7 @@ namespace DevExpress.Maui.Editors.Internal {
 #if DROPDOWN_EDITORS
             DevExpressHandlers.TryAddHandler<ComboBoxEdit, ComboBoxEditHandler>();
 #endif
-#if DATAFORM
             DevExpressHandlers.TryAddHandler<DataFormView, DataFormViewHandler>();
-#endif
             DevExpressHandlers.TryAddHandler<DateEdit, DateEditHandler>();
             DevExpressHandlers.TryAddHandler<MultilineEdit, MultilineEditHandler>();
             DevExpressHandlers.TryAddHandler<NumericEdit, NumericEditHandler>();
