@@ -126,6 +126,18 @@ public class DataFormTests {
     }
 
     [Fact]
+    public void AnItemsChangeRedrawsItsFieldAndANewGroupOrRowPlacesItAnew() {
+        var form = new DataFormView { DataObject = new Contact() };
+        var native = Connect(form);
+        form.Items[1].LabelText = "Tel.";
+        form.Items[3].IsVisible = false;
+        Assert.Equal(new[] { "form:", "  Name: <Ann>", "  Tel.: <555-01>", "  Email: <ann@shop.example>" }, Lines(native));
+        form.Items[0].GroupName = "Who";
+        form.Items[1].RowOrder = 1;
+        Assert.Equal(new[] { "form:", "  [Who]", "  Name: <Ann>", "  Email: <ann@shop.example>", "  Tel.: <555-01>" }, Lines(native));
+    }
+
+    [Fact]
     public void ValidateFormErrorsAreShownOnTheirFieldsAndKeepTheObjectOnCommit() {
         var contact = new Contact();
         var form = new DataFormView { DataObject = contact };
