@@ -1,11 +1,13 @@
 using System.Collections.ObjectModel;
 using System.ComponentModel;
+using System.ComponentModel.DataAnnotations;
 
 namespace Example;
 
 /// <summary>The example's data: a few goods of a small shop.</summary>
 public class Good : INotifyPropertyChanged {
     decimal price;
+    [Required]
     public string Name { get; set; }
     public string Kind { get; set; }
     public decimal Price { get => price; set { price = value; PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Price))); } }
