@@ -51,6 +51,7 @@ namespace DevExpress.Maui.CollectionView {
         public static readonly BindableProperty IsScrollBarVisibleProperty = registrar.Create(it => it.IsScrollBarVisible).WithDefaultValue(true).AsProperty();
         public static readonly BindableProperty ItemAppearanceProperty = registrar.Create(it => it.ItemAppearance).WhenChanged((it, o, n) => it.OnAppearanceObjectChanged(o, n)).AsProperty();
         public static readonly BindableProperty SelectedItemAppearanceProperty = registrar.Create(it => it.SelectedItemAppearance).WhenChanged((it, o, n) => it.OnAppearanceObjectChanged(o, n)).AsProperty();
+        public static readonly BindableProperty FilteringUITemplateProperty = registrar.Create(it => it.FilteringUITemplate).AsProperty();
         public static readonly BindableProperty GroupItemAppearanceProperty = registrar.Create(it => it.GroupItemAppearance).WhenChanged((it, o, n) => it.OnAppearanceObjectChanged(o, n)).AsProperty();
 
         static DXCollectionView() {
@@ -62,6 +63,7 @@ namespace DevExpress.Maui.CollectionView {
         readonly DataTemplate defaultItemTemplate = new DataTemplate(typeof(DataItemView));
         readonly DataTemplate defaultGroupHeaderTemplate = new DataTemplate(typeof(GroupItemView));
         NativeViewWrapper nativeView;
+        readonly DetailForms detailForms;
 
         public DXCollectionView() {
             ActualAppearance = new DXCollectionViewActualAppearance(this);
@@ -72,6 +74,8 @@ namespace DevExpress.Maui.CollectionView {
             SortDescriptions = new SortDescriptionCollection();
             SortDescriptions.CollectionChanged += (s, e) => UpdateDataRules();
             SortDescriptions.SortDescriptionPropertyChanged += (s, e) => UpdateDataRules();
+            detailForms = new DetailForms(this);
+            Commands = new DXCollectionViewCommands(this);
         }
 
         public IEnumerable ItemsSource { get => (IEnumerable)GetValue(ItemsSourceProperty); set => SetValue(ItemsSourceProperty, value); }
@@ -111,6 +115,10 @@ namespace DevExpress.Maui.CollectionView {
         public CollectionViewSelectedItemAppearance SelectedItemAppearance { get => (CollectionViewSelectedItemAppearance)GetValue(SelectedItemAppearanceProperty); set => SetValue(SelectedItemAppearanceProperty, value); }
         public CollectionViewGroupItemAppearance GroupItemAppearance { get => (CollectionViewGroupItemAppearance)GetValue(GroupItemAppearanceProperty); set => SetValue(GroupItemAppearanceProperty, value); }
         public DXCollectionViewActualAppearance ActualAppearance { get; }
+        /// <summary>The content of the filtering form (filter items bound to the view's filtering context).</summary>
+        public DataTemplate FilteringUITemplate { get => (DataTemplate)GetValue(FilteringUITemplateProperty); set => SetValue(FilteringUITemplateProperty, value); }
+        /// <summary>The forms as commands to bind to: ShowDetailForm and ShowDetailEditForm take the item, ShowDetailNewItemForm nothing.</summary>
+        public DXCollectionViewCommands Commands { get; }
 
         internal ListDataProvider DataController { get; }
         internal IListViewDataAdapter DataAdapter { get; }
@@ -126,6 +134,9 @@ namespace DevExpress.Maui.CollectionView {
         public event EventHandler<DXCollectionViewScrolledEventArgs> Scrolled;
         public event EventHandler<SwipeItemShowingEventArgs> SwipeItemShowing;
         public event EventHandler<DXViewInvalidateEventArgs> InvalidateView;
+        public event EventHandler<CreateDetailFormViewModelEventArgs> CreateDetailFormViewModel;
+        public event EventHandler<DetailFormShowingEventArgs> DetailFormShowing;
+        public event EventHandler<ValidateItemEventArgs> ValidateAndSave;
 
         public object GetItem(int itemHandle) => DataController.GetRow(itemHandle);
         /// <summary>The item's handle, or int.MinValue when the item is not shown (absent or filtered out).</summary>
@@ -143,6 +154,42 @@ namespace DevExpress.Maui.CollectionView {
             if(!DataController.SetGroupCollapsed(groupHandle, collapsed)) return;
             selectionController.OnGroupExpandCollapse();
             Rebuild();
+        }
+
+        /// <summary>Opens the item's detail form (DetailFormPage) over the page; EditCommand there opens its edit form.</summary>
+        public void ShowDetailForm(int itemHandle, bool animated = true) => detailForms.Show(GetItem(itemHandle), DetailFormType.View, animated);
+        /// <summary>Opens the item's edit form (DetailEditFormPage); its Save writes the values into the item.</summary>
+        public void ShowDetailEditForm(int itemHandle, bool animated = true) => detailForms.Show(GetItem(itemHandle), DetailFormType.Edit, animated);
+        /// <summary>Opens the edit form over a new item; its Save adds the item to ItemsSource.</summary>
+        public void ShowDetailNewItemForm(bool animated = true) => detailForms.Show(null, DetailFormType.New, animated);
+        // Until the filtering UI (its filter items and FilteringUIContext) is in the build, the filtering form cannot show.
+        public void ShowFilteringUIForm() => throw new NotSupportedException("The filtering form needs the filtering UI.");
+
+        /// <summary>The collection view's detail forms, with its CreateDetailFormViewModel, DetailFormShowing and ValidateAndSave.</summary>
+        sealed class DetailForms : DetailFormOwner {
+            readonly DXCollectionView view;
+            public DetailForms(DXCollectionView view) : base(view) {
+                this.view = view;
+            }
+            protected override IEnumerable ItemsSource => view.ItemsSource;
+            protected override DetailFormViewModelBase RaiseCreateDetailFormViewModel(object item, DetailFormType type) {
+                var e = new CreateDetailFormViewModelEventArgs();
+                e.Set(item, type);
+                view.CreateDetailFormViewModel?.Invoke(view, e);
+                return e.Result;
+            }
+            protected override bool RaiseDetailFormShowing(Page page, DetailFormViewModelBase viewModel, DetailFormType type) {
+                var e = new DetailFormShowingEventArgs();
+                e.Set(page, viewModel, type);
+                view.DetailFormShowing?.Invoke(view, e);
+                return !e.Cancel;
+            }
+            protected override ValidateItemEventArgs RaiseValidateAndSave(object item, int sourceIndex, object context, DataChangeType type, Action update) {
+                var e = new ValidateItemEventArgs(item, sourceIndex, context, type, update);
+                view.ValidateAndSave?.Invoke(view, e);
+                return e;
+            }
+            protected override void Refresh() => view.UpdateDataRules();
         }
 
         internal ItemViewType GetViewTypeByIndex(int visibleIndex) {

@@ -158,4 +158,26 @@ public class DataGridTests {
         Assert.Equal(1, grid.EditRowHandle);
         Assert.Equal("Bread", ((Entry)grid.Editor).Text);
     }
+
+    [Fact]
+    public void DetailFormsOpenOverTheGridAndSaveThroughValidateAndSave() {
+        Application.Current ??= new TestApp();
+        var navigation = new NavigationPage(new ContentPage { Content = grid });
+        Show();
+        ValidateItemEventArgs saved = null;
+        grid.ValidateAndSave += (s, e) => saved = e;
+        grid.DetailFormTemplate = new DataTemplate(() => new ContentPage { Title = "Line" });
+        grid.ShowDetailForm(1);
+        Assert.Equal("Line", navigation.CurrentPage.Title);
+        Assert.Same(lines[1], ((DetailFormViewModel)navigation.CurrentPage.BindingContext).Item);
+
+        grid.ShowDetailEditForm(1);
+        var page = Assert.IsType<Editors.DetailEditFormPage>(navigation.CurrentPage);
+        var form = (global::Android.Stubs.IScreenView)page.FindByName<DataForm.DataFormView>("dataFormView").ToHandler(context).PlatformView;
+        Assert.True(form.Act("type", new[] { "Qty", "4" }));
+        ((IButtonController)page.SaveButton).SendClicked();
+        Assert.Equal((1, DataChangeType.Edit), (saved.SourceIndex, saved.DataChangeType));
+        Assert.Equal("Bread|" + 4m.ToString("N3"), Rows()[1]);
+        Assert.Equal("Line", navigation.CurrentPage.Title);
+    }
 }

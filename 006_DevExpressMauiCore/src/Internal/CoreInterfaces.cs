@@ -42,6 +42,10 @@ namespace DevExpress.Maui.Core.Internal {
         BindableObject DataControl { get; }
         object DataControlContext { get; }
         bool Delete(object item, object context);
+        /// <summary>Saves the item the edit form committed (adds a new one to the source); false when it is refused.</summary>
+        bool Save(object item, object context, bool isNew);
+        /// <summary>Opens the edit form of the detail form's item over it.</summary>
+        void ShowEditForm(DetailFormViewModelBase parentViewModel);
         void Close();
     }
     public interface IDetailFormViewModel {

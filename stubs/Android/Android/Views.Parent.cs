@@ -1,5 +1,5 @@
 // Stand-in for the parent link of Android.Views.View (View.Parent, IViewParent, ViewGroup.RemoveView): a view added to a
-// group knows the group, so what is shown follows the views it is inside.
+// group knows the group, so what is shown follows the views it is inside; a removed view takes the window's focus with it.
 namespace Android.Views {
     public interface IViewParent { }
 
@@ -13,6 +13,7 @@ namespace Android.Views {
         public void RemoveView(View child) {
             if(child?.Parent != this)
                 return;
+            child.FindFocus()?.ClearFocus();
             children.Remove(child);
             child.Parent = null;
         }

@@ -83,8 +83,14 @@ namespace Microsoft.Maui.Platform {
                 ((global::Android.Views.ViewGroup)PlatformView).AddView(view);
         }
 
-        /// <summary>Shows the top page of the requested stack and tells the navigation it is done, as the Android navigation view does.</summary>
+        /// <summary>
+        /// Shows the top page of the requested stack and tells the navigation it is done, as the Android navigation view does:
+        /// only the top page's view stays in the window.
+        /// </summary>
         void Navigate(IStackNavigation navigation, NavigationRequest request) {
+            var group = (global::Android.Views.ViewGroup)PlatformView;
+            while(group.ChildCount > 0)
+                group.RemoveView(group.GetChildAt(0));
             AddChild(request.NavigationStack.LastOrDefault());
             navigation.NavigationFinished(request.NavigationStack);
         }
