@@ -5,7 +5,7 @@ using Microsoft.Maui.Platform;
 
 namespace DevExpress.Maui.Core.Internal {
     static class ViewHelper {
-        internal static IPlatformViewHandler ToHandler(VisualElement view) { return view.ToHandler(GetMauiContext(view)); }
+        internal static IPlatformViewHandler ToHandler(this VisualElement view) { return view.ToHandler(GetMauiContext(view)); }
         internal static IFontManager GetFontManager(Element element) {
             var context = GetMauiContext(element);
             return context?.Services.GetRequiredService<IFontManager>();

@@ -15,13 +15,13 @@ namespace DevExpress.Maui.Editors {
         /// IsChecked is nullable so null can carry the indeterminate state; TwoWay lets taps on the
         /// row flow back to a bound source.
         /// </summary>
-        public static readonly BindableProperty IsCheckedProperty = BindingUtils.Instance.CreateBindableProperty<FormCheckItem, bool?>(o => o.IsChecked, false, mode: BindingMode.TwoWay);
-        public static readonly BindableProperty CheckedColorProperty = BindingUtils.Instance.CreateBindableProperty<FormCheckItem, Color>(o => o.CheckedColor, null, mode: BindingMode.OneWay);
+        public static readonly BindableProperty IsCheckedProperty = BindingUtils.Instance.CreateBindableProperty<FormCheckItem, bool?>(o => o.IsChecked, false, defaultBindingMode: BindingMode.TwoWay);
+        public static readonly BindableProperty CheckedColorProperty = BindingUtils.Instance.CreateBindableProperty<FormCheckItem, Color>(o => o.CheckedColor, null, defaultBindingMode: BindingMode.OneWay);
         /// <summary>
         /// Changes are pushed to the editor only once it exists; before that InitializeEditor
         /// copies the value.
         /// </summary>
-        public static readonly BindableProperty AllowIndeterminateInputProperty = BindingUtils.Instance.CreateBindableProperty<FormCheckItem, bool>(o => o.AllowIndeterminateInput, false, mode:BindingMode.OneWay, propertyChanged: (o, _, _) => ((FormCheckItem)o).UpdateAllowIndeterminateInput());
+        public static readonly BindableProperty AllowIndeterminateInputProperty = BindingUtils.Instance.CreateBindableProperty<FormCheckItem, bool>(o => o.AllowIndeterminateInput, false, defaultBindingMode:BindingMode.OneWay, propertyChanged: (o, _, _) => ((FormCheckItem)o).UpdateAllowIndeterminateInput());
 
         internal static void Init() {
         }

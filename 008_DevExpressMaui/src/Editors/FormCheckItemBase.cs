@@ -8,7 +8,7 @@ using DevExpress.Maui.Core.Internal;
 
 namespace DevExpress.Maui.Editors {
     public abstract class FormCheckItemBase : FormItemBase {
-        public static readonly BindableProperty AllowTapProperty = BindingUtils.Instance.CreateBindableProperty<FormCheckItemBase, bool>(o => o.AllowTap, true, mode: BindingMode.OneWay);
+        public static readonly BindableProperty AllowTapProperty = BindingUtils.Instance.CreateBindableProperty<FormCheckItemBase, bool>(o => o.AllowTap, true, defaultBindingMode: BindingMode.OneWay);
         protected FormCheckItemBase() {
         }
         protected override BindableProperty AllowTapVirtualProperty => AllowTapProperty;

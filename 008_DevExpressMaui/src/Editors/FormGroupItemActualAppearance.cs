@@ -17,7 +17,7 @@ namespace DevExpress.Maui.Editors {
         /// </summary>
         static readonly Dictionary<string, object> FormItemGroupResourceCache = new();
         public FormGroupItemActualAppearance(IAppearanceOwner owner) : base(owner) { }
-        public Thickness Padding => (Thickness)GetValue(Layout.PaddingProperty, "FormGroupItemPadding");
+        public Thickness Padding => (Thickness)GetValue(Microsoft.Maui.Controls.Layout.PaddingProperty, "FormGroupItemPadding");
         public double HeaderFontSize => (double)GetValue(FormGroupItem.HeaderFontSizeProperty, "FormItemFontSize");
         /// <summary>
         /// Font family and attributes are read straight from the element with no theme fallback.

@@ -42,7 +42,7 @@ namespace DevExpress.Maui.Editors {
         public Color ArrowColor => (Color)GetValue(FormItemBase.ArrowColorProperty, "Default_Foreground");
         public Color SeparatorColor => (Color)GetValue(FormItemBase.SeparatorColorProperty, "FormItemSeparatorColor");
         public double SeparatorThickness => (double)GetValue(FormItemBase.SeparatorThicknessProperty, "DXEditBaseBorderThickness");
-        public Thickness Padding => (Thickness)GetValue(Layout.PaddingProperty, "FormItemPadding");
+        public Thickness Padding => (Thickness)GetValue(Microsoft.Maui.Controls.Layout.PaddingProperty, "FormItemPadding");
         public Color PressedColor => (Color)GetValue(FormItemBase.PressedColorProperty, "FilledBackground");
         /// <summary>
         /// Theme-only in the base class; derived item types override it to honour their own

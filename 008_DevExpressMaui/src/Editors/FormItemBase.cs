@@ -631,7 +631,7 @@ namespace DevExpress.Maui.Editors {
         /// ripple view.
         /// </summary>
         class FormItemBaseLayoutManager : LayoutManager {
-            public FormItemBaseLayoutManager(ILayout layout) : base(layout) { }
+            public FormItemBaseLayoutManager(Microsoft.Maui.ILayout layout) : base(layout) { }
 
             /// <summary>
             /// The desired size is the largest width and the largest height among the children,

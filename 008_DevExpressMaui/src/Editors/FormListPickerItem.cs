@@ -34,13 +34,13 @@ namespace DevExpress.Maui.Editors {
             set => SetValue(DisplayMemberProperty, value);
         }
 
-        public static readonly BindableProperty SelectedItemProperty = BindingUtils.Instance.CreateBindableProperty<FormListPickerItem, object>(o => o.SelectedItem, bindingMode: BindingMode.TwoWay);
+        public static readonly BindableProperty SelectedItemProperty = BindingUtils.Instance.CreateBindableProperty<FormListPickerItem, object>(o => o.SelectedItem, defaultBindingMode: BindingMode.TwoWay);
         public object SelectedItem {
             get => GetValue(SelectedItemProperty);
             set => SetValue(SelectedItemProperty, value);
         }
 
-        public static readonly BindableProperty SelectedItemsProperty = BindingUtils.Instance.CreateBindableProperty<FormListPickerItem, IEnumerable>(o => o.SelectedItems, bindingMode: BindingMode.TwoWay);
+        public static readonly BindableProperty SelectedItemsProperty = BindingUtils.Instance.CreateBindableProperty<FormListPickerItem, IEnumerable>(o => o.SelectedItems, defaultBindingMode: BindingMode.TwoWay);
         public IEnumerable SelectedItems {
             get => (IEnumerable)GetValue(SelectedItemsProperty);
             set => SetValue(SelectedItemsProperty, value);
@@ -111,7 +111,7 @@ namespace DevExpress.Maui.Editors {
             set => SetValue(PickerContentTemplateProperty, value);
         }
 
-        public static readonly BindableProperty ClearButtonVisibilityProperty = BindingUtils.Instance.CreateBindableProperty<FormListPickerItem, VisibilityState>(o => o.ClearButtonVisibility, VisibilityState.AppearanceOrContent);
+        public static readonly BindableProperty ClearButtonVisibilityProperty = BindingUtils.Instance.CreateBindableProperty<FormListPickerItem, VisibilityState>(o => o.ClearButtonVisibility, VisibilityState.Auto);
         public override VisibilityState ClearButtonVisibility {
             get => (VisibilityState)GetValue(ClearButtonVisibilityProperty);
             set => SetValue(ClearButtonVisibilityProperty, value);
@@ -227,10 +227,10 @@ namespace DevExpress.Maui.Editors {
                 return null;
             }
             var buttons = new List<PickerContainerTracker.ButtonInfo>();
-            // In a popup both buttons go to both header and footer areas; in a sheet apply goes to
-            // the header and cancel to the footer.
-            var normalModeType = PickerShowMode == PickerShowMode.Popup ? PickerContainerTracker.ButtonInfoBoxMode.Both : PickerContainerTracker.ButtonInfoBoxMode.Header;
-            var specialModeType = PickerShowMode == PickerShowMode.Popup ? PickerContainerTracker.ButtonInfoBoxMode.Both : PickerContainerTracker.ButtonInfoBoxMode.Footer;
+            // In a popup both buttons are plain text; on a page or sheet apply is filled and cancel
+            // outlined.
+            var normalModeType = PickerShowMode == PickerShowMode.Popup ? PickerContainerTracker.ButtonInfoBoxMode.None : PickerContainerTracker.ButtonInfoBoxMode.Fill;
+            var specialModeType = PickerShowMode == PickerShowMode.Popup ? PickerContainerTracker.ButtonInfoBoxMode.None : PickerContainerTracker.ButtonInfoBoxMode.Outline;
 
             // Without a FormPickerViewModel there are no commands to bind, so an empty list is
             // returned, not null.
@@ -282,7 +282,7 @@ namespace DevExpress.Maui.Editors {
             ReuseElement(CollectionView);
             CollectionView.ItemTemplate = ItemTemplate;
             CollectionView.SelectedItemTemplate = SelectedItemTemplate;
-            CollectionView.ItemsSource = ItemsSource;
+            CollectionView.ItemsSource = ItemsSource as IEnumerable;
             CollectionView.DisplayMember = DisplayMember;
             CollectionView.DisplayFormat = DisplayFormat;
             CollectionView.SelectionMode = IsMultipleSelectionEnabled ? SelectionMode.Multiple : SelectionMode.Single;

@@ -6,6 +6,7 @@ namespace DevExpress.Maui.Editors {
     using static DevExpress.Maui.Editors.Internal.PickerContainerTracker;
     using System.Linq.Expressions;
     using Internal;
+    using Microsoft.Maui;
     using Microsoft.Maui.Controls;
     using Microsoft.Maui.Graphics;
     using DevExpress.Maui.Controls;
@@ -19,11 +20,11 @@ namespace DevExpress.Maui.Editors {
     /// owns the clear button shown inline in the item, and acts as the owner that the
     /// PickerContainerTracker queries for content, buttons, title view and appearance.
     /// </summary>
-    [ContentProperty(nameof(Content))]
+    [ContentProperty("Content")]
     public abstract class FormPickerItemBase : FormItemBase, IPickerContainerTrackerOwner {
         public static readonly BindableProperty AllowTapProperty = BindingUtils.Instance.CreateBindableProperty<FormPickerItemBase, bool>(o => o.AllowTap, true, BindingMode.OneWay);
         public static readonly BindableProperty ShowArrowProperty = BindingUtils.Instance.CreateBindableProperty<FormPickerItemBase, bool>(o => o.ShowArrow, true, BindingMode.OneWay);
-        public static readonly BindableProperty PickerShowModeProperty = BindingUtils.Instance.CreateBindableProperty<FormPickerItemBase, PickerShowMode>(o => o.PickerShowMode, PickerShowMode.Container, BindingMode.OneWay);
+        public static readonly BindableProperty PickerShowModeProperty = BindingUtils.Instance.CreateBindableProperty<FormPickerItemBase, PickerShowMode>(o => o.PickerShowMode, PickerShowMode.Page, BindingMode.OneWay);
         public static readonly BindableProperty PickerItemTextColorProperty = BindingUtils.Instance.CreateBindableProperty<FormPickerItemBase, Color>(o => o.PickerItemTextColor, null, BindingMode.OneWay);
         public static readonly BindableProperty PickerSelectedItemBackgroundColorProperty = BindingUtils.Instance.CreateBindableProperty<FormPickerItemBase, Color>(o => o.PickerSelectedItemBackgroundColor, null, BindingMode.OneWay);
         public static readonly BindableProperty PickerSelectedItemTextColorProperty = BindingUtils.Instance.CreateBindableProperty<FormPickerItemBase, Color>(o => o.PickerSelectedItemTextColor, null, BindingMode.OneWay);
@@ -47,7 +48,7 @@ namespace DevExpress.Maui.Editors {
         public static readonly BindableProperty ClearButtonTextProperty = BindingUtils.Instance.CreateBindableProperty<FormPickerItemBase, string>(o => o.ClearButtonText, null, BindingMode.OneWay);
         public static readonly BindableProperty PickerBackgroundColorProperty = BindingUtils.Instance.CreateBindableProperty<FormPickerItemBase, Color>(o => o.PickerBackgroundColor, Colors.Transparent, BindingMode.OneWay);
         public static readonly BindableProperty PickerTitleColorProperty = BindingUtils.Instance.CreateBindableProperty<FormPickerItemBase, Color>(o => o.PickerTitleColor, null, BindingMode.OneWay);
-        public static readonly BindableProperty PickerBottomSheetStateProperty = BindingUtils.Instance.CreateBindableProperty<FormPickerItemBase, BottomSheetState>(o => o.PickerBottomSheetState, BottomSheetState.Full, BindingMode.OneWay);
+        public static readonly BindableProperty PickerBottomSheetStateProperty = BindingUtils.Instance.CreateBindableProperty<FormPickerItemBase, BottomSheetState>(o => o.PickerBottomSheetState, BottomSheetState.FullExpanded, BindingMode.OneWay);
         /// <summary>
         /// With the half-expanded state, the default ratio is 0.5.
         /// </summary>
@@ -244,7 +245,7 @@ namespace DevExpress.Maui.Editors {
             // In Automatic mode the clear button follows HasSelection(); otherwise it is shown
             // only for Visible. The base HasSelection returns false, so Automatic keeps the button
             // hidden unless a derived class reports a selection.
-            bool clearVisible = ClearButtonVisibility == VisibilityState.Automatic ? HasSelection() : ClearButtonVisibility == VisibilityState.Visible;
+            bool clearVisible = ClearButtonVisibility == VisibilityState.Auto ? HasSelection() : ClearButtonVisibility == VisibilityState.Always;
             // The button is created lazily, the first time it must be visible, and is then kept
             // and only hidden. Later updates therefore reuse one instance and its Commands.Clear
             // binding.

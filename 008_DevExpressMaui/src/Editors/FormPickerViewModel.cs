@@ -74,7 +74,7 @@ namespace DevExpress.Maui.Editors {
 		/// otherwise it needs a selection in the active mode.
 		/// </summary>
 		bool CanClear() {
-			if(Owner.ClearButtonVisibility == VisibilityState.Visible)
+			if(Owner.ClearButtonVisibility == VisibilityState.Always)
 				return true;
 			return (Owner.IsMultipleSelectionEnabled)
 				? SelectedItems.Count > 0

@@ -66,13 +66,11 @@ namespace DevExpress.Maui.Editors {
 			FilterRadioListPickerItem.Init();
 #endif
 			FormPickerItemBaseCommands.Init();
-#if FILTERING_UI
 			FormCheckItem.Init();
 			FormGroupItem.Init();
 			FormItem.Init();
 			FormListPickerItem.Init();
 			FormSwitchItem.Init();
-#endif
 			RippleEffectView.Init();
 		}
 	}

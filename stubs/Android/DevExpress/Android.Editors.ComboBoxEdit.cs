@@ -35,11 +35,16 @@ namespace DevExpress.Android.Editors.Popupmanagers {
         /// <summary>The native view of the list to show in the drop-down; asked each time it opens.</summary>
         View RequestCollectionView();
     }
-    /// <summary>Hosts the list in a page, popup or bottom sheet instead of the drop-down.</summary>
-    public interface IContentContainerController { }
 }
 
 namespace DevExpress.Android.Editors {
+    /// <summary>Shows the list in a page, popup or bottom sheet in place of the drop-down, and closes it; says whether it is open.</summary>
+    public interface IContentContainerControllerListener {
+        bool IsOpened { get; }
+        void Show();
+        bool Close(bool onLostFocus);
+    }
+
     public partial class DropDownStateChangedEventArgs : EventArgs {
         public DropDownStateChangedEventArgs(bool isDropDownOpened) { IsDropDownOpened = isDropDownOpened; }
         public bool IsDropDownOpened { get; }
@@ -83,8 +88,9 @@ namespace DevExpress.Android.Editors {
         public int DisabledDropDownIconColor { get; set; }
         public global::Android.Graphics.Color DropDownBackgroundColor { get; set; }
         public View CustomInternalEditor { get; set; }
-        public IContentContainerController ContentContainerController { get; set; }
-        public bool IsDropDownShown => dropDownList != null;
+        /// <summary>When set, the list opens through it (in a page, popup or bottom sheet) instead of in the drop-down.</summary>
+        public IContentContainerControllerListener ContentContainerController { get; set; }
+        public bool IsDropDownShown => dropDownList != null || ContentContainerController?.IsOpened == true;
         /// <summary>The native list shown in the open drop-down; null while closed.</summary>
         public View DropDownList => dropDownList;
         public bool IsReleased { get; private set; }
@@ -96,6 +102,12 @@ namespace DevExpress.Android.Editors {
         public void ShowDropDown() {
             if(IsDropDownShown || IsReleased || CollectionViewOwner == null)
                 return;
+            if(ContentContainerController != null) {
+                ContentContainerController.Show();
+                if(ContentContainerController.IsOpened)
+                    DropDownStateChange?.Invoke(this, new DropDownStateChangedEventArgs(true));
+                return;
+            }
             dropDownList = CollectionViewOwner.RequestCollectionView();
             if(dropDownList == null)
                 return;
@@ -105,6 +117,8 @@ namespace DevExpress.Android.Editors {
         public void DismissDropDown(bool animate) {
             if(!IsDropDownShown)
                 return;
+            if(ContentContainerController?.IsOpened == true)
+                ContentContainerController.Close(false);
             dropDownList = null;
             if(FilterEnabled && Text.Length > 0)
                 Text = string.Empty;
@@ -166,8 +180,8 @@ namespace DevExpress.Android.Editors {
             _ => null,
         };
 
-        IEnumerable<string> global::Android.Stubs.IScreenView.ScreenLines => ScreenLines.Concat(IsDropDownShown ? new[] { "  (drop-down open)" } : Enumerable.Empty<string>());
-        bool global::Android.Stubs.IScreenView.ShowsContent => IsDropDownShown;
+        IEnumerable<string> global::Android.Stubs.IScreenView.ScreenLines => ScreenLines.Concat(dropDownList != null ? new[] { "  (drop-down open)" } : Enumerable.Empty<string>());
+        bool global::Android.Stubs.IScreenView.ShowsContent => dropDownList != null;
         IEnumerable<object> global::Android.Stubs.IScreenView.ScreenContent => Rows;
         /// <summary>"tap" opens or closes the drop-down, "type TEXT" filters, "pick ITEM" picks a row by its text or number (from 1).</summary>
         bool global::Android.Stubs.IScreenView.Act(string action, string[] words) {

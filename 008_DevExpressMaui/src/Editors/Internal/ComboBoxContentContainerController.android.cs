@@ -93,7 +93,7 @@ namespace DevExpress.Maui.Editors.Internal {
         }
 
         void ApplyCollectionViewAppearance(DXCollectionView collectionView) {
-            var actualAppearance = Owner.ActualAppearance;
+            var actualAppearance = (IPickerContainerActualAppearance)Owner.ActualAppearance;
             collectionView.ItemAppearance.BorderThickness = 0.0;
             collectionView.ItemAppearance.ContentPadding = actualAppearance.PickerItemPadding;
             collectionView.ItemAppearance.BackgroundColor = Microsoft.Maui.Graphics.Colors.Transparent;

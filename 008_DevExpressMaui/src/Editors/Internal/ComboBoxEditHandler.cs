@@ -63,13 +63,9 @@ namespace DevExpress.Maui.Editors.Internal
         void UpdateContentDisplayMode() {
             // Drop-down mode uses the native popup directly; other modes supply a container
             // controller that hosts the list.
-#if FILTERING_UI
             Control.ContentContainerController = Element.PickerShowMode == DropDownShowMode.DropDown ?
                 null :
                 new ComboBoxContentContainerController(Element);
-#else
-            Control.ContentContainerController = null;
-#endif
         }
         protected override void UpdateDisabledIconsColor() {
             base.UpdateDisabledIconsColor();

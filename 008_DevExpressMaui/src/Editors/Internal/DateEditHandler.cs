@@ -19,7 +19,6 @@ namespace DevExpress.Maui.Editors.Internal
     using AutofillContentType = DevExpress.Maui.Editors.AutofillContentType;
     using DXColorExtensions = DevExpress.Maui.Core.Android.Internal.DXColorExtensions;
 
-#if FILTERING_UI
     /// <summary>
     /// Supplies the non-native picker dialog to the native DateEdit; the listener owns the dialog
     /// wrapper and its popup handler.
@@ -51,12 +50,9 @@ namespace DevExpress.Maui.Editors.Internal
             base.Dispose(disposing);
         }
     }
-#endif
     public class DateEditHandler : EditBaseHandler<DateEdit, DevExpress.Android.Editors.DateEdit> {
         DateFormatter dateFormatter = new DateFormatter();
-#if FILTERING_UI
         AdvancedDatePickerListener advancedPickerListener;
-#endif
         DevExpress.Android.Editors.OnClickHandledListener dateIconClickedListener;
         internal override IDateEditController Controller => Element;
 
@@ -81,13 +77,11 @@ namespace DevExpress.Maui.Editors.Internal
         protected override void DisconnectHandler(DevExpress.Android.Editors.DateEdit nativeView) {
             // The listener is detached from the native control before being disposed so the
             // control never calls a disposed object.
-#if FILTERING_UI
             if(advancedPickerListener != null) {
                 Control.DatePickerListener = null;
                 advancedPickerListener.Dispose();
                 advancedPickerListener = null;
             }
-#endif
             Control.DateChanged -= OnNativeDateChanged;
             Control.MinDateChanged -= OnNativeMinDateChanged;
             Control.MaxDateChanged -= OnNativeMaxDateChanged;
@@ -303,21 +297,14 @@ namespace DevExpress.Maui.Editors.Internal
         void UpdatePicker() {
             if(Element.UseNativePicker) {
                 Control.DatePickerListener = null;
-#if FILTERING_UI
                 // Switching to the native picker disposes the custom dialog; switching back
                 // creates a new one.
                 advancedPickerListener?.Dispose();
                 advancedPickerListener = null;
-#endif
             } else {
-#if FILTERING_UI
                 // The existing listener is reused when present, so repeated updates never create a
                 // second dialog.
                 Control.DatePickerListener = advancedPickerListener ?? (advancedPickerListener = new AdvancedDatePickerListener(Context, Element));
-#else
-                // The non-native picker dialog stays out with the filtering UI, so the native one shows.
-                Control.DatePickerListener = null;
-#endif
             }
         }
     }

@@ -82,7 +82,7 @@ namespace DevExpress.Maui.Editors.Internal {
         }
     }
     internal class FormItemButtonsLayoutManager : LayoutManager {
-        public FormItemButtonsLayoutManager(ILayout layout) : base(layout) {
+        public FormItemButtonsLayoutManager(Microsoft.Maui.ILayout layout) : base(layout) {
         }
 
         FormItemButtonsLayout ItemLayout { get => (FormItemButtonsLayout)Layout; }
