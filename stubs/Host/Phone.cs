@@ -15,6 +15,7 @@ namespace Host {
         public const string Help = """
             commands (NAME is an x:Name on the screen):
               tap NAME [ROW]          tap a button, toolbar item (an unnamed one by its text), check box, list row or tappable view
+              tap TEXT, pick TEXT     tap or pick what has no name by the text it reads (a list's row, a button, a calendar's date)
               type NAME TEXT          type TEXT into a field (it replaces the field's text)
               done NAME               press the keyboard's done key in a field
               pick NAME ITEM          pick ITEM in a picker
@@ -42,6 +43,7 @@ namespace Host {
 
         public static Phone Start(Type applicationType, TextWriter output, string preferencesFile) {
             var phone = new Phone(output);
+            Android.Stubs.ScreenWindows.CloseAll();
             if(!dispatcherSet)
                 dispatcherSet = DispatcherProvider.SetCurrent(new Looper.Provider());
             Essentials.Supply(phone.looper, preferencesFile, phone.notes.Enqueue);
@@ -104,7 +106,13 @@ namespace Host {
             string error = null;
             switch(words[0]) {
                 case "back":
-                    looper.Run(() => activity.OnBackPressed());
+                    // The back key goes to the dialog on top of the page, if one shows.
+                    looper.Run(() => {
+                        if(Android.Stubs.ScreenWindows.Open.LastOrDefault(w => w.ShowsContent) is Dialog top)
+                            top.OnBackPressed();
+                        else
+                            activity.OnBackPressed();
+                    });
                     return null;
                 case "answer" when words.Length > 1:
                     string text = string.Join(" ", words.Skip(1));
@@ -120,10 +128,15 @@ namespace Host {
                     looper.Run(() => error = Screen.Act(camera, words[0], words.Skip(1).ToArray()));
                     return error;
                 case "tap" or "type" or "done" or "pick" or "swipe" when words.Length > 1:
-                    var element = Wait(() => Screen.Find(Window, words[1], words.Length > 2 && int.TryParse(words[2], out int row) ? row : 0));
-                    if(element == null)
+                    string shown = string.Join(" ", words.Skip(1));
+                    var target = Wait(() => (object)Screen.Find(Window, words[1], words.Length > 2 && int.TryParse(words[2], out int row) ? row : 0)
+                        ?? Screen.TextAction(Window, words[0], shown));
+                    if(target is Func<bool> onText)
+                        looper.Run(() => error = onText() ? null : $"'{shown}' takes no '{words[0]}'");
+                    else if(target is Microsoft.Maui.Controls.Element element)
+                        looper.Run(() => error = Screen.Act(element, words[0], words.Skip(2).ToArray()));
+                    else
                         return $"no {words[1]} on the screen";
-                    looper.Run(() => error = Screen.Act(element, words[0], words.Skip(2).ToArray()));
                     return error;
                 default:
                     return "unknown command; type help";

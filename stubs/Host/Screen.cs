@@ -2,6 +2,8 @@
 // view is hidden, or inside a hidden one such as a closed popup's content, is left out), and the person's actions on it
 // by x:Name (StyleId), carried out through MAUI's own controllers, as the Android handlers do on a touch.
 // A native stand-in view that implements Android.Stubs.IScreenView prints and acts for itself (the one place for them).
+// The windows open over the page (Android.Stubs.ScreenWindows: dialogs, popups shown by code) follow it, the top one
+// last; what has no x:Name is acted on by the text it reads.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -40,11 +42,20 @@ namespace Host {
                 lines.Add("toolbar: " + string.Join(" | ", items.Where(i => i.Order != ToolbarItemOrder.Secondary).Select(Describe)));
             if(items.Any(i => i.Order == ToolbarItemOrder.Secondary))
                 lines.Add("menu: " + string.Join(" | ", items.Where(i => i.Order == ToolbarItemOrder.Secondary).Select(Describe)));
+            drawn.Clear();
             if(page is ContentPage content)
                 Walk(content.Content, "  ", lines);
             else
                 foreach(var child in ((IVisualTreeElement)page).GetVisualChildren())
                     Walk(child as Element, "  ", lines);
+            foreach(var over in ScreenWindows.Open) {
+                var shown = over.ShowsContent ? over.ScreenContent.OfType<Element>().Where(e => !drawn.Contains(e)).ToList() : new List<Element>();
+                if(shown.Count == 0)
+                    continue;
+                lines.Add(over.ScreenLines.First().TrimEnd(':') + " (over the page):");
+                foreach(var element in shown)
+                    Walk(element, "  ", lines);
+            }
             foreach(var dialog in Android.App.AlertDialog.Showing) {
                 lines.Add($"alert: {dialog.Title}" + (string.IsNullOrEmpty(dialog.Message) ? "" : $" - {dialog.Message}"));
                 lines.AddRange(dialog.Items.Select(i => $"  - {i}"));
@@ -54,10 +65,15 @@ namespace Host {
             return lines;
         }
 
-        static void Walk(Element element, string indent, List<string> lines) {
+        /// <summary>The elements drawn on the page: a window that shows one of them is drawn there already.</summary>
+        static readonly HashSet<Element> drawn = new();
+
+        /// <summary>An element that draws nothing itself hands its name (CARRY) to the unnamed touch area drawn first inside it (a form item's row).</summary>
+        static void Walk(Element element, string indent, List<string> lines, string carry = "") {
             var native = NativeView(element) as Android.Views.View;
             if(element == null || native == null && element is VisualElement { IsVisible: false })
                 return;
+            drawn.Add(element);
             string name = Name(element);
             // A hidden native view is not drawn (e.g. a popup's placeholder), but its content may be drawn over the page;
             // a hidden list's rows (cells without Android views of their own) are not.
@@ -73,12 +89,16 @@ namespace Host {
                 return;
             }
             if(native is IScreenView screenView) {
-                lines.AddRange(screenView.ScreenLines.Select((l, i) => i == 0 ? $"{indent}{name}{l}" : $"{indent}{l}"));
+                lines.AddRange(screenView.ScreenLines.Select((l, i) => i == 0 ? $"{indent}{(name.Length > 0 ? name : carry)}{l}" : $"{indent}{l}"));
+                carry = "";
                 if(!screenView.ShowsContent)
                     return;
                 indent += "  ";
             } else if(Describe(element) is string line) {
                 lines.Add(indent + name + line);
+                carry = "";
+            } else if(name.Length > 0) {
+                carry = name;
             }
             if(element is ListView list) {
                 int row = 0;
@@ -86,8 +106,12 @@ namespace Host {
                     lines.Add($"{indent}  #{++row}: {CellText(cell)}");
                 return;
             }
-            foreach(var child in Children(element))
-                Walk(child as Element, indent, lines);
+            foreach(var child in Children(element)) {
+                int before = lines.Count;
+                Walk(child as Element, indent, lines, carry);
+                if(lines.Count > before)
+                    carry = "";
+            }
         }
 
         static IEnumerable<object> Children(Element element)
@@ -137,10 +161,28 @@ namespace Host {
             var page = CurrentPage(window);
             if(page == null)
                 return null;
-            var named = Named(page, name).ToList();
+            var named = Windows().SelectMany(w => w.ScreenContent.OfType<Element>()).Append(page).SelectMany(e => Named(e, name)).Distinct().ToList();
             var element = page.ToolbarItems.FirstOrDefault(i => i.StyleId == name || string.IsNullOrEmpty(i.StyleId) && i.Text == name) ?? (named.Count > 1 && row > 0 ? named.ElementAtOrDefault(row - 1) : named.FirstOrDefault());
             return element != null && IsShown(element) ? element : null;
         }
+
+        /// <summary>The windows that show over the page, the top one first.</summary>
+        static IEnumerable<IScreenView> Windows() => ScreenWindows.Open.Where(w => w.ShowsContent).Reverse();
+
+        /// <summary>
+        /// For what has no x:Name: the action on the shown thing that reads TEXT (a list's row, a button, a calendar's date),
+        /// in the windows over the page (the top one first), then on the page; null when nothing reads it.
+        /// </summary>
+        public static Func<bool> TextAction(Window window, string action, string text) {
+            var page = CurrentPage(window);
+            if(page == null)
+                return null;
+            var roots = Windows().SelectMany(w => w.ScreenContent.OfType<Element>()).Append(page);
+            return roots.SelectMany(Descendants).Where(IsShown).Select(e => (NativeView(e) as IScreenView)?.TextAction(action, text)).FirstOrDefault(a => a != null);
+        }
+
+        static IEnumerable<Element> Descendants(Element element)
+            => Children(element).OfType<Element>().SelectMany(Descendants).Prepend(element);
 
         /// <summary>The elements with the x:Name (XAML gives it as StyleId) among the visual descendants.</summary>
         static IEnumerable<Element> Named(Element element, string name) {
@@ -239,6 +281,9 @@ namespace Host {
             if(action == "tap" && NativeView(element) is Android.Views.View touched
                 && touched.DispatchTouchEvent(Android.Views.MotionEvent.Obtain(0, 0, Android.Views.MotionEventActions.Down, 0, 0, 0))
                     | touched.DispatchTouchEvent(Android.Views.MotionEvent.Obtain(0, 0, Android.Views.MotionEventActions.Up, 0, 0, 0)))
+                return null;
+            // Else the finger lands on the first touch area inside it (a form item's row).
+            if(action == "tap" && words.Length == 0 && Descendants(element).Skip(1).Any(e => IsShown(e) && NativeView(e) is IScreenView area && area.Act(action, words)))
                 return null;
             return $"{name} takes no '{action}'";
         }

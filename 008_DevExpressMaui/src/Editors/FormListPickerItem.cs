@@ -272,7 +272,9 @@ namespace DevExpress.Maui.Editors {
         void EnsureCollectionView() {
             if(CollectionView == null) {
                 CollectionView = new DXCollectionView() {
-                    ReduceSizeToContent = true
+                    ReduceSizeToContent = true,
+                    ItemAppearance = new CollectionViewItemAppearance(),
+                    SelectedItemAppearance = new CollectionViewSelectedItemAppearance()
                 };
                 ApplyCollectionViewAppearance();
             }

@@ -2,7 +2,9 @@
 // flags and view ids it uses: the dialog's window is on the screen only while it shows; showing creates it on first use
 // and tells the show listener, dismissing tells the dismiss listener, cancelling tells the cancel listener and dismisses.
 // As on Android, the listeners hear it in a message posted to the main thread (its SynchronizationContext), not at once.
+// While it shows it is a window over the page on the host's screen, showing its content.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using Android.Content;
@@ -45,7 +47,7 @@ namespace Android.Views {
 }
 
 namespace Android.App {
-    public partial class Dialog : Java.Lang.Object, IDialogInterface {
+    public partial class Dialog : Java.Lang.Object, IDialogInterface, Android.Stubs.IScreenView {
         readonly Android.Widget.FrameLayout decor;
         IDialogInterfaceOnShowListener showListener;
         IDialogInterfaceOnCancelListener cancelListener;
@@ -88,6 +90,7 @@ namespace Android.App {
             OnStart();
             IsShowing = true;
             decor.Visibility = ViewStates.Visible;
+            Android.Stubs.ScreenWindows.Opened(this);
             Post(() => showListener?.OnShow(this));
         }
         public void Dismiss() {
@@ -95,6 +98,7 @@ namespace Android.App {
                 return;
             IsShowing = false;
             decor.Visibility = ViewStates.Gone;
+            Android.Stubs.ScreenWindows.Closed(this);
             OnStop();
             Post(() => dismissListener?.OnDismiss(this));
         }
@@ -108,6 +112,12 @@ namespace Android.App {
             else
                 message();
         }
+        /// <summary>What the window is called on the host's screen.</summary>
+        protected virtual string ScreenName => "dialog";
+        IEnumerable<string> Android.Stubs.IScreenView.ScreenLines { get { yield return $"({ScreenName}):"; } }
+        bool Android.Stubs.IScreenView.ShowsContent => IsShowing;
+        IEnumerable<object> Android.Stubs.IScreenView.ScreenContent => Android.Stubs.ScreenElements.In(decor);
+        bool Android.Stubs.IScreenView.Act(string action, string[] words) => false;
         /// <summary>The back key while the dialog shows.</summary>
         public virtual void OnBackPressed() {
             if(Cancelable)

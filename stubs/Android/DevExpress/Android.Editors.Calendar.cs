@@ -16,7 +16,7 @@
 //   SimulateHeaderTap()             a tap on the header title.
 //   SimulatePrevious(), SimulateNext()  the header's arrow buttons.
 // On the host's screen (the header, then the cells; [17]: drawn on an ellipse, (17): disabled): "pick NAME 2024-05-17" taps that day, "tap NAME" the header, "tap NAME prev|next" the arrows,
-// "tap NAME N" the N-th (1-based) month or year cell.
+// "tap NAME N" the N-th (1-based) month or year cell; "pick 2024-05-17" for a calendar with no name (as in a date editor's picker).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -260,6 +260,9 @@ namespace DevExpress.Android.Editors.Pickers {
             }
             return false;
         }
+        /// <summary>"pick 2024-05-17" for a calendar with no name.</summary>
+        public Func<bool> TextAction(string action, string text)
+            => action == "pick" && DateTime.TryParse(text, CultureInfo.InvariantCulture, DateTimeStyles.None, out var date) ? () => SimulatePick(date) : null;
     }
 }
 

@@ -1,5 +1,8 @@
 // Stand-in for the vendor's native dropdown container (DevExpress.Android.Editors.Dropdown): it keeps its settings and
 // open state, and asks and tells its listeners as the native container does when it is told to open or close.
+// While open it is a window over the page on the host's screen, showing its content.
+using System.Collections.Generic;
+using System.Linq;
 using Android.Content;
 using DevExpress.Android.Editors.Dropdown.Utils;
 
@@ -13,7 +16,7 @@ namespace DevExpress.Android.Editors.Dropdown {
     /// DropdownWillClose; a refused request leaves the state as it was and reports it to the coerce listener.
     /// Animations run at once here (no frames to draw), between the request and the Opened/Closed call.
     /// </summary>
-    public partial class DXDropdownContainer : Java.Lang.Object {
+    public partial class DXDropdownContainer : Java.Lang.Object, global::Android.Stubs.IScreenView {
         public interface IDropdownListener {
             bool DropdownWillOpen();
             void DropdownOpened();
@@ -86,6 +89,7 @@ namespace DevExpress.Android.Editors.Dropdown {
             }
             dropdownOpen = true;
             UpdateContentVisibility();
+            global::Android.Stubs.ScreenWindows.Opened(this);
             if(AllowAnimation) {
                 AnimationListener?.OpeningAnimationWillStart();
                 AnimationListener?.OpeningAnimationComplete();
@@ -103,6 +107,7 @@ namespace DevExpress.Android.Editors.Dropdown {
             }
             dropdownOpen = false;
             UpdateContentVisibility();
+            global::Android.Stubs.ScreenWindows.Closed(this);
             OnActionlistener?.DropdownClosed();
         }
         void UpdateContentVisibility() {
@@ -115,7 +120,13 @@ namespace DevExpress.Android.Editors.Dropdown {
             dropdownOpen = false;
             contentView = null;
             PlacementTarget = null;
+            global::Android.Stubs.ScreenWindows.Closed(this);
         }
+
+        IEnumerable<string> global::Android.Stubs.IScreenView.ScreenLines { get { yield return "(popup):"; } }
+        bool global::Android.Stubs.IScreenView.ShowsContent => dropdownOpen;
+        IEnumerable<object> global::Android.Stubs.IScreenView.ScreenContent => global::Android.Stubs.ScreenElements.In(contentView);
+        bool global::Android.Stubs.IScreenView.Act(string action, string[] words) => false;
     }
 }
 

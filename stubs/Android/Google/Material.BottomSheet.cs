@@ -64,6 +64,7 @@ namespace Google.Android.Material.BottomSheet {
         readonly global::Android.Widget.FrameLayout container;
         readonly global::Android.Widget.FrameLayout bottomSheet;
 
+        protected override string ScreenName => "bottom sheet";
         public BottomSheetDialog(Context context) : base(context) {
             container = new global::Android.Widget.FrameLayout(context);
             var touchOutside = new View(context) { Id = _Microsoft.Android.Resource.Designer.Resource.Id.touch_outside };

@@ -94,6 +94,8 @@ namespace DevExpress.Maui.Editors.Internal {
 
         void ApplyCollectionViewAppearance(DXCollectionView collectionView) {
             var actualAppearance = (IPickerContainerActualAppearance)Owner.ActualAppearance;
+            collectionView.ItemAppearance ??= new CollectionViewItemAppearance();
+            collectionView.SelectedItemAppearance ??= new CollectionViewSelectedItemAppearance();
             collectionView.ItemAppearance.BorderThickness = 0.0;
             collectionView.ItemAppearance.ContentPadding = actualAppearance.PickerItemPadding;
             collectionView.ItemAppearance.BackgroundColor = Microsoft.Maui.Graphics.Colors.Transparent;
