@@ -50,8 +50,8 @@ namespace DevExpress.Maui.Editors.Internal {
 
     /// <summary>
     /// A form item part that the item's template property (an image or arrow template) can replace: with a template,
-    /// the template's content takes the place of the default control, bound to the item's binding context and shown
-    /// only while the show property (when given) is true.
+    /// the content of the template (or of the one a selector picks) takes the place of the default control, bound to the
+    /// item's binding context and shown only while the show property (when given) is true.
     /// </summary>
     public class FormItemBaseTemplatedConnector<TDefaultControl, TOwner> : FormItemConnector<TDefaultControl, TOwner> where TDefaultControl : View, new() where TOwner : View {
         DataTemplate template;
@@ -98,14 +98,14 @@ namespace DevExpress.Maui.Editors.Internal {
                     SetControl(GetContentView());
                 return;
             }
-            if(template != shownTemplate || TemplatedControl == null) {
-                shownTemplate = template;
-                var actual = template is DataTemplateSelector selector ? selector.SelectTemplate(GetTemplateItem(), Owner) : template;
+            var actual = template.SelectTemplate(GetTemplateItem(), Owner);
+            if(actual != shownTemplate || TemplatedControl == null) {
+                shownTemplate = actual;
                 TemplatedControl = actual?.CreateContent() as View;
-                if(TemplatedControl != null)
-                    UpdateBindingContextForTemplatedControl();
                 UpdateTemplatedControlVisibility();
             }
+            if(TemplatedControl != null)
+                UpdateBindingContextForTemplatedControl();
             SetControl(TemplatedControl);
         }
         protected override bool ShouldUseDefaultControl() => template == null;
