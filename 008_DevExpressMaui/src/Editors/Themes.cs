@@ -19,6 +19,14 @@ namespace DevExpress.Maui.Editors {
             Add("Filled_Disabled_Background", Color.FromArgb("#0A1C1B1F"));
             Add("FilledBackground", Color.FromArgb("#E7E0EC"));
             Add("TransparentBrush", Colors.Transparent);
+            // Form items and their pickers.
+            Add("PrimaryAccent_Pressed", Color.FromArgb("#4F378B"));
+            Add("Foreground_On_Accent", Color.FromArgb("#FFFFFF"));
+            Add("FormItemSeparatorColor", Color.FromArgb("#CAC4D0"));
+            Add("Item_Selection_Background", Color.FromArgb("#E8DEF8"));
+            Add("PickerPopupBackgroundColor", Color.FromArgb("#ECE6F0"));
+            Add("PickerPageBackgroundColor", Color.FromArgb("#FEF7FF"));
+            Add("PickerBottomSheetBackgroundColor", Color.FromArgb("#F7F2FA"));
         }
     }
 
@@ -35,6 +43,14 @@ namespace DevExpress.Maui.Editors {
             Add("Filled_Disabled_Background", Color.FromArgb("#0AE6E1E5"));
             Add("FilledBackground", Color.FromArgb("#36343B"));
             Add("TransparentBrush", Colors.Transparent);
+            // Form items and their pickers.
+            Add("PrimaryAccent_Pressed", Color.FromArgb("#EADDFF"));
+            Add("Foreground_On_Accent", Color.FromArgb("#381E72"));
+            Add("FormItemSeparatorColor", Color.FromArgb("#49454F"));
+            Add("Item_Selection_Background", Color.FromArgb("#4A4458"));
+            Add("PickerPopupBackgroundColor", Color.FromArgb("#2B2930"));
+            Add("PickerPageBackgroundColor", Color.FromArgb("#141218"));
+            Add("PickerBottomSheetBackgroundColor", Color.FromArgb("#1D1B20"));
         }
     }
 }

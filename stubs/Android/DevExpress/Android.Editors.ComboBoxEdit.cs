@@ -3,6 +3,8 @@
 // of the drop-down list of DevExpress.Android.Editors.Popupmanagers). The editor keeps its settings; told to open, it
 // shows the list its owner hands it (the MAUI list's native view) until an item is picked or it is dismissed, and
 // tells DropDownStateChange as the native popup would. Typed text while filtering is on goes to FilterTextChanged.
+// With a content container controller (the page, popup and bottom-sheet show modes) the controller shows and closes
+// the list instead of the drop-down.
 //
 // How the host acts as the person at the phone (on the handler's PlatformView), besides the text editor's actions:
 //   SimulateTap()              a tap in the box opens the drop-down (closes it when open).
