@@ -2,7 +2,6 @@
 // the types 001's bindings name that 001 does not hold.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace DevExpress.Android.CollectionView {
     /// <summary>A scroll of the native list: deltas, offsets and sizes in pixels, visible item range by index.</summary>
@@ -56,10 +55,9 @@ namespace DevExpress.Android.CollectionView {
     /// <summary>
     /// The native list: it keeps the settings it is given and shows every item of its view provider (no viewport here):
     /// Rebuild recycles the shown views and requests one per index, UpdateItems rebinds them. Taps come from the host
-    /// through TapItem and go to the native listener as a touch would. On the host's screen it shows its rows; "pick
-    /// NAME ITEM" (or "tap ITEM" for a list with no name) taps the row that reads ITEM, "tap NAME ROW" the row number.
+    /// through TapItem and go to the native listener as a touch would.
     /// </summary>
-    public partial class DXListViewNative : global::DevExpress.Android.Core.DXNativeView, global::Android.Stubs.IScreenView {
+    public partial class DXListViewNative : global::DevExpress.Android.Core.DXNativeView {
         readonly List<global::Android.Views.View> shownViews = new List<global::Android.Views.View>();
         bool disposed;
         public DXListViewNative(global::Android.Content.Context context) : base(context) { }
@@ -133,24 +131,6 @@ namespace DevExpress.Android.CollectionView {
             disposed = true;
             base.Dispose(disposing);
         }
-
-        IEnumerable<object> Rows => shownViews.Select(global::Android.Stubs.ScreenElements.Of).Where(e => e != null);
-        /// <summary>The tap on the row that reads the text (or has the number, from 1); null when no row does.</summary>
-        Func<bool> RowTap(string text) {
-            int index = Rows.Select(global::Android.Stubs.ScreenElements.Text).ToList().FindIndex(t => string.Equals(t, text, StringComparison.OrdinalIgnoreCase));
-            if(index < 0 && int.TryParse(text, out int row))
-                index = row - 1;
-            if(index < 0 || index >= shownViews.Count)
-                return null;
-            return () => { TapItem(index); return true; };
-        }
-        IEnumerable<string> global::Android.Stubs.IScreenView.ScreenLines { get { yield return "(list):"; } }
-        bool global::Android.Stubs.IScreenView.ShowsContent => true;
-        IEnumerable<object> global::Android.Stubs.IScreenView.ScreenContent => Rows;
-        bool global::Android.Stubs.IScreenView.Act(string action, string[] words)
-            => action is "tap" or "pick" && Enabled && RowTap(string.Join(" ", words)) is Func<bool> tap && tap();
-        Func<bool> global::Android.Stubs.IScreenView.TextAction(string action, string text)
-            => action is "tap" or "pick" && Enabled ? RowTap(text) : null;
     }
 }
 

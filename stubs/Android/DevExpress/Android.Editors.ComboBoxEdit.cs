@@ -175,10 +175,15 @@ namespace DevExpress.Android.Editors {
         }
         /// <summary>The MAUI views of the shown rows (each row's container holds its view as Element).</summary>
         IEnumerable<object> Rows => (dropDownList as global::DevExpress.Android.CollectionView.DXListViewNative)?.ShownViews
-            .Select(global::Android.Stubs.ScreenElements.Of).Where(e => e != null) ?? Enumerable.Empty<object>();
+            .Select(v => v.GetType().GetProperty("Element")?.GetValue(v)).Where(e => e != null) ?? Enumerable.Empty<object>();
+        static string RowText(object row) => row switch {
+            Microsoft.Maui.Controls.Label label => label.Text,
+            Microsoft.Maui.IVisualTreeElement element => element.GetVisualChildren().Select(RowText).FirstOrDefault(t => t != null),
+            _ => null,
+        };
 
-        IEnumerable<string> global::Android.Stubs.IScreenView.ScreenLines => ScreenLines.Concat(dropDownList != null ? new[] { "  (drop-down open)" } : Enumerable.Empty<string>());
-        bool global::Android.Stubs.IScreenView.ShowsContent => dropDownList != null;
+        IEnumerable<string> global::Android.Stubs.IScreenView.ScreenLines => ScreenLines.Concat(IsDropDownShown ? new[] { "  (drop-down open)" } : Enumerable.Empty<string>());
+        bool global::Android.Stubs.IScreenView.ShowsContent => IsDropDownShown;
         IEnumerable<object> global::Android.Stubs.IScreenView.ScreenContent => Rows;
         /// <summary>"tap" opens or closes the drop-down, "type TEXT" filters, "pick ITEM" picks a row by its text or number (from 1).</summary>
         bool global::Android.Stubs.IScreenView.Act(string action, string[] words) {
@@ -190,7 +195,7 @@ namespace DevExpress.Android.Editors {
                     return SimulateTextInput(text);
                 case "pick":
                     ShowDropDown();
-                    var texts = Rows.Select(global::Android.Stubs.ScreenElements.Text).ToList();
+                    var texts = Rows.Select(RowText).ToList();
                     int index = texts.FindIndex(t => string.Equals(t, text, StringComparison.OrdinalIgnoreCase));
                     if(index < 0 && int.TryParse(text, out int row))
                         index = row - 1;

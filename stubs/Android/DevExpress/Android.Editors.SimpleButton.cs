@@ -1,8 +1,5 @@
 // Stand-in for the vendor's native button (DevExpress.Android.Editors.SimpleButton): it keeps its text, icon, colours and
 // sizes (sizes in pixels); taps come through View's click and touch listeners.
-// On the host's screen it shows as [TEXT]; "tap NAME" (or "tap TEXT" for a button with no name) is a touch on it.
-using System;
-using System.Collections.Generic;
 using Android.Util;
 
 namespace DevExpress.Android.Editors {
@@ -10,7 +7,7 @@ namespace DevExpress.Android.Editors {
     public enum DXSimpleButtonIconPosition { Start, End }
     public enum DXIconVisibility { Never, Always, Auto, HasText, WhileFocused }
 
-    public partial class SimpleButton : global::Android.Widget.FrameLayout, global::Android.Stubs.IScreenView {
+    public partial class SimpleButton : global::Android.Widget.FrameLayout {
         public SimpleButton(global::Android.Content.Context context) : base(context) {
             TextSize = ToPixels(ComplexUnitType.Sp, 14);
         }
@@ -57,15 +54,6 @@ namespace DevExpress.Android.Editors {
         }
         /// <summary>Dip and Sp scale by the screen density (no separate font scale here).</summary>
         float ToPixels(ComplexUnitType unit, float value) => unit == ComplexUnitType.Px ? value : value * Context.Density;
-
-        /// <summary>A finger put down on the button and lifted: the touch listener, then a click.</summary>
-        bool Touch() => DispatchTouchEvent(global::Android.Views.MotionEvent.Obtain(0, 0, global::Android.Views.MotionEventActions.Down, 0, 0, 0))
-            | DispatchTouchEvent(global::Android.Views.MotionEvent.Obtain(0, 0, global::Android.Views.MotionEventActions.Up, 0, 0, 0));
-        IEnumerable<string> global::Android.Stubs.IScreenView.ScreenLines { get { yield return $"[{Text}]{(Enabled ? "" : " (disabled)")}"; } }
-        bool global::Android.Stubs.IScreenView.ShowsContent => false;
-        bool global::Android.Stubs.IScreenView.Act(string action, string[] words) => action == "tap" && words.Length == 0 && Enabled && Touch();
-        Func<bool> global::Android.Stubs.IScreenView.TextAction(string action, string text)
-            => action == "tap" && Enabled && string.Equals(Text, text, StringComparison.OrdinalIgnoreCase) ? Touch : null;
     }
 }
 
