@@ -3,6 +3,8 @@
 // of the drop-down list of DevExpress.Android.Editors.Popupmanagers). The editor keeps its settings; told to open, it
 // shows the list its owner hands it (the MAUI list's native view) until an item is picked or it is dismissed, and
 // tells DropDownStateChange as the native popup would. Typed text while filtering is on goes to FilterTextChanged.
+// With a content container controller (the page, popup and bottom-sheet show modes) the controller shows and closes
+// the list instead of the drop-down.
 //
 // How the host acts as the person at the phone (on the handler's PlatformView), besides the text editor's actions:
 //   SimulateTap()              a tap in the box opens the drop-down (closes it when open).
@@ -35,11 +37,16 @@ namespace DevExpress.Android.Editors.Popupmanagers {
         /// <summary>The native view of the list to show in the drop-down; asked each time it opens.</summary>
         View RequestCollectionView();
     }
-    /// <summary>Hosts the list in a page, popup or bottom sheet instead of the drop-down.</summary>
-    public interface IContentContainerController { }
 }
 
 namespace DevExpress.Android.Editors {
+    /// <summary>Shows the list in a page, popup or bottom sheet in place of the drop-down, and closes it; says whether it is open.</summary>
+    public interface IContentContainerControllerListener {
+        bool IsOpened { get; }
+        void Show();
+        bool Close(bool onLostFocus);
+    }
+
     public partial class DropDownStateChangedEventArgs : EventArgs {
         public DropDownStateChangedEventArgs(bool isDropDownOpened) { IsDropDownOpened = isDropDownOpened; }
         public bool IsDropDownOpened { get; }
@@ -83,8 +90,9 @@ namespace DevExpress.Android.Editors {
         public int DisabledDropDownIconColor { get; set; }
         public global::Android.Graphics.Color DropDownBackgroundColor { get; set; }
         public View CustomInternalEditor { get; set; }
-        public IContentContainerController ContentContainerController { get; set; }
-        public bool IsDropDownShown => dropDownList != null;
+        /// <summary>When set, the list opens through it (in a page, popup or bottom sheet) instead of in the drop-down.</summary>
+        public IContentContainerControllerListener ContentContainerController { get; set; }
+        public bool IsDropDownShown => dropDownList != null || ContentContainerController?.IsOpened == true;
         /// <summary>The native list shown in the open drop-down; null while closed.</summary>
         public View DropDownList => dropDownList;
         public bool IsReleased { get; private set; }
@@ -96,6 +104,12 @@ namespace DevExpress.Android.Editors {
         public void ShowDropDown() {
             if(IsDropDownShown || IsReleased || CollectionViewOwner == null)
                 return;
+            if(ContentContainerController != null) {
+                ContentContainerController.Show();
+                if(ContentContainerController.IsOpened)
+                    DropDownStateChange?.Invoke(this, new DropDownStateChangedEventArgs(true));
+                return;
+            }
             dropDownList = CollectionViewOwner.RequestCollectionView();
             if(dropDownList == null)
                 return;
@@ -105,6 +119,8 @@ namespace DevExpress.Android.Editors {
         public void DismissDropDown(bool animate) {
             if(!IsDropDownShown)
                 return;
+            if(ContentContainerController?.IsOpened == true)
+                ContentContainerController.Close(false);
             dropDownList = null;
             if(FilterEnabled && Text.Length > 0)
                 Text = string.Empty;
