@@ -8,4 +8,5 @@ public partial class MainPage : ContentPage {
     async void OnEditors(object sender, EventArgs e) => await Navigation.PushAsync(new EditorsPage());
     async void OnChips(object sender, EventArgs e) => await Navigation.PushAsync(new ChipsPage());
     async void OnForm(object sender, EventArgs e) => await Navigation.PushAsync(new FormPage());
+    async void OnFormItems(object sender, EventArgs e) => await Navigation.PushAsync(new FormItemsPage());
 }
