@@ -2,6 +2,7 @@
 // (its text; a tap is a touch), shimmer view (loading or not, with the child it shows), list (its rows as their views
 // show them, with the swipe items a row offers; a tap or a swipe item's tap goes to the handler's listeners as on the
 // phone) and Android's ImageView (the DXImage's source and tint as its handler set them). Rows are numbered from 1.
+// What has no x:Name (a picker's list and buttons) is acted on by the text it reads: "tap OK", "tap Bread".
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -10,9 +11,6 @@ using Microsoft.Maui;
 
 namespace Android.Stubs {
     static class ScreenViews {
-        /// <summary>The MAUI element a part's view container (DXViewContainer) shows.</summary>
-        public static object Element(View view) => view?.GetType().GetProperty("Element")?.GetValue(view);
-
         /// <summary>The texts of the labels inside a MAUI element, in order.</summary>
         public static IEnumerable<string> Texts(object element) => element switch {
             Microsoft.Maui.Controls.Label label => new[] { label.Text },
@@ -33,13 +31,15 @@ namespace DevExpress.Android.Editors {
         bool global::Android.Stubs.IScreenView.ShowsContent => false;
         /// <summary>"tap": a touch on the button.</summary>
         bool global::Android.Stubs.IScreenView.Act(string action, string[] words) => action == "tap" && words.Length == 0 && global::Android.Stubs.ScreenViews.Touch(this);
+        Func<bool> global::Android.Stubs.IScreenView.TextAction(string action, string text)
+            => action == "tap" && Enabled && string.Equals(Text, text, StringComparison.OrdinalIgnoreCase) ? () => global::Android.Stubs.ScreenViews.Touch(this) : null;
     }
 
     public partial class DXShimmerView : global::Android.Stubs.IScreenView {
         IEnumerable<string> global::Android.Stubs.IScreenView.ScreenLines { get { yield return Loading ? "(shimmer: loading)" : "(shimmer)"; } }
         bool global::Android.Stubs.IScreenView.ShowsContent => true;
         IEnumerable<object> global::Android.Stubs.IScreenView.ScreenContent
-            => Enumerable.Range(0, ChildCount).Select(i => global::Android.Stubs.ScreenViews.Element(GetChildAt(i))).Where(e => e != null);
+            => Enumerable.Range(0, ChildCount).Select(i => global::Android.Stubs.ScreenElements.Of(GetChildAt(i))).Where(e => e != null);
         bool global::Android.Stubs.IScreenView.Act(string action, string[] words) => false;
     }
 }
@@ -51,7 +51,7 @@ namespace DevExpress.Android.CollectionView {
                 yield return "list:";
                 for(int row = 0; row < shownViews.Count; row++) {
                     var swipes = SwipeCaptions(row, Swipes.DXSwipeGroup.Start).Concat(SwipeCaptions(row, Swipes.DXSwipeGroup.End)).Select(c => $"[{c}]").ToList();
-                    yield return $"  #{row + 1}: {string.Join(" | ", global::Android.Stubs.ScreenViews.Texts(global::Android.Stubs.ScreenViews.Element(shownViews[row])))}"
+                    yield return $"  #{row + 1}: {string.Join(" | ", global::Android.Stubs.ScreenViews.Texts(global::Android.Stubs.ScreenElements.Of(shownViews[row])))}"
                         + (swipes.Count > 0 ? "   swipe: " + string.Join(" ", swipes) : "");
                 }
             }
@@ -62,11 +62,26 @@ namespace DevExpress.Android.CollectionView {
         List<string> SwipeCaptions(int row, Swipes.DXSwipeGroup side) {
             if(SwipeItemsViewProvider?.IsSwipeAllowed(row, side)?.BooleanValue() != true)
                 return new List<string>();
-            return SwipeItemsViewProvider.GetSwipeViews(row, side).Select(v => string.Join(" ", global::Android.Stubs.ScreenViews.Texts(global::Android.Stubs.ScreenViews.Element(v)))).ToList();
+            return SwipeItemsViewProvider.GetSwipeViews(row, side).Select(v => string.Join(" ", global::Android.Stubs.ScreenViews.Texts(global::Android.Stubs.ScreenElements.Of(v)))).ToList();
         }
 
-        /// <summary>"tap ROW" taps a row; "swipe ROW ITEM" swipes the row to the side that has the item and taps it.</summary>
+        /// <summary>The tap on the row that reads the text (or has the number, from 1); null when no row does.</summary>
+        Func<bool> RowTap(string text) {
+            int index = shownViews.Select(v => global::Android.Stubs.ScreenElements.Text(global::Android.Stubs.ScreenElements.Of(v))).ToList()
+                .FindIndex(t => string.Equals(t, text, StringComparison.OrdinalIgnoreCase));
+            if(index < 0 && int.TryParse(text, out int row))
+                index = row - 1;
+            if(index < 0 || index >= shownViews.Count)
+                return null;
+            return () => { TapItem(index); return true; };
+        }
+        Func<bool> global::Android.Stubs.IScreenView.TextAction(string action, string text)
+            => action is "tap" or "pick" && Enabled ? RowTap(text) : null;
+
+        /// <summary>"tap ROW" taps a row; "pick ITEM" the row that reads ITEM; "swipe ROW ITEM" swipes the row to the side that has the item and taps it.</summary>
         bool global::Android.Stubs.IScreenView.Act(string action, string[] words) {
+            if(action == "pick")
+                return Enabled && RowTap(string.Join(" ", words)) is Func<bool> tap && tap();
             if(words.Length == 0 || !int.TryParse(words[0], out int row) || row < 1 || row > shownViews.Count)
                 return false;
             row--;
