@@ -77,6 +77,10 @@ namespace DevExpress.Maui.Core {
         NoSort,
         AvailableFirst,
         PopularFirst,
+        /// <summary>The filter item's own choice (by value, ascending).</summary>
+        Default,
+        /// <summary>By value, ascending.</summary>
+        Ascending,
     }
     public interface IDetailEditFormPage : IDetailFormPage {
         void SetSaveButtonText(string text);

@@ -737,6 +737,7 @@ namespace DevExpress.Maui.DataGrid {
                 () => FilterExpression,
                 (x) => FilterExpression = x,
                 (propertyName) => CreateFilteringColumn(propertyName, () => Columns[propertyName]),
+                (fieldName, filter) => data.GetFieldValues(fieldName, filter),
                 (x) => Dispatcher.Dispatch(x)
                 );
         }

@@ -519,6 +519,11 @@ namespace DevExpress.Maui.DataGrid {
         #endregion
 
         #region interfaces
+        BindableObject IFilteringUIFormOwner.DataControl => this;
+        PickerShowMode IFilteringUIFormOwner.PickerShowMode => FilteringUIShowMode;
+        /// <summary>Nothing opens a filtering form of the grid's own (its filter items bind to FilteringContext), so it has no picker appearance.</summary>
+        IPickerContainerActualAppearance IFilteringUIFormOwner.ActualAppearance => null;
+        bool IFilteringUIFormOwner.RaiseFilteringUIFormShowing(FilteringUIFormViewModel viewModel) => RaiseFilteringUIFormShowing(viewModel);
         bool IGridDataOwner.HasCustomRowFilter => HasUserFilter;
         bool IGridDataOwner.RaiseCustomRowFilter(int sourceIndex, object item, bool visible) => RaiseCustomRowFilter(sourceIndex, item, visible);
         int? IGridDataOwner.RaiseCustomSort(GridColumn column, int sourceIndex1, int sourceIndex2, object value1, object value2) => RaiseCustomColumnSort(column, sourceIndex1, sourceIndex2, value1, value2);

@@ -21,22 +21,24 @@ namespace DevExpress.Maui.Core {
             set { contentTemplateInternal = value; UpdatePresentedView(); }
         }
 
+        /// <summary>What is shown: the content itself, unless a presenter shows something else for it.</summary>
+        internal virtual object ActualContent => contentInternal;
         internal virtual Thickness GetDefaultPadding() => new Thickness(0);
         protected virtual void UpdateDefaultLabelAppearance() { }
 
         void UpdatePresentedView() {
-            var template = contentTemplateInternal is DataTemplateSelector selector ? selector.SelectTemplate(contentInternal, this) : contentTemplateInternal;
+            var template = contentTemplateInternal is DataTemplateSelector selector ? selector.SelectTemplate(ActualContent, this) : contentTemplateInternal;
             if(template != null) {
                 DefaultLabel = null;
                 var view = (View)template.CreateContent();
-                view.BindingContext = contentInternal;
+                view.BindingContext = ActualContent;
                 base.Content = view;
-            } else if(contentInternal is View content) {
+            } else if(ActualContent is View content) {
                 DefaultLabel = null;
                 base.Content = content;
             } else {
                 DefaultLabel ??= new Label();
-                DefaultLabel.Text = contentInternal?.ToString();
+                DefaultLabel.Text = ActualContent?.ToString();
                 DefaultLabel.Padding = GetDefaultPadding();
                 UpdateDefaultLabelAppearance();
                 base.Content = DefaultLabel;

@@ -1,23 +1,27 @@
 using System;
+using System.Collections.Generic;
 using DevExpress.Data.Filtering;
 using DevExpress.Maui.Core.Internal;
 
 namespace DevExpress.Maui.DataGrid.FilteringUI {
     /// <summary>
     /// The grid as a filtering context sees it: its filter expression to read and write, the
-    /// filtering column of a field, and the grid's dispatcher for updates.
+    /// filtering column of a field, a field's values in the rows that fit a filter, and the grid's
+    /// dispatcher for updates.
     /// </summary>
     class FilteringUIContextClient : IFilteringUIContextClient {
         readonly Func<CriteriaOperator> getFilterExpression;
         readonly Action<CriteriaOperator> setFilterExpression;
         readonly Func<string, FilteringColumn> createColumn;
+        readonly Func<string, CriteriaOperator, IList<object>> getValues;
         readonly Action<Action> dispatch;
 
         public FilteringUIContextClient(Func<CriteriaOperator> getFilterExpression, Action<CriteriaOperator> setFilterExpression,
-            Func<string, FilteringColumn> createColumn, Action<Action> dispatch) {
+            Func<string, FilteringColumn> createColumn, Func<string, CriteriaOperator, IList<object>> getValues, Action<Action> dispatch) {
             this.getFilterExpression = getFilterExpression;
             this.setFilterExpression = setFilterExpression;
             this.createColumn = createColumn;
+            this.getValues = getValues;
             this.dispatch = dispatch;
         }
         public CriteriaOperator FilterExpression {
@@ -25,6 +29,8 @@ namespace DevExpress.Maui.DataGrid.FilteringUI {
             set => setFilterExpression(value);
         }
         public FilteringColumn CreateColumn(string fieldName) => createColumn(fieldName);
+        public IList<object> GetValues(string fieldName, CriteriaOperator filter) => getValues(fieldName, filter);
+        public string GetDisplayText(string fieldName, object value) => CreateColumn(fieldName).GetDisplayText(value);
         public void Dispatch(Action action) => dispatch(action);
     }
 

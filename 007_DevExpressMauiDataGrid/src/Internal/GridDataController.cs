@@ -129,6 +129,16 @@ namespace DevExpress.Maui.DataGrid.Internal {
             }
         }
 
+        /// <summary>The field's value in each item of the source that fits the filter, in the source's order.</summary>
+        public IList<object> GetFieldValues(string fieldName, CriteriaOperator filter) {
+            var values = new List<object>();
+            for(int i = 0; i < source.Count; i++) {
+                int sourceIndex = i;
+                if(filter is null || new ExpressionEvaluator((row, field) => GetValue(sourceIndex, field), filter).Fit(source[i]))
+                    values.Add(GetValue(i, fieldName));
+            }
+            return values;
+        }
         public void SetFilter(CriteriaOperator filter, bool isActive) {
             this.filter = filter;
             isFilterActive = isActive;

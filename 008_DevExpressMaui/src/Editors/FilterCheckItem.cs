@@ -1,6 +1,7 @@
 namespace DevExpress.Maui.Editors {
     using System.ComponentModel;
     using System.Linq.Expressions;
+    using DevExpress.Maui.Core;
     using DevExpress.Maui.Core.Internal;
     using DevExpress.Maui.Editors.Internal;
     using Microsoft.Maui.Controls;

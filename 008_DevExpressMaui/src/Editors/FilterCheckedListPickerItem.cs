@@ -23,7 +23,7 @@ namespace DevExpress.Maui.Editors {
             .WhenChanged((e) => e.OnShowCheckBoxesChanged()).AsProperty();
 
         public static readonly BindableProperty ShowClearButtonProperty = builder.Create(x => x.ClearButtonVisibility)
-            .WithDefaultValue(VisibilityState.WhenItemIsEdited)
+            .WithDefaultValue(VisibilityState.Auto)
             .AsProperty();
 
         /// <summary>

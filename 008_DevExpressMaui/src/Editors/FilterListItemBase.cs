@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Linq.Expressions;
 using DevExpress.Maui.Core;
 using DevExpress.Maui.Core.Internal;
-using DevExpress.Maui.Internal;
 using Microsoft.Maui;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Graphics;

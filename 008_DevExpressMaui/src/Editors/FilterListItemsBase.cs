@@ -2,7 +2,6 @@ using System.Linq.Expressions;
 using DevExpress.Maui.Core;
 using DevExpress.Maui.Core.Internal;
 using DevExpress.Maui.Editors.Internal;
-using DevExpress.Maui.Internal;
 using Microsoft.Maui.Controls;
 namespace DevExpress.Maui.Editors {
     /// <summary>

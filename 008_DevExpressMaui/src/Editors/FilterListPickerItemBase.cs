@@ -8,7 +8,7 @@ using DevExpress.Maui.Controls;
 using DevExpress.Maui.Core;
 using DevExpress.Maui.Core.Internal;
 using DevExpress.Maui.Editors.Internal;
-using DevExpress.Maui.Editors.Internal.PickerContainerTracker;
+using static DevExpress.Maui.Editors.Internal.PickerContainerTracker;
 using Microsoft.Maui.Controls;
 using ColorsIt = Microsoft.Maui.Graphics.Colors;
 
@@ -171,21 +171,21 @@ namespace DevExpress.Maui.Editors {
             // modes may have set. Without these ClearValue calls, a NoBorder margin or transparent
             // borders would carry over into a later Default or Light opening.
             switch(PickerShowMode) {
-                case PickerShowMode.Default:
+                case PickerShowMode.Page:
                     FilterElement.ClearValue(FilterListItemBase.ItemBorderColorProperty);
                     FilterElement.ClearValue(FilterListItemBase.EditorBorderColorProperty);
                     FilterElement.ClearValue(FilterListItemBase.EditorFocusedBorderColorProperty);
                     FilterElement.ClearValue(FilterListItemBase.EditorPaddingProperty);
                     FilterElement.ClearValue(MarginProperty);
                     break;
-                case PickerShowMode.Light:
+                case PickerShowMode.Popup:
                     FilterElement.EditorPadding = new Microsoft.Maui.Thickness(16, 12);
                     FilterElement.ClearValue(FilterListItemBase.ItemBorderColorProperty);
                     FilterElement.ClearValue(FilterListItemBase.EditorBorderColorProperty);
                     FilterElement.ClearValue(FilterListItemBase.EditorFocusedBorderColorProperty);
                     FilterElement.ClearValue(MarginProperty);
                     break;
-                case PickerShowMode.NoBorder:
+                case PickerShowMode.BottomSheet:
                     // The negative top margin of 16 and editor padding of -8 pull the element up
                     // into the space the border would take.
                     FilterElement.Margin = new Microsoft.Maui.Thickness(0, -16, 0, 0);
@@ -200,13 +200,13 @@ namespace DevExpress.Maui.Editors {
             return FilterElement;
         }
         /// <summary>
-        /// Default mode shows no OK button; the other modes get one that closes the picker, placed
-        /// in the parent tray for NoBorder and in a box otherwise.
+        /// Page mode shows no OK button; the other modes get one that closes the picker, without a
+        /// box in the bottom sheet and filled otherwise.
         /// </summary>
         internal override IList<ButtonInfo> GetButtonInfos() {
-            if(PickerShowMode == PickerShowMode.Default)
+            if(PickerShowMode == PickerShowMode.Page)
                 return Array.Empty<ButtonInfo>();
-            var boxMode = PickerShowMode == PickerShowMode.NoBorder ? ButtonInfoBoxMode.InParentTray : ButtonInfoBoxMode.InBox;
+            var boxMode = PickerShowMode == PickerShowMode.BottomSheet ? ButtonInfoBoxMode.None : ButtonInfoBoxMode.Fill;
             return new[] {
                 new ButtonInfo(EditorLocalizer.GetString(EditorStringId.FormPickerItem_OkButtonText), Commands.Close, boxMode)
             };

@@ -55,7 +55,6 @@ namespace DevExpress.Maui.Editors {
 			DropDownItemsAppearanceContext.Init();
 #endif
 			TokenAppearance.Init();
-#if FILTERING_UI
 			FilterRadioListItem.Init();
 			FilterCheckedChipGroupItem.Init();
 			FilterCheckedListPickerItem.Init();
@@ -64,7 +63,6 @@ namespace DevExpress.Maui.Editors {
 			FilterChipGroupItem.Init();
 			FilterNumericRangeItem.Init();
 			FilterRadioListPickerItem.Init();
-#endif
 			FormPickerItemBaseCommands.Init();
 			FormCheckItem.Init();
 			FormGroupItem.Init();

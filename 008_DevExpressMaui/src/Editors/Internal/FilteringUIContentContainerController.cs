@@ -54,11 +54,8 @@ namespace DevExpress.Maui.Editors.Internal {
             return true;
         }
         IList<PickerContainerTracker.ButtonInfo> PickerContainerTracker.IPickerContainerTrackerOwner.GetButtonInfos() {
-            // No buttons in InlineAndTemplate mode. Pop-up mode aligns the box right, other modes
-            // center it.
-            if(Owner.PickerShowMode == PickerShowMode.InlineAndTemplate)
-                return Array.Empty<PickerContainerTracker.ButtonInfo>();
-            var mode = Owner.PickerShowMode == PickerShowMode.Popup ? PickerContainerTracker.ButtonInfoBoxMode.TwoButtonsRightAlignment : PickerContainerTracker.ButtonInfoBoxMode.TwoButtonsCenterAlignment;
+            // Pop-up mode shows the button without a box, other modes fill it.
+            var mode = Owner.PickerShowMode == PickerShowMode.Popup ? PickerContainerTracker.ButtonInfoBoxMode.None : PickerContainerTracker.ButtonInfoBoxMode.Fill;
             // The OK button uses the view model's close command. The null check allows for a view
             // model that does not exist yet.
             return new PickerContainerTracker.ButtonInfo[] { new PickerContainerTracker.ButtonInfo(EditorLocalizer.GetString(EditorStringId.FormPickerItem_OkButtonText), ViewModel?.CloseCommand, mode) };

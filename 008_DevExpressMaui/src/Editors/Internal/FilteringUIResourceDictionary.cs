@@ -12,7 +12,7 @@ namespace DevExpress.Maui.Editors.Internal
 {
     public partial class FilteringUIResourceDictionary : ResourceDictionary
     {
-        private sealed partial class FilterValuesTemplate
+        private sealed partial class RadioFilterValuesTemplate
         {
             internal sealed partial class FilterValueItemTemplate
             {

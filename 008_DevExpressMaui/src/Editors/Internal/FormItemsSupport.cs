@@ -27,19 +27,6 @@ namespace DevExpress.Maui.Core {
     public enum PickerPageButtonPosition { Bottom, Title }
 }
 
-namespace DevExpress.Maui.Core.Internal {
-    /// <summary>
-    /// The content of an open picker as its container sees it: attached while the picker is open, its clear command
-    /// and the close command the container hands it.
-    /// </summary>
-    public interface IPickerContentViewModel {
-        System.Windows.Input.ICommand ClearSelectionCommand { get; }
-        System.Windows.Input.ICommand CloseCommand { get; set; }
-        void Attach();
-        void Detach();
-    }
-}
-
 namespace DevExpress.Maui.Editors.Internal {
     /// <summary>One part of a form item (its label, image, content): made on demand and kept in step with the item's properties.</summary>
     public interface IFormItemConnector {
