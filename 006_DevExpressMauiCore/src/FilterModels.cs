@@ -273,7 +273,7 @@ namespace DevExpress.Maui.Core {
         protected override void OnValuesUpdated(CriteriaOperator filter, IList<FilterValueInfo> values) {
             var chosen = filter is null && SelectAllWhenFilterIsNull ? values.ToList()
                 : values.Where(v => GetEqualValues(filter).Contains(v.Value)).ToList();
-            if(chosen.SequenceEqual(SelectedFilterValues))
+            if(chosen.Count == SelectedFilterValues.Count && chosen.All(SelectedFilterValues.Contains))
                 return;
             SelectedFilterValues.Clear();
             foreach(var value in chosen)

@@ -139,6 +139,8 @@ namespace DevExpress.Maui.Editors.Internal {
             set {
                 content = value;
                 UpdateAll();
+                if(TemplatedControl != null)
+                    UpdateBindingContextForTemplatedControl();
             }
         }
         public override void UpdateProperty(string propertyName) {
