@@ -106,8 +106,8 @@ namespace DevExpress.Maui.Core {
 
     /// <summary>
     /// A filter that offers the field's values: those in the rows that the rest of the control's filter lets through
-    /// (or in all rows, or in an items source of the item's), each with its text and number of rows, sorted and
-    /// searched by text.
+    /// (or in all rows, or in an items source of the item's) and those it is filtered by, each with its text and
+    /// number of rows, sorted and searched by text.
     /// </summary>
     public abstract class FilterListModelBase : FilterModelBase {
         readonly Func<object, string, string> getCustomDisplayText;
@@ -183,7 +183,10 @@ namespace DevExpress.Maui.Core {
             } else {
                 values = (ShowValuesOutOfFilter == true ? Client.GetValues(true) : rows).Distinct().Select(v => (v, (string)null));
             }
-            var infos = values.Select(v => new FilterValueInfo(v.Value, GetDisplayText(v.Value, v.Text), CountOf(v.Value))).ToList();
+            // The values the field is filtered by stay offered while the rest of the filter hides their rows.
+            var list = values.ToList();
+            list.AddRange(GetEqualValues(filter).Where(c => !list.Any(v => Equals(v.Value, c))).Select(c => (c, (string)null)));
+            var infos = list.Select(v => new FilterValueInfo(v.Value, GetDisplayText(v.Value, v.Text), CountOf(v.Value))).ToList();
             allValues = Sort(infos);
             UpdateFilterValues();
             OnValuesUpdated(filter, allValues);

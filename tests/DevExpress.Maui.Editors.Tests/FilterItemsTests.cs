@@ -82,4 +82,92 @@ public class FilterItemsTests {
         Assert.Equal((50m, 50m), (edit.Value, item.FilterModel.From));
         Assert.Equal(new[] { "Milk", "Tea" }, Rows());
     }
+
+    [Fact]
+    public void SwitchItemTapShowsOnlyTheRowsWhereTheFieldIsTrue() {
+        var item = new FilterSwitchItem { FieldName = "InStock" };
+        var ripple = Show<Microsoft.Maui.Platform.ContentViewGroup>(item);
+        ripple.SimulateTouch();
+        Assert.Equal(new[] { "Milk", "Tea" }, Rows());
+        ripple.SimulateTouch();
+        Assert.Equal(4, Rows().Length);
+    }
+
+    [Fact]
+    public void RadioListItemRowTapChoosesOneValue() {
+        var item = new FilterRadioListItem { FieldName = "City" };
+        var list = Show<DevExpress.Android.CollectionView.DXListViewNative>(item);
+        list.TapItem(2);
+        Assert.Equal(new[] { "Bread" }, Rows());
+        list.TapItem(0);
+        Assert.Equal(new[] { "Salt" }, Rows());
+    }
+
+    [Fact]
+    public void ChipGroupItemsChooseOneOrSeveralValuesByChipTaps() {
+        var choice = new FilterChipGroupItem { FieldName = "City" };
+        var chips = Show<Native.ChipGroup>(choice).ItemViews.OfType<Core.Android.Internal.DXViewContainer>().Select(c => (Native.Chip)c.PlatformView).ToArray();
+        Assert.Equal(new[] { "Kazan", "Omsk", "Tomsk" }, chips.Select(c => c.Text));
+        chips[1].SimulateTap();
+        Assert.Equal(new[] { "Milk", "Tea" }, Rows());
+
+        var several = new FilterCheckedChipGroupItem { FieldName = "Name" };
+        var nameChips = Show<Native.ChipGroup>(several).ItemViews.OfType<Core.Android.Internal.DXViewContainer>().Select(c => (Native.Chip)c.PlatformView).ToArray();
+        Assert.Equal(new[] { "Milk", "Tea" }, nameChips.Select(c => c.Text));
+        nameChips[1].SimulateTap();
+        Assert.Equal(new[] { "Tea" }, Rows());
+    }
+
+    [Fact]
+    public void DateRangeItemDatesKeepTheRowsBetween() {
+        var item = new FilterDateRangeItem { FieldName = "Date" };
+        Show<Native.DateEdit>(item);
+        var dates = ((IVisualTreeElement)item).GetVisualTreeDescendants().OfType<DateEdit>().ToArray();
+        Assert.Equal((new DateTime(2024, 5, 1), new DateTime(2024, 6, 20)), (item.FilterModel.Minimum, item.FilterModel.Maximum));
+        dates[1].Date = new DateTime(2024, 6, 1);
+        Assert.Equal(new[] { "Milk", "Bread", "Tea" }, Rows());
+        dates[0].Date = new DateTime(2024, 5, 5);
+        Assert.Equal(new[] { "Bread", "Tea" }, Rows());
+    }
+
+    [Fact]
+    public void ListValuesAndCountsFollowTheOtherFieldsFilterUnlessValuesOutOfFilterAreShown() {
+        var cities = new FilterCheckedListItem { FieldName = "City", Context = grid.FilteringContext, FilterValuesSortMode = FilterValuesSortMode.PopularFirst };
+        string Offered() => string.Join(" ", cities.FilterModel.FilterValues.Select(v => $"{v.DisplayText}:{v.Count}"));
+        Assert.Equal("Omsk:2 Kazan:1 Tomsk:1", Offered());
+        var inStock = new FilterSwitchItem { FieldName = "InStock", Context = grid.FilteringContext };
+        inStock.FilterModel.Value = true;
+        Assert.Equal("Omsk:2", Offered());
+        cities.ShowValuesOutOfFilter = true;
+        Assert.Equal("Omsk:2 Kazan:0 Tomsk:0", Offered());
+        cities.FilterModel.SearchString = "sk";
+        Assert.Equal("Omsk:2 Tomsk:0", Offered());
+    }
+
+    [Fact]
+    public void ClearingTheGridsFilterOrResettingAnItemClearsOnlyWhatItShould() {
+        var cities = new FilterCheckedListItem { FieldName = "City", Context = grid.FilteringContext };
+        var inStock = new FilterSwitchItem { FieldName = "InStock", Context = grid.FilteringContext };
+        cities.FilterModel.SelectedFilterValues.Add(cities.FilterModel.FilterValues[1]);
+        inStock.FilterModel.Value = true;
+        Assert.Equal(new[] { "Milk", "Tea" }, Rows());
+        inStock.ResetFilterCommand.Execute(null);
+        Assert.Equal((false, "[City] = 'Omsk'"), (inStock.FilterModel.Value, grid.FilterString));
+        grid.ClearFilter();
+        Assert.Empty(cities.FilterModel.SelectedFilterValues);
+        Assert.Equal(4, Rows().Length);
+    }
+
+    [Fact]
+    public void ItemsTakeTheirStateFromAFilterTheGridWasGiven() {
+        var cities = new FilterCheckedListItem { FieldName = "City", Context = grid.FilteringContext };
+        var price = new FilterNumericRangeItem { FieldName = "Price", Context = grid.FilteringContext };
+        grid.FilterString = "([City] = 'Omsk' Or [City] = 'Kazan') And [Price] >= 30";
+        Assert.Equal(new[] { "Kazan", "Omsk" }, cities.FilterModel.SelectedFilterValues.Select(v => v.DisplayText).Order());
+        Assert.Equal((30m, (decimal?)null), (price.FilterModel.From, price.FilterModel.To));
+        cities.SelectAllWhenFilterIsNull = true;
+        cities.FilterModel.ResetFilter();
+        Assert.Equal(new[] { "Omsk", "Tomsk" }, cities.FilterModel.SelectedFilterValues.Select(v => v.DisplayText));
+        Assert.Equal("[Price] >= 30", grid.FilterString);
+    }
 }
