@@ -7,4 +7,5 @@ public partial class MainPage : ContentPage {
     async void OnLists(object sender, EventArgs e) => await Navigation.PushAsync(new ListsPage());
     async void OnEditors(object sender, EventArgs e) => await Navigation.PushAsync(new EditorsPage());
     async void OnChips(object sender, EventArgs e) => await Navigation.PushAsync(new ChipsPage());
+    async void OnFilters(object sender, EventArgs e) => await Navigation.PushAsync(new FilterPage());
 }

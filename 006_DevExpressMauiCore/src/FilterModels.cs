@@ -187,7 +187,10 @@ namespace DevExpress.Maui.Core {
             var list = values.ToList();
             list.AddRange(GetEqualValues(filter).Where(c => !list.Any(v => Equals(v.Value, c))).Select(c => (c, (string)null)));
             var infos = list.Select(v => new FilterValueInfo(v.Value, GetDisplayText(v.Value, v.Text), CountOf(v.Value))).ToList();
-            allValues = Sort(infos);
+            var sorted = Sort(infos);
+            // The same values keep their entries, so that a list or chip group showing them keeps its selection.
+            if(!sorted.SequenceEqual(allValues) || !sorted.Select(v => v.Count).SequenceEqual(allValues.Select(v => v.Count)))
+                allValues = sorted;
             UpdateFilterValues();
             OnValuesUpdated(filter, allValues);
         }
@@ -202,7 +205,7 @@ namespace DevExpress.Maui.Core {
         /// NoSort keeps the order the rows give; AvailableFirst puts the values that rows have before the others,
         /// PopularFirst those of more rows first; then, and for Default and Ascending, by value.
         /// </summary>
-        List<FilterValueInfo> Sort(List<FilterValueInfo> values) {
+        IList<FilterValueInfo> Sort(List<FilterValueInfo> values) {
             if(FilterValuesSortMode == FilterValuesSortMode.NoSort)
                 return values;
             Func<FilterValueInfo, int> first = FilterValuesSortMode switch {
@@ -222,7 +225,7 @@ namespace DevExpress.Maui.Core {
         void UpdateFilterValues() {
             var shown = string.IsNullOrEmpty(SearchString) ? allValues
                 : allValues.Where(v => v.DisplayText?.Contains(SearchString, StringComparison.CurrentCultureIgnoreCase) == true).ToList();
-            if(shown.SequenceEqual(FilterValues) && shown.Select(v => v.Count).SequenceEqual(FilterValues.Select(v => v.Count)))
+            if(shown.Count == FilterValues.Count && shown.Zip(FilterValues).All(p => ReferenceEquals(p.First, p.Second)))
                 return;
             FilterValues = shown;
             OnPropertyChanged(nameof(FilterValues));
@@ -276,7 +279,7 @@ namespace DevExpress.Maui.Core {
         protected override void OnValuesUpdated(CriteriaOperator filter, IList<FilterValueInfo> values) {
             var chosen = filter is null && SelectAllWhenFilterIsNull ? values.ToList()
                 : values.Where(v => GetEqualValues(filter).Contains(v.Value)).ToList();
-            if(chosen.Count == SelectedFilterValues.Count && chosen.All(SelectedFilterValues.Contains))
+            if(chosen.Count == SelectedFilterValues.Count && chosen.All(c => SelectedFilterValues.Any(v => ReferenceEquals(v, c))))
                 return;
             SelectedFilterValues.Clear();
             foreach(var value in chosen)

@@ -240,6 +240,14 @@ namespace Host {
                 && touched.DispatchTouchEvent(Android.Views.MotionEvent.Obtain(0, 0, Android.Views.MotionEventActions.Down, 0, 0, 0))
                     | touched.DispatchTouchEvent(Android.Views.MotionEvent.Obtain(0, 0, Android.Views.MotionEventActions.Up, 0, 0, 0)))
                 return null;
+            // A view made of parts (a filter item) hands the action to its part named by the first word, else to the
+            // first of its native parts that takes it.
+            var parts = ((IVisualTreeElement)element).GetVisualTreeDescendants().OfType<Element>().Skip(1)
+                .Where(e => e is not VisualElement { InputTransparent: true } && IsShown(e)).ToList();
+            if(words.Length > 0 && parts.FirstOrDefault(e => e.StyleId == words[0]) is Element part)
+                return Act(part, action, words.Skip(1).ToArray());
+            if(parts.Any(e => NativeView(e) is IScreenView view && view.Act(action, words)))
+                return null;
             return $"{name} takes no '{action}'";
         }
 

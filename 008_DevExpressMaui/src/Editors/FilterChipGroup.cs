@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.ObjectModel;
+using System.Collections.Specialized;
 using DevExpress.Maui.Core.Internal;
 using Microsoft.Maui.Controls;
 
@@ -9,12 +10,12 @@ namespace DevExpress.Maui.Editors {
     /// A chip group where any number of chips can be selected. SelectedItems holds the selected
     /// chips (or their data items with an ItemsSource); a chip that is selected or deselected adds
     /// or removes its item there, and a list assigned to SelectedItems selects the chips whose
-    /// items it holds, also those added later.
+    /// items it holds, also those added later and, for a list that tells its changes, as it changes.
     /// </summary>
     public class FilterChipGroup : SelectableChipGroup {
         static readonly BindableRegistrar<FilterChipGroup> builder = BindableRegistrar.New<FilterChipGroup>();
         public static readonly BindableProperty SelectedItemsProperty = builder.Create(it => it.SelectedItems).WithDefaultValue(null)
-            .WithDefaultBinding().WhenChanged(e => e.OnSelectedItemsChanged()).AsProperty();
+            .WithDefaultBinding().WhenChanged((e, oldValue, newValue) => e.OnSelectedItemsChanged(oldValue, newValue)).AsProperty();
 
         internal static void Init() { }
 
@@ -57,6 +58,18 @@ namespace DevExpress.Maui.Editors {
             } else if(SelectedItems != null && SelectedItems.Contains(item)) {
                 selectionChangedLocker.DoLockedAction(() => chip.IsSelected = true);
             }
+        }
+        /// <summary>A list that tells its changes (a filter model's checked values) selects the chips of its items as it changes.</summary>
+        void OnSelectedItemsChanged(IList oldValue, IList newValue) {
+            if(oldValue is INotifyCollectionChanged oldList)
+                oldList.CollectionChanged -= OnSelectedItemsCollectionChanged;
+            if(newValue is INotifyCollectionChanged newList)
+                newList.CollectionChanged += OnSelectedItemsCollectionChanged;
+            OnSelectedItemsChanged();
+        }
+        void OnSelectedItemsCollectionChanged(object sender, NotifyCollectionChangedEventArgs e) {
+            if(!selectionChangedLocker)
+                OnSelectedItemsChanged();
         }
         void OnSelectedItemsChanged() {
             bool changed = false;
