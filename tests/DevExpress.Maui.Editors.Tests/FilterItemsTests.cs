@@ -42,7 +42,7 @@ public class FilterItemsTests {
 
     /// <summary>The item on the screen, bound to the grid's filtering context: the native view of its part of type T.</summary>
     T Show<T>(View item) where T : class {
-        item.SetValue(item is FilterItemBase ? FilterItemBase.ContextProperty : FilterFormItemBase.ContextProperty, grid.FilteringContext);
+        item.SetValue(item switch { FilterItemBase => FilterItemBase.ContextProperty, FilterListPickerItemBase => FilterListPickerItemBase.ContextProperty, _ => FilterFormItemBase.ContextProperty }, grid.FilteringContext);
         item.ToHandler(Host.Context);
         return ((IVisualTreeElement)item).GetVisualTreeDescendants().Select(e => (e as IElement)?.Handler?.PlatformView).OfType<T>().First();
     }
@@ -169,5 +169,34 @@ public class FilterItemsTests {
         cities.FilterModel.ResetFilter();
         Assert.Equal(new[] { "Omsk", "Tomsk" }, cities.FilterModel.SelectedFilterValues.Select(v => v.DisplayText));
         Assert.Equal("[Price] >= 30", grid.FilterString);
+    }
+
+    [Fact]
+    public void CheckedListPickerItemOpensAPageOfValuesWhoseCheckedOnesShowAsChips() {
+        var item = new FilterCheckedListPickerItem { FieldName = "City" };
+        var navigation = new NavigationPage(new ContentPage { Content = item });
+        Show<Microsoft.Maui.Platform.ContentViewGroup>(item).SimulateTouch();
+        var picker = navigation.CurrentPage;
+        picker.ToHandler(Host.Context);
+        var list = ((IVisualTreeElement)picker).GetVisualTreeDescendants().Select(e => (e as IElement)?.Handler?.PlatformView).OfType<DevExpress.Android.CollectionView.DXListViewNative>().First();
+        list.TapItem(0);
+        list.TapItem(2);
+        Assert.Equal(new[] { "Bread", "Salt" }, Rows());
+        var chips = ((IVisualTreeElement)item).GetVisualTreeDescendants().OfType<ChipGroup>().First();
+        Assert.Equal(new[] { "Kazan", "Tomsk" }, chips.Chips.Select(c => c.Text));
+    }
+
+    [Fact]
+    public void RadioListPickerItemClosesOnTheValueTappedAndShowsIt() {
+        var item = new FilterRadioListPickerItem { FieldName = "City" };
+        var page = new ContentPage { Content = item };
+        var navigation = new NavigationPage(page);
+        Show<Microsoft.Maui.Platform.ContentViewGroup>(item).SimulateTouch();
+        var picker = navigation.CurrentPage;
+        picker.ToHandler(Host.Context);
+        ((IVisualTreeElement)picker).GetVisualTreeDescendants().Select(e => (e as IElement)?.Handler?.PlatformView).OfType<DevExpress.Android.CollectionView.DXListViewNative>().First().TapItem(1);
+        Assert.Equal(new[] { "Milk", "Tea" }, Rows());
+        Assert.Same(page, navigation.CurrentPage);
+        Assert.Contains("Omsk", ((IVisualTreeElement)item).GetVisualTreeDescendants().OfType<Label>().Select(l => l.Text));
     }
 }
