@@ -72,6 +72,14 @@ namespace DevExpress.Maui.Core {
         protected void OnPropertyChanged([CallerMemberName] string propertyName = null) {
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         }
+        /// <summary>Sets a state that the person changed and makes it the field's filter.</summary>
+        protected void SetState<T>(ref T field, T value, Func<T, CriteriaOperator> createFilter, [CallerMemberName] string propertyName = null) {
+            if(EqualityComparer<T>.Default.Equals(field, value))
+                return;
+            field = value;
+            OnPropertyChanged(propertyName);
+            ApplyFilter(createFilter(value));
+        }
         /// <summary>Sets a setting that changes the values shown; they are read again.</summary>
         protected void SetAndUpdate<T>(ref T field, T value, [CallerMemberName] string propertyName = null) {
             if(EqualityComparer<T>.Default.Equals(field, value))
@@ -241,13 +249,7 @@ namespace DevExpress.Maui.Core {
         /// <summary>The value the field is filtered by; null shows every row.</summary>
         public FilterValueInfo SelectedFilterValue {
             get => selectedFilterValue;
-            set {
-                if(Equals(selectedFilterValue, value))
-                    return;
-                selectedFilterValue = value;
-                OnPropertyChanged();
-                ApplyFilter(value == null ? null : new BinaryOperator(FieldName, value.Value));
-            }
+            set => SetState(ref selectedFilterValue, value, v => v == null ? null : new BinaryOperator(FieldName, v.Value));
         }
         protected override void OnValuesUpdated(CriteriaOperator filter, IList<FilterValueInfo> values) {
             var chosen = GetEqualValues(filter).ToList();
@@ -294,13 +296,7 @@ namespace DevExpress.Maui.Core {
         public FilterCheckItemModel(FilterModelClient client, object item) : base(client, item) { }
         public bool? Value {
             get => value;
-            set {
-                if(this.value == value)
-                    return;
-                this.value = value;
-                OnPropertyChanged();
-                ApplyFilter(value == null ? null : new BinaryOperator(FieldName, value.Value));
-            }
+            set => SetState(ref this.value, value, v => v == null ? null : new BinaryOperator(FieldName, v.Value));
         }
         protected override void UpdateCore(CriteriaOperator filter) {
             var values = GetEqualValues(filter).ToList();
@@ -315,13 +311,7 @@ namespace DevExpress.Maui.Core {
         public FilterSwitchItemModel(FilterModelClient client, object item) : base(client, item) { }
         public bool Value {
             get => value;
-            set {
-                if(this.value == value)
-                    return;
-                this.value = value;
-                OnPropertyChanged();
-                ApplyFilter(value ? new BinaryOperator(FieldName, true) : null);
-            }
+            set => SetState(ref this.value, value, v => v ? new BinaryOperator(FieldName, true) : null);
         }
         protected override void UpdateCore(CriteriaOperator filter) {
             Value = GetEqualValues(filter).SequenceEqual(new object[] { true });
@@ -346,22 +336,16 @@ namespace DevExpress.Maui.Core {
         }
         public T? From {
             get => from;
-            set => SetBound(ref from, value);
+            set => SetState(ref from, value, _ => CreateFilter());
         }
         public T? To {
             get => to;
-            set => SetBound(ref to, value);
+            set => SetState(ref to, value, _ => CreateFilter());
         }
-        void SetBound(ref T? bound, T? value, [CallerMemberName] string propertyName = null) {
-            if(Nullable.Equals(bound, value))
-                return;
-            bound = value;
-            OnPropertyChanged(propertyName);
-            ApplyFilter(CriteriaOperator.And(new[] {
-                From is T low ? new BinaryOperator(FieldName, low, BinaryOperatorType.GreaterOrEqual) : null,
-                To is T high ? new BinaryOperator(FieldName, high, BinaryOperatorType.LessOrEqual) : null,
-            }));
-        }
+        CriteriaOperator CreateFilter() => CriteriaOperator.And(new[] {
+            From is T low ? new BinaryOperator(FieldName, low, BinaryOperatorType.GreaterOrEqual) : null,
+            To is T high ? new BinaryOperator(FieldName, high, BinaryOperatorType.LessOrEqual) : null,
+        });
         protected override void UpdateCore(CriteriaOperator filter) {
             var values = Client.GetValues(false).Where(v => v != null).Select(Convert).ToList();
             Minimum = values.Count == 0 ? null : values.Min();
