@@ -3,6 +3,8 @@
 // of the drop-down list of DevExpress.Android.Editors.Popupmanagers). The editor keeps its settings; told to open, it
 // shows the list its owner hands it (the MAUI list's native view) until an item is picked or it is dismissed, and
 // tells DropDownStateChange as the native popup would. Typed text while filtering is on goes to FilterTextChanged.
+// With a content container controller (the page, popup and bottom-sheet show modes) the controller shows and closes
+// the list instead of the drop-down.
 //
 // How the host acts as the person at the phone (on the handler's PlatformView), besides the text editor's actions:
 //   SimulateTap()              a tap in the box opens the drop-down (closes it when open).
@@ -180,11 +182,11 @@ namespace DevExpress.Android.Editors {
             _ => null,
         };
 
-        IEnumerable<string> global::Android.Stubs.IScreenView.ScreenLines => ScreenLines.Concat(dropDownList != null ? new[] { "  (drop-down open)" } : Enumerable.Empty<string>());
+        IEnumerable<string> global::Android.Stubs.IScreenView.ScreenLines => ScreenLines.Concat(IsDropDownShown ? new[] { "  (drop-down open)" } : Enumerable.Empty<string>());
         /// <summary>A custom editor in the box (the token editors' tokens) shows inside it, the open list's rows below.</summary>
-        bool global::Android.Stubs.IScreenView.ShowsContent => dropDownList != null || CustomInternalEditor != null;
+        bool global::Android.Stubs.IScreenView.ShowsContent => IsDropDownShown || CustomInternalEditor != null;
         IEnumerable<object> global::Android.Stubs.IScreenView.ScreenContent
-            => new[] { CustomInternalEditor?.GetType().GetProperty("Element")?.GetValue(CustomInternalEditor) }.Where(e => e != null).Concat(dropDownList != null ? Rows : Enumerable.Empty<object>());
+            => new[] { CustomInternalEditor?.GetType().GetProperty("Element")?.GetValue(CustomInternalEditor) }.Where(e => e != null).Concat(IsDropDownShown ? Rows : Enumerable.Empty<object>());
         /// <summary>"tap" opens or closes the drop-down, "type TEXT" filters, "pick ITEM" picks a row by its text or number (from 1).</summary>
         bool global::Android.Stubs.IScreenView.Act(string action, string[] words) {
             string text = string.Join(" ", words);
