@@ -282,8 +282,12 @@ namespace Host {
                 && touched.DispatchTouchEvent(Android.Views.MotionEvent.Obtain(0, 0, Android.Views.MotionEventActions.Down, 0, 0, 0))
                     | touched.DispatchTouchEvent(Android.Views.MotionEvent.Obtain(0, 0, Android.Views.MotionEventActions.Up, 0, 0, 0)))
                 return null;
-            // Else the finger lands on the first touch area inside it (a form item's row).
-            if(action == "tap" && words.Length == 0 && Descendants(element).Skip(1).Any(e => IsShown(e) && NativeView(e) is IScreenView area && area.Act(action, words)))
+            // A view made of parts (a form or filter item) hands the action to its part named by the first word, else the
+            // finger lands on the first of its parts that takes it (a form item's row, a filter item's list or chips).
+            var parts = Descendants(element).Skip(1).Where(e => e is not VisualElement { InputTransparent: true } && IsShown(e)).ToList();
+            if(words.Length > 0 && parts.FirstOrDefault(e => e.StyleId == words[0]) is Element part)
+                return Act(part, action, words.Skip(1).ToArray());
+            if(parts.Any(e => NativeView(e) is IScreenView view && view.Act(action, words)))
                 return null;
             return $"{name} takes no '{action}'";
         }
