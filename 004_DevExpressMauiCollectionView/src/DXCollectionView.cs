@@ -5,6 +5,8 @@ using System.Collections.Specialized;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows.Input;
+using DevExpress.Data.Filtering;
+using DevExpress.Data.Filtering.Helpers;
 using DevExpress.Maui.CollectionView.Internal;
 using DevExpress.Maui.Core;
 using DevExpress.Maui.Core.Internal;
@@ -17,7 +19,7 @@ namespace DevExpress.Maui.CollectionView {
     /// (GroupDescription), shown through item templates by the native list of its handler, with single or multiple
     /// selection, drag and drop, swipe items, pull-to-refresh and load-more.
     /// </summary>
-    public class DXCollectionView : View, IDXViewController, IAppearanceOwner {
+    public class DXCollectionView : View, IDXViewController, IAppearanceOwner, IFilteringUIFormOwner {
         static readonly BindableRegistrar<DXCollectionView> registrar = BindableRegistrar.New<DXCollectionView>();
 
         public static readonly BindableProperty ItemsSourceProperty = registrar.Create(it => it.ItemsSource).WhenChanged(it => it.OnItemsSourceChanged()).AsProperty();
@@ -26,7 +28,7 @@ namespace DevExpress.Maui.CollectionView {
         public static readonly BindableProperty GroupHeaderTemplateProperty = registrar.Create(it => it.GroupHeaderTemplate).WhenChanged(it => it.Rebuild()).AsProperty();
         public static readonly BindableProperty DisplayMemberProperty = registrar.Create(it => it.DisplayMember).WhenChanged(it => it.UpdateItems()).AsProperty();
         public static readonly BindableProperty DisplayFormatProperty = registrar.Create(it => it.DisplayFormat).WhenChanged(it => it.UpdateItems()).AsProperty();
-        public static readonly BindableProperty FilterStringProperty = registrar.Create(it => it.FilterString).WhenChanged(it => it.OnFilterStringChanged()).AsProperty();
+        public static readonly BindableProperty FilterStringProperty = registrar.Create(it => it.FilterString).WhenChanged(it => it.OnFilterChanged()).AsProperty();
         public static readonly BindableProperty GroupDescriptionProperty = registrar.Create(it => it.GroupDescription).WhenChanged((it, o, n) => it.OnGroupDescriptionChanged(o, n)).AsProperty();
         public static readonly BindableProperty SelectionModeProperty = registrar.Create(it => it.SelectionMode).WithDefaultValue(SelectionMode.None).WhenChanged(it => it.selectionController.OnSelectionModeChanged()).AsProperty();
         public static readonly BindableProperty SelectedItemProperty = registrar.Create(it => it.SelectedItem).WithDefaultBinding().WhenChanged(it => it.selectionController.OnSelectedItemChanged()).AsProperty();
@@ -64,6 +66,8 @@ namespace DevExpress.Maui.CollectionView {
         readonly DataTemplate defaultGroupHeaderTemplate = new DataTemplate(typeof(GroupItemView));
         NativeViewWrapper nativeView;
         readonly DetailForms detailForms;
+        IFilteringUIContentContainerController filteringForm;
+        CriteriaOperator filterExpression;
 
         public DXCollectionView() {
             ActualAppearance = new DXCollectionViewActualAppearance(this);
@@ -75,6 +79,7 @@ namespace DevExpress.Maui.CollectionView {
             SortDescriptions.CollectionChanged += (s, e) => UpdateDataRules();
             SortDescriptions.SortDescriptionPropertyChanged += (s, e) => UpdateDataRules();
             detailForms = new DetailForms(this);
+            FilteringContext = new FilteringUIContext(new FilteringClient(this));
             Commands = new DXCollectionViewCommands(this);
         }
 
@@ -115,7 +120,9 @@ namespace DevExpress.Maui.CollectionView {
         public CollectionViewSelectedItemAppearance SelectedItemAppearance { get => (CollectionViewSelectedItemAppearance)GetValue(SelectedItemAppearanceProperty); set => SetValue(SelectedItemAppearanceProperty, value); }
         public CollectionViewGroupItemAppearance GroupItemAppearance { get => (CollectionViewGroupItemAppearance)GetValue(GroupItemAppearanceProperty); set => SetValue(GroupItemAppearanceProperty, value); }
         public DXCollectionViewActualAppearance ActualAppearance { get; }
-        /// <summary>The content of the filtering form (filter items bound to the view's filtering context).</summary>
+        /// <summary>The filter items of the filtering form and the filter they set (besides FilterString) reach the view through it.</summary>
+        public FilteringUIContext FilteringContext { get; }
+        /// <summary>The content of the filtering form: filter items, which filter through FilteringContext.</summary>
         public DataTemplate FilteringUITemplate { get => (DataTemplate)GetValue(FilteringUITemplateProperty); set => SetValue(FilteringUITemplateProperty, value); }
         /// <summary>The forms as commands to bind to: ShowDetailForm and ShowDetailEditForm take the item, ShowDetailNewItemForm nothing.</summary>
         public DXCollectionViewCommands Commands { get; }
@@ -137,6 +144,7 @@ namespace DevExpress.Maui.CollectionView {
         public event EventHandler<CreateDetailFormViewModelEventArgs> CreateDetailFormViewModel;
         public event EventHandler<DetailFormShowingEventArgs> DetailFormShowing;
         public event EventHandler<ValidateItemEventArgs> ValidateAndSave;
+        public event EventHandler<FilteringUIFormShowingEventArgs> FilteringUIFormShowing;
 
         public object GetItem(int itemHandle) => DataController.GetRow(itemHandle);
         /// <summary>The item's handle, or int.MinValue when the item is not shown (absent or filtered out).</summary>
@@ -162,8 +170,37 @@ namespace DevExpress.Maui.CollectionView {
         public void ShowDetailEditForm(int itemHandle, bool animated = true) => detailForms.Show(GetItem(itemHandle), DetailFormType.Edit, animated);
         /// <summary>Opens the edit form over a new item; its Save adds the item to ItemsSource.</summary>
         public void ShowDetailNewItemForm(bool animated = true) => detailForms.Show(null, DetailFormType.New, animated);
-        // Until the filtering UI (its filter items and FilteringUIContext) is in the build, the filtering form cannot show.
-        public void ShowFilteringUIForm() => throw new NotSupportedException("The filtering form needs the filtering UI.");
+        /// <summary>Opens the filtering form (FilteringUITemplate's content) in a bottom sheet over the page.</summary>
+        public void ShowFilteringUIForm() => (filteringForm ??= DataControlForms.CreateFilteringUIForm(this)).Show();
+        BindableObject IFilteringUIFormOwner.DataControl => this;
+        PickerShowMode IFilteringUIFormOwner.PickerShowMode => PickerShowMode.BottomSheet;
+        IPickerContainerActualAppearance IFilteringUIFormOwner.ActualAppearance => ActualAppearance;
+        bool IFilteringUIFormOwner.RaiseFilteringUIFormShowing(FilteringUIFormViewModel viewModel) {
+            var e = new FilteringUIFormShowingEventArgs();
+            e.Set(viewModel.Form, viewModel);
+            FilteringUIFormShowing?.Invoke(this, e);
+            return !e.Cancel;
+        }
+
+        /// <summary>The view as its filtering context sees it: the filter of the filter items, a field's values and their texts.</summary>
+        sealed class FilteringClient : IFilteringUIContextClient {
+            readonly DXCollectionView view;
+            public FilteringClient(DXCollectionView view) {
+                this.view = view;
+            }
+            public CriteriaOperator FilterExpression {
+                get => view.filterExpression;
+                set {
+                    view.filterExpression = value;
+                    view.OnFilterChanged();
+                }
+            }
+            public IList<object> GetValues(string fieldName, CriteriaOperator filter) {
+                var evaluator = new ExpressionEvaluator(ListDataProvider.GetFieldValue, filter);
+                return view.ItemsSource?.Cast<object>().Where(evaluator.Fit).Select(item => ListDataProvider.GetFieldValue(item, fieldName)).ToList() ?? new List<object>();
+            }
+            public string GetDisplayText(string fieldName, object value) => value?.ToString() ?? string.Empty;
+        }
 
         /// <summary>The collection view's detail forms, with its CreateDetailFormViewModel, DetailFormShowing and ValidateAndSave.</summary>
         sealed class DetailForms : DetailFormOwner {
@@ -320,10 +357,15 @@ namespace DevExpress.Maui.CollectionView {
             selectionController.OnItemsSourceCollectionChanged();
             Rebuild();
         }
-        void OnFilterStringChanged() {
-            DataController.SetFilter(ParseFilter(FilterString));
+        /// <summary>An item is shown when it meets both FilterString and the filter of the filtering context.</summary>
+        void OnFilterChanged() {
+            var byString = ParseFilter(FilterString);
+            var evaluator = new ExpressionEvaluator(ListDataProvider.GetFieldValue, filterExpression);
+            FilteringContext.SetFilter();
+            DataController.SetFilter(byString == null && filterExpression is null ? null : item => (byString?.Invoke(item) ?? true) && evaluator.Fit(item));
             selectionController.OnFilter();
             Rebuild();
+            FilteringContext.NotifyFilterChanged();
         }
         static readonly Regex containsFilter = new Regex(@"^\s*Contains\(\s*\[(?<field>[^\]]*)\]\s*,\s*'(?<text>(?:[^']|'')*)'\s*\)\s*$");
         Predicate<object> ParseFilter(string filter) {

@@ -11,6 +11,7 @@ using Microsoft.Maui.Controls.Hosting;
 using Microsoft.Maui.Dispatching;
 using Microsoft.Maui.Hosting;
 using Microsoft.Maui.Platform;
+using Microsoft.Extensions.DependencyInjection;
 using NativeGrid = DevExpress.Android.Grid.GridView;
 
 namespace DevExpress.Maui.DataGrid.Tests;
@@ -179,5 +180,25 @@ public class DataGridTests {
         Assert.Equal((1, DataChangeType.Edit), (saved.SourceIndex, saved.DataChangeType));
         Assert.Equal("Bread|" + 4m.ToString("N3"), Rows()[1]);
         Assert.Equal("Line", navigation.CurrentPage.Title);
+    }
+
+    [Fact]
+    public void FilteringFormOpensOverTheGridWithItsFilteringContext() {
+        AndroidHandlers.Register(context.Services.GetService<IMauiHandlersFactory>());
+        var navigation = new NavigationPage(new ContentPage { Content = grid });
+#pragma warning disable CS0618
+        new TestApp().MainPage = navigation;
+#pragma warning restore CS0618
+        navigation.ToHandler(context);
+        Show();
+        grid.FilteringUITemplate = new DataTemplate(() => new Editors.FilterNumericRangeItem { FieldName = "Qty" });
+        Controls.BottomSheet sheet = null;
+        FilteringUIFormViewModel viewModel = null;
+        grid.FilteringUIFormShowing += (s, e) => (sheet, viewModel) = ((Controls.BottomSheet)e.Form, e.ViewModel);
+        grid.ShowFilteringUIForm();
+        Assert.Equal(Controls.BottomSheetState.HalfExpanded, sheet.State);
+        Assert.Same(grid.FilteringContext, viewModel.FilteringContext);
+        var range = ((IVisualTreeElement)sheet).GetVisualTreeDescendants().OfType<Editors.FilterNumericRangeItem>().Single();
+        Assert.Equal((1m, 2.5m), (range.FilterModel.Minimum, range.FilterModel.Maximum));
     }
 }

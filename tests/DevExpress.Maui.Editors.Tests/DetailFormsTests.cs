@@ -4,13 +4,16 @@ using System.Linq;
 using DevExpress.Maui.CollectionView;
 using DevExpress.Maui.Core;
 using DevExpress.Maui.DataForm;
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Maui;
 using Microsoft.Maui.Controls;
+using Microsoft.Maui.Hosting;
 using Microsoft.Maui.Platform;
 using Native = DevExpress.Android.Editors;
 
 namespace DevExpress.Maui.Editors.Tests;
 
-/// <summary>The collection view's detail, edit and new-item forms, opened through its commands on a navigation page.</summary>
+/// <summary>The collection view's detail, edit, new-item and filtering forms, opened through its commands on a navigation page.</summary>
 public class DetailFormsTests {
     public class Good : INotifyPropertyChanged {
         decimal price;
@@ -22,14 +25,19 @@ public class DetailFormsTests {
     readonly DXCollectionView view;
     readonly NavigationPage navigation;
 
+    static DetailFormsTests() => AndroidHandlers.Register(Host.Context.Services.GetRequiredService<IMauiHandlersFactory>());
+    /// <summary>The view on the app's navigation page, all with their handlers, as on the phone.</summary>
     public DetailFormsTests() {
-        Application.Current ??= new TestApp();
         view = new DXCollectionView { ItemsSource = goods };
         navigation = new NavigationPage(new ContentPage { Content = view });
+#pragma warning disable CS0618
+        new TestApp().MainPage = navigation;
+#pragma warning restore CS0618
+        navigation.ToHandler(Host.Context);
     }
 
     T Top<T>() where T : Page => Assert.IsType<T>(navigation.CurrentPage);
-    static Native.DataFormView Form(Page page) => (Native.DataFormView)page.FindByName<DataFormView>("dataFormView").ToHandler(Host.Context).PlatformView;
+    static Native.DataFormView Form(Page page) => (Native.DataFormView)page.FindByName<DataFormView>("dataFormView").Handler.PlatformView;
     static void Act(Native.DataFormView form, string command) => Assert.True(((global::Android.Stubs.IScreenView)form).Act(command.Split(' ')[0], command.Split(' ')[1..]));
     static string[] Lines(Native.DataFormView form) => ((global::Android.Stubs.IScreenView)form).ScreenLines.Skip(1).ToArray();
     static void Tap(Controls.SimpleButton button) => ((IButtonController)button).SendClicked();
@@ -97,5 +105,29 @@ public class DetailFormsTests {
         Assert.Same(context, page.ViewModel.Context);
         Assert.Same(goods[0], page.ViewModel.Item);
         Assert.Equal((page, DetailFormType.Edit), (showing.Content, showing.DetailFormType));
+    }
+
+    [Fact]
+    public void FilteringFormShowsTheTemplateOverTheViewsContextUnlessCancelled() {
+        Assert.False(view.Commands.ShowFilteringUIForm.CanExecute(null));
+        view.FilteringUITemplate = new DataTemplate(() => new FilterNumericRangeItem { FieldName = "Price" });
+        Assert.True(view.Commands.ShowFilteringUIForm.CanExecute(null));
+        var cancel = true;
+        Controls.BottomSheet sheet = null;
+        FilteringUIFormViewModel viewModel = null;
+        view.FilteringUIFormShowing += (s, e) => { (sheet, viewModel, e.Cancel) = ((Controls.BottomSheet)e.Form, e.ViewModel, cancel); };
+        view.Commands.ShowFilteringUIForm.Execute(null);
+        Assert.NotEqual(Controls.BottomSheetState.HalfExpanded, sheet.State);
+
+        cancel = false;
+        view.Commands.ShowFilteringUIForm.Execute(null);
+        Assert.Equal(Controls.BottomSheetState.HalfExpanded, sheet.State);
+        Assert.Same(view.FilteringContext, viewModel.FilteringContext);
+        var range = ((IVisualTreeElement)sheet).GetVisualTreeDescendants().OfType<FilterNumericRangeItem>().Single();
+        Assert.Same(view.FilteringContext, range.Context);
+        var from = ((IVisualTreeElement)range).GetVisualTreeDescendants().Select(e => (e as IElement)?.Handler?.PlatformView).OfType<Native.NumericEdit>().First();
+        from.SimulateTextInput("1");
+        Assert.Equal(int.MinValue, view.FindItemHandle(goods[1]));
+        Assert.NotEqual(int.MinValue, view.FindItemHandle(goods[0]));
     }
 }

@@ -1,14 +1,27 @@
 using System;
 using System.Collections;
+using System.Reflection;
 using Microsoft.Maui.Controls;
 
 namespace DevExpress.Maui.Core.Internal {
     /// <summary>
+    /// The forms the data controls show, of the Editors part: the detail form pages and the filtering form's container
+    /// controller. The parts of the data controls do not reference it, so they are created by name.
+    /// </summary>
+    public static class DataControlForms {
+        public static Page CreateDetailFormPage(DetailFormType type) => type == DetailFormType.View
+            ? (Page)Create("DetailFormPage") : (Page)Create("DetailEditFormPage", type == DetailFormType.New);
+        public static IFilteringUIContentContainerController CreateFilteringUIForm(IFilteringUIFormOwner owner) =>
+            (IFilteringUIContentContainerController)Create("Internal.FilteringUIContentContainerController", owner);
+        static object Create(string typeName, params object[] args) => Activator.CreateInstance(Type.GetType($"DevExpress.Maui.Editors.{typeName}, DevExpress.Maui.Editors", true),
+            BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, args, null);
+    }
+
+    /// <summary>
     /// A data control's side of its detail forms: shows the view, edit or new-item form of an item as a page pushed on
     /// the control's navigation, closes the form on top, and carries a saved or deleted item into the control's source
     /// list unless ValidateAndSave refuses it or updates the source itself. The control raises its own events through
-    /// the abstract members. The pages are the Editors part's (DetailFormPage, DetailEditFormPage), found by name: the
-    /// parts of the data controls do not reference it.
+    /// the abstract members.
     /// </summary>
     public abstract class DetailFormOwner : IDetailFormOwner {
         protected DetailFormOwner(View dataControl) {
@@ -32,9 +45,7 @@ namespace DevExpress.Maui.Core.Internal {
             if(RaiseDetailFormShowing(page, viewModel, type))
                 DataControl.Navigation.PushAsync(page, animated);
         }
-        protected virtual Page CreatePage(DetailFormType type) => type == DetailFormType.View
-            ? (Page)Activator.CreateInstance(Type.GetType("DevExpress.Maui.Editors.DetailFormPage, DevExpress.Maui.Editors", true))
-            : (Page)Activator.CreateInstance(Type.GetType("DevExpress.Maui.Editors.DetailEditFormPage, DevExpress.Maui.Editors", true), new object[] { type == DetailFormType.New });
+        protected virtual Page CreatePage(DetailFormType type) => DataControlForms.CreateDetailFormPage(type);
 
         public void Close() => DataControl.Navigation.PopAsync();
         void IDetailFormOwner.ShowEditForm(DetailFormViewModelBase parentViewModel) => Show(parentViewModel.Item, DetailFormType.Edit, true, parentViewModel);
