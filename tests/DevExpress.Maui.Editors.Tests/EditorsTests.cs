@@ -68,6 +68,11 @@ public class EditorsTests {
         Assert.True(readOnly.Focus());
         Assert.NotEqual(readOnlyNative.InternalEditor, keyboard.ServedView);
         Assert.False(readOnlyNative.SimulateTextInput("1"));
+
+        // A disconnected handler no longer hears its old native view's focus.
+        edit.Handler.DisconnectHandler();
+        native.RequestFocus();
+        Assert.False(edit.IsFocused);
     }
 
     [Fact]

@@ -108,7 +108,7 @@ namespace DevExpress.Maui.Editors.Internal {
             Element.EditorLayoutWrapper = null;
             Controller.IconClickedHandlerChanged -= IconClickedHandlerChanged;
             Controller.IconPropertyChanged -= OnIconPropertyChanged;
-            Control.OnFocusChangeListener = null;
+            Control.ContainsFocusChangeListener = null;
             Control.EditorGestureListener = null;
             Control.OnEditActionListener = null;
             startIconClickedListener.Dispose();
