@@ -327,7 +327,6 @@ namespace DevExpress.Maui.Editors
             return IconVisibility.Never;
         }
     }
-#if AUTOCOMPLETE_TOKEN_EDITORS
     /// <summary>
     /// Resolves token colors and metrics from the editor's TokenAppearance object. User values are
     /// read from that object, not from the editor itself.
@@ -554,5 +553,4 @@ namespace DevExpress.Maui.Editors
             get { return (TokenEdit)base.Element; }
         }
     }
-#endif
 }

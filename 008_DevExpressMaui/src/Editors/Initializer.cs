@@ -8,16 +8,10 @@ namespace DevExpress.Maui.Editors {
 	/// </summary>
 	public static class Initializer {
 		public static void Init() {
-#if DROPDOWN_EDITORS
 			AutoCompleteEdit.Init();
-#endif
-#if AUTOCOMPLETE_TOKEN_EDITORS
 			AutoCompleteTokenEdit.Init();
-#endif
 			CheckEdit.Init();
-#if DROPDOWN_EDITORS
 			ComboBoxEdit.Init();
-#endif
 			DataForm.DataFormView.Init();
 			DateEdit.Init();
 			MultilineEdit.Init();
@@ -25,9 +19,7 @@ namespace DevExpress.Maui.Editors {
 			PasswordEdit.Init();
 			TextEdit.Init();
 			TimeEdit.Init();
-#if AUTOCOMPLETE_TOKEN_EDITORS
 			TokenEdit.Init();
-#endif
 			Chip.Init();
 			ChoiceChipGroup.Init();
 			InputChipGroup.Init();
@@ -47,9 +39,7 @@ namespace DevExpress.Maui.Editors {
 			DataForm.DataFormSwitchItem.Init();
 			DataForm.DataFormTextItem.Init();
 			DataForm.DataFormTimeItem.Init();
-#if DROPDOWN_EDITORS
 			DropDownItemsAppearanceContext.Init();
-#endif
 			TokenAppearance.Init();
 			FilterRadioListItem.Init();
 			FilterCheckedChipGroupItem.Init();

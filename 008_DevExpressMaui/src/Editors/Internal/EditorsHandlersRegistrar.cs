@@ -7,16 +7,10 @@ namespace DevExpress.Maui.Editors.Internal {
         /// Runs once, the first time the class is touched; Init does nothing but trigger this.
         /// </summary>
         static EditorsHandlersRegistrar() {
-#if DROPDOWN_EDITORS
             DevExpressHandlers.TryAddHandler<AutoCompleteEdit, AutoCompleteEditHandler>();
-#endif
-#if AUTOCOMPLETE_TOKEN_EDITORS
             DevExpressHandlers.TryAddHandler<AutoCompleteTokenEdit, AutoCompleteTokenEditHandler>();
-#endif
             DevExpressHandlers.TryAddHandler<CheckEdit, CheckEditHandler>();
-#if DROPDOWN_EDITORS
             DevExpressHandlers.TryAddHandler<ComboBoxEdit, ComboBoxEditHandler>();
-#endif
             DevExpressHandlers.TryAddHandler<DataFormView, DataFormViewHandler>();
             DevExpressHandlers.TryAddHandler<DateEdit, DateEditHandler>();
             DevExpressHandlers.TryAddHandler<MultilineEdit, MultilineEditHandler>();
@@ -24,9 +18,7 @@ namespace DevExpress.Maui.Editors.Internal {
             DevExpressHandlers.TryAddHandler<PasswordEdit, PasswordEditHandler>();
             DevExpressHandlers.TryAddHandler<TextEdit, TextEditHandler>();
             DevExpressHandlers.TryAddHandler<TimeEdit, TimeEditHandler>();
-#if AUTOCOMPLETE_TOKEN_EDITORS
             DevExpressHandlers.TryAddHandler<TokenEdit, TokenEditHandler>();
-#endif
             DevExpressHandlers.TryAddHandler<Chip, ChipHandler>();
             // Each chip group type gets its own closed generic handler over the same handler
             // class.

@@ -121,7 +121,6 @@ namespace DevExpress.Maui.Editors.Internal {
             return GetDisplayMemberValue(ComboBoxEdit.SelectedItem);
         }
     }
-#if AUTOCOMPLETE_TOKEN_EDITORS
     class TokenEditDataProvider : ComboBoxEditDataProviderBase {
         public TokenEditDataProvider(TokenEdit itemsEdit) : base(itemsEdit) {
             ApplyFilterText("");
@@ -134,7 +133,6 @@ namespace DevExpress.Maui.Editors.Internal {
             return GetDisplayMemberValue(item);
         }
     }
-#endif
     class AutocompleteEditDataProvider : AutocompleteEditBaseDataProvider {
         public AutocompleteEditDataProvider(AutoCompleteEdit autocomplete) : base(autocomplete) {
         }
@@ -143,7 +141,6 @@ namespace DevExpress.Maui.Editors.Internal {
             return GetDisplayMemberValue(AutoCompleteEdit.SelectedItem);
         }
     }
-#if AUTOCOMPLETE_TOKEN_EDITORS
     class AutoCompleteTokenEditDataProvider : AutocompleteEditBaseDataProvider {
         public AutoCompleteTokenEditDataProvider(AutoCompleteTokenEdit itemsEdit) : base(itemsEdit) {
         }
@@ -153,5 +150,4 @@ namespace DevExpress.Maui.Editors.Internal {
             return GetDisplayMemberValue(item);
         }
     }
-#endif
 }
