@@ -133,12 +133,14 @@ namespace DevExpress.Maui.DataGrid.Internal {
         public IList<object> GetFieldValues(string fieldName, CriteriaOperator filter) {
             var values = new List<object>();
             for(int i = 0; i < source.Count; i++) {
-                int sourceIndex = i;
-                if(filter is null || new ExpressionEvaluator((row, field) => GetValue(sourceIndex, field), filter).Fit(source[i]))
+                if(Fits(i, filter))
                     values.Add(GetValue(i, fieldName));
             }
             return values;
         }
+        /// <summary>Whether the item fits the filter (every item fits no filter); its fields are read as the grid reads them.</summary>
+        bool Fits(int sourceIndex, CriteriaOperator filter)
+            => filter is null || new ExpressionEvaluator((row, field) => GetValue(sourceIndex, field), filter).Fit(source[sourceIndex]);
         public void SetFilter(CriteriaOperator filter, bool isActive) {
             this.filter = filter;
             isFilterActive = isActive;
@@ -160,8 +162,7 @@ namespace DevExpress.Maui.DataGrid.Internal {
         public void Refresh() {
             var visible = new List<int>();
             for(int i = 0; i < source.Count; i++) {
-                int sourceIndex = i;
-                bool fit = !isFilterActive || filter is null || new ExpressionEvaluator((row, field) => GetValue(sourceIndex, field), filter).Fit(source[i]);
+                bool fit = !isFilterActive || Fits(i, filter);
                 if(owner.HasCustomRowFilter)
                     fit = owner.RaiseCustomRowFilter(i, source[i], fit);
                 if(fit)
