@@ -40,8 +40,6 @@ namespace DevExpress.Maui.Core {
         internal FilterModelClient Client { get; }
         /// <summary>Told when the field's filter changed; the item shows it as its FilterExpression.</summary>
         internal Action FilterChanged { get; set; }
-        /// <summary>True while the model takes its state from the control's filter (a state so set is not applied again).</summary>
-        protected bool IsUpdating => updating;
 
         public void ResetFilter() {
             Client.ApplyFilter(null);
