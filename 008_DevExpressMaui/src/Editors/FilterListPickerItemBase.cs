@@ -168,8 +168,8 @@ namespace DevExpress.Maui.Editors {
             FilterElement.ItemFontAttributes = ActualAppearance.PickerItemFontAttributes;
             FilterElement.ItemFontFamily = ActualAppearance.PickerItemFontFamily;
             // The element is reused across openings, so each mode clears the values the other
-            // modes may have set. Without these ClearValue calls, a NoBorder margin or transparent
-            // borders would carry over into a later Default or Light opening.
+            // modes may have set. Without these ClearValue calls, a bottom sheet's margin or
+            // transparent borders would carry over into a later page or popup opening.
             switch(PickerShowMode) {
                 case PickerShowMode.Page:
                     FilterElement.ClearValue(FilterListItemBase.ItemBorderColorProperty);

@@ -242,9 +242,9 @@ namespace DevExpress.Maui.Editors {
             return false;
         }
         protected void UpdateItemClearButton() {
-            // In Automatic mode the clear button follows HasSelection(); otherwise it is shown
-            // only for Visible. The base HasSelection returns false, so Automatic keeps the button
-            // hidden unless a derived class reports a selection.
+            // In Auto mode the clear button follows HasSelection(); otherwise it is shown only for
+            // Always. The base HasSelection returns false, so Auto keeps the button hidden unless a
+            // derived class reports a selection.
             bool clearVisible = ClearButtonVisibility == VisibilityState.Auto ? HasSelection() : ClearButtonVisibility == VisibilityState.Always;
             // The button is created lazily, the first time it must be visible, and is then kept
             // and only hidden. Later updates therefore reuse one instance and its Commands.Clear
