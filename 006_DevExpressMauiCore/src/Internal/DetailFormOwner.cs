@@ -6,7 +6,8 @@ using Microsoft.Maui.Controls;
 namespace DevExpress.Maui.Core.Internal {
     /// <summary>
     /// The forms the data controls show, of the Editors part: the detail form pages and the filtering form's container
-    /// controller. The parts of the data controls do not reference it, so they are created by name.
+    /// controller. The collection view's part cannot reference it (the Editors part references the collection view), so
+    /// they are created by name; the grid, which does reference it, creates them the same way.
     /// </summary>
     public static class DataControlForms {
         public static Page CreateDetailFormPage(DetailFormType type) => type == DetailFormType.View
