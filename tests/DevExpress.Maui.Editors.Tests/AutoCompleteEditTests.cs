@@ -12,7 +12,6 @@ public class AutoCompleteEditTests {
     static readonly Good Milk = new() { Name = "Milk" }, Bread = new() { Name = "Bread" }, Mint = new() { Name = "Mint" };
 
     static (AutoCompleteEdit, Native.AutoCompleteEdit) Create(ItemsSourceProviderBase provider = null) {
-        ComboBoxEditTests.RegisterAndroidHandlers();
         var edit = new AutoCompleteEdit { DisplayMember = "Name", ItemsSourceProvider = provider ?? new FilteredItemsSourceProvider { ItemsSource = new List<Good> { Milk, Bread, Mint } } };
         return (edit, (Native.AutoCompleteEdit)edit.ToHandler(Host.Context).PlatformView);
     }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using DevExpress.Maui.Core;
-using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Maui;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Platform;
@@ -13,10 +12,6 @@ public class ComboBoxEditTests {
         public string Name { get; set; }
     }
     static readonly Good Milk = new() { Name = "Milk" }, Bread = new() { Name = "Bread" }, Mint = new() { Name = "Mint" };
-
-    // The list's rows are MAUI views: they get the Android layer's handlers, as on the phone.
-    static ComboBoxEditTests() => AndroidHandlers.Register(Host.Context.Services.GetRequiredService<IMauiHandlersFactory>());
-    internal static void RegisterAndroidHandlers() { }
 
     static (ComboBoxEdit, Native.ComboBoxEdit) Create() {
         var edit = new ComboBoxEdit { ItemsSource = new List<Good> { Milk, Bread, Mint }, DisplayMember = "Name" };

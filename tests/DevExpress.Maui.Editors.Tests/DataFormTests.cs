@@ -30,12 +30,9 @@ public class DataFormTests {
         public int Age { get; set; } = 30;
     }
 
-    // The combo box's list rows are MAUI views: they get the Android layer's handlers, as on the phone.
-    static DataFormTests() => ComboBoxEditTests.RegisterAndroidHandlers();
-
     static Native.DataFormView Connect(DataFormView form) => (Native.DataFormView)form.ToHandler(Host.Context).PlatformView;
-    static string[] Lines(Native.DataFormView native) => ((global::Android.Stubs.IScreenView)native).ScreenLines.ToArray();
-    static bool Act(Native.DataFormView native, string command) {
+    internal static string[] Lines(Native.DataFormView native) => ((global::Android.Stubs.IScreenView)native).ScreenLines.ToArray();
+    internal static bool Act(Native.DataFormView native, string command) {
         var words = command.Split(' ');
         return ((global::Android.Stubs.IScreenView)native).Act(words[0], words[1..]);
     }

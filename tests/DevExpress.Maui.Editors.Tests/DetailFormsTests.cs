@@ -4,12 +4,9 @@ using System.Linq;
 using DevExpress.Maui.CollectionView;
 using DevExpress.Maui.Core;
 using DevExpress.Maui.DataForm;
-using Microsoft.Extensions.DependencyInjection;
-using Microsoft.Maui;
 using Microsoft.Maui.Controls;
-using Microsoft.Maui.Hosting;
-using Microsoft.Maui.Platform;
 using Native = DevExpress.Android.Editors;
+using static DevExpress.Maui.Editors.Tests.DataFormTests;
 
 namespace DevExpress.Maui.Editors.Tests;
 
@@ -25,21 +22,13 @@ public class DetailFormsTests {
     readonly DXCollectionView view;
     readonly NavigationPage navigation;
 
-    static DetailFormsTests() => AndroidHandlers.Register(Host.Context.Services.GetRequiredService<IMauiHandlersFactory>());
-    /// <summary>The view on the app's navigation page, all with their handlers, as on the phone.</summary>
     public DetailFormsTests() {
         view = new DXCollectionView { ItemsSource = goods };
-        navigation = new NavigationPage(new ContentPage { Content = view });
-#pragma warning disable CS0618
-        new TestApp().MainPage = navigation;
-#pragma warning restore CS0618
-        navigation.ToHandler(Host.Context);
+        navigation = Host.Show(view);
     }
 
     T Top<T>() where T : Page => Assert.IsType<T>(navigation.CurrentPage);
     static Native.DataFormView Form(Page page) => (Native.DataFormView)page.FindByName<DataFormView>("dataFormView").Handler.PlatformView;
-    static void Act(Native.DataFormView form, string command) => Assert.True(((global::Android.Stubs.IScreenView)form).Act(command.Split(' ')[0], command.Split(' ')[1..]));
-    static string[] Lines(Native.DataFormView form) => ((global::Android.Stubs.IScreenView)form).ScreenLines.Skip(1).ToArray();
     static void Tap(Controls.SimpleButton button) => ((IButtonController)button).SendClicked();
 
     [Fact]
@@ -48,18 +37,18 @@ public class DetailFormsTests {
         var detail = Top<DetailFormPage>();
         Assert.Same(goods[1], detail.ViewModel.Item);
         var detailForm = Form(detail);
-        Assert.Equal(new[] { "  Name: <Bread>", "  Price: <0.9>" }, Lines(detailForm));
+        Assert.Equal(new[] { "form:", "  Name: <Bread>", "  Price: <0.9>" }, Lines(detailForm));
 
         Tap(detail.EditToolbarButton);
         var edit = Top<DetailEditFormPage>();
         Assert.False(edit.IsNewItem);
         var editForm = Form(edit);
-        Act(editForm, "type Price 1.1");
+        Assert.True(Act(editForm, "type Price 1.1"));
         Assert.Equal(0.9m, goods[1].Price);
         Tap(edit.SaveButton);
         Assert.Equal(1.1m, goods[1].Price);
         Assert.Same(detail, navigation.CurrentPage);
-        Assert.Equal("  Price: <1.1>", Lines(detailForm)[1]);
+        Assert.Equal("  Price: <1.1>", Lines(detailForm)[2]);
 
         Tap(detail.DeleteToolbarButton);
         Assert.Equal(new[] { "Milk" }, goods.Select(g => g.Name));
@@ -76,7 +65,7 @@ public class DetailFormsTests {
         Assert.True(page.IsNewItem);
         var good = Assert.IsType<Good>(page.ViewModel.Item);
         var form = Form(page);
-        Act(form, "type Name Tea");
+        Assert.True(Act(form, "type Name Tea"));
         Tap(page.SaveButton);
         Assert.Equal((good, -1, DataChangeType.Add), (validated.Item, validated.SourceIndex, validated.DataChangeType));
         Assert.Null(good.Name);
@@ -123,9 +112,9 @@ public class DetailFormsTests {
         view.Commands.ShowFilteringUIForm.Execute(null);
         Assert.Equal(Controls.BottomSheetState.HalfExpanded, sheet.State);
         Assert.Same(view.FilteringContext, viewModel.FilteringContext);
-        var range = ((IVisualTreeElement)sheet).GetVisualTreeDescendants().OfType<FilterNumericRangeItem>().Single();
+        var range = Host.Inside<FilterNumericRangeItem>(sheet).Single();
         Assert.Same(view.FilteringContext, range.Context);
-        var from = ((IVisualTreeElement)range).GetVisualTreeDescendants().Select(e => (e as IElement)?.Handler?.PlatformView).OfType<Native.NumericEdit>().First();
+        var from = Host.NativeInside<Native.NumericEdit>(range);
         from.SimulateTextInput("1");
         Assert.Equal(int.MinValue, view.FindItemHandle(goods[1]));
         Assert.NotEqual(int.MinValue, view.FindItemHandle(goods[0]));

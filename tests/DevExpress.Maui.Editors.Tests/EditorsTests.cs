@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq;
 using DevExpress.Maui.Editors;
+using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Maui;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Controls.Hosting;
@@ -169,9 +172,24 @@ static class Host {
     static readonly Lazy<MauiContext> context = new(() => {
         DispatcherProvider.SetCurrent(new SyncDispatcherProvider());
         var app = MauiApp.CreateBuilder().UseMauiApp<TestApp>().UseDevExpress().Build();
+        // The MAUI views inside the controls (list rows, labels, pages) get the Android layer's handlers, as on the phone.
+        AndroidHandlers.Register(app.Services.GetRequiredService<IMauiHandlersFactory>());
         return new MauiContext(app.Services);
     });
     public static MauiContext Context => context.Value;
+
+    /// <summary>The view on a page of the app's navigation page, all with their handlers, as on the phone.</summary>
+    public static NavigationPage Show(View view) {
+        var navigation = new NavigationPage(new ContentPage { Content = new VerticalStackLayout { view } });
+#pragma warning disable CS0618
+        new TestApp().MainPage = navigation;
+#pragma warning restore CS0618
+        navigation.ToHandler(Context);
+        return navigation;
+    }
+    public static IEnumerable<T> Inside<T>(object container) => ((IVisualTreeElement)container).GetVisualTreeDescendants().OfType<T>();
+    /// <summary>The first native view of type T inside the container.</summary>
+    public static T NativeInside<T>(object container) => Inside<IElement>(container).Select(e => e.Handler?.PlatformView).OfType<T>().First();
 
     sealed class SyncDispatcherProvider : IDispatcherProvider {
         readonly SyncDispatcher dispatcher = new();

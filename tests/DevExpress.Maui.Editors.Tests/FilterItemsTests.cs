@@ -3,13 +3,11 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using DevExpress.Maui.Core;
 using DevExpress.Maui.DataGrid;
-using Microsoft.Extensions.DependencyInjection;
-using Microsoft.Maui;
-using Microsoft.Maui.Hosting;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Platform;
 using Native = DevExpress.Android.Editors;
 using NativeGrid = DevExpress.Android.Grid.GridView;
+using static DevExpress.Maui.Editors.Tests.Host;
 
 namespace DevExpress.Maui.Editors.Tests;
 
@@ -33,18 +31,17 @@ public class FilterItemsTests {
     };
     readonly NativeGrid native;
 
-    static FilterItemsTests() => AndroidHandlers.Register(Host.Context.Services.GetRequiredService<IMauiHandlersFactory>());
     public FilterItemsTests() {
         grid.Columns.Add(new TextColumn { FieldName = "Name" });
         native = (NativeGrid)grid.ToHandler(Host.Context).PlatformView;
     }
     string[] Rows() => Enumerable.Range(0, native.RowCount).Select(r => native.GetCellText(r, 0)).ToArray();
 
-    /// <summary>The item on the screen, bound to the grid's filtering context: the native view of its part of type T.</summary>
+    /// <summary>The item on a page of the app, bound to the grid's filtering context: the native view of its part of type T.</summary>
     T Show<T>(View item) where T : class {
         item.SetValue(item switch { FilterItemBase => FilterItemBase.ContextProperty, FilterListPickerItemBase => FilterListPickerItemBase.ContextProperty, _ => FilterFormItemBase.ContextProperty }, grid.FilteringContext);
-        item.ToHandler(Host.Context);
-        return ((IVisualTreeElement)item).GetVisualTreeDescendants().Select(e => (e as IElement)?.Handler?.PlatformView).OfType<T>().First();
+        Host.Show(item);
+        return NativeInside<T>(item);
     }
 
     [Fact]
@@ -78,7 +75,7 @@ public class FilterItemsTests {
         var from = Show<Native.NumericEdit>(item);
         Assert.Equal((20m, 250m), (item.FilterModel.Minimum, item.FilterModel.Maximum));
         from.SimulateTextInput("50");
-        var edit = ((IVisualTreeElement)item).GetVisualTreeDescendants().OfType<NumericEdit>().First();
+        var edit = Inside<NumericEdit>(item).First();
         Assert.Equal((50m, 50m), (edit.Value, item.FilterModel.From));
         Assert.Equal(new[] { "Milk", "Tea" }, Rows());
     }
@@ -122,7 +119,7 @@ public class FilterItemsTests {
     public void DateRangeItemDatesKeepTheRowsBetween() {
         var item = new FilterDateRangeItem { FieldName = "Date" };
         Show<Native.DateEdit>(item);
-        var dates = ((IVisualTreeElement)item).GetVisualTreeDescendants().OfType<DateEdit>().ToArray();
+        var dates = Inside<DateEdit>(item).ToArray();
         Assert.Equal((new DateTime(2024, 5, 1), new DateTime(2024, 6, 20)), (item.FilterModel.Minimum, item.FilterModel.Maximum));
         dates[1].Date = new DateTime(2024, 6, 1);
         Assert.Equal(new[] { "Milk", "Bread", "Tea" }, Rows());
@@ -174,29 +171,22 @@ public class FilterItemsTests {
     [Fact]
     public void CheckedListPickerItemOpensAPageOfValuesWhoseCheckedOnesShowAsChips() {
         var item = new FilterCheckedListPickerItem { FieldName = "City" };
-        var navigation = new NavigationPage(new ContentPage { Content = item });
         Show<Microsoft.Maui.Platform.ContentViewGroup>(item).SimulateTouch();
-        var picker = navigation.CurrentPage;
-        picker.ToHandler(Host.Context);
-        var list = ((IVisualTreeElement)picker).GetVisualTreeDescendants().Select(e => (e as IElement)?.Handler?.PlatformView).OfType<DevExpress.Android.CollectionView.DXListViewNative>().First();
+        var list = NativeInside<DevExpress.Android.CollectionView.DXListViewNative>(item.Navigation.NavigationStack[^1]);
         list.TapItem(0);
         list.TapItem(2);
         Assert.Equal(new[] { "Bread", "Salt" }, Rows());
-        var chips = ((IVisualTreeElement)item).GetVisualTreeDescendants().OfType<ChipGroup>().First();
+        var chips = Inside<ChipGroup>(item).First();
         Assert.Equal(new[] { "Kazan", "Tomsk" }, chips.Chips.Select(c => c.Text));
     }
 
     [Fact]
     public void RadioListPickerItemClosesOnTheValueTappedAndShowsIt() {
         var item = new FilterRadioListPickerItem { FieldName = "City" };
-        var page = new ContentPage { Content = item };
-        var navigation = new NavigationPage(page);
         Show<Microsoft.Maui.Platform.ContentViewGroup>(item).SimulateTouch();
-        var picker = navigation.CurrentPage;
-        picker.ToHandler(Host.Context);
-        ((IVisualTreeElement)picker).GetVisualTreeDescendants().Select(e => (e as IElement)?.Handler?.PlatformView).OfType<DevExpress.Android.CollectionView.DXListViewNative>().First().TapItem(1);
+        NativeInside<DevExpress.Android.CollectionView.DXListViewNative>(item.Navigation.NavigationStack[^1]).TapItem(1);
         Assert.Equal(new[] { "Milk", "Tea" }, Rows());
-        Assert.Same(page, navigation.CurrentPage);
-        Assert.Contains("Omsk", ((IVisualTreeElement)item).GetVisualTreeDescendants().OfType<Label>().Select(l => l.Text));
+        Assert.Single(item.Navigation.NavigationStack);
+        Assert.Contains("Omsk", Inside<Label>(item).Select(l => l.Text));
     }
 }

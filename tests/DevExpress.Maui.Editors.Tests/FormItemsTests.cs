@@ -4,30 +4,17 @@ using System.Linq;
 using DevExpress.Maui.CollectionView;
 using DevExpress.Maui.Controls;
 using DevExpress.Maui.Core;
-using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Maui;
 using Microsoft.Maui.Controls;
-using Microsoft.Maui.Platform;
 using NativeList = DevExpress.Android.CollectionView.DXListViewNative;
 using NativeRipple = DevExpress.Maui.Editors.Android.Internal.DXRippleEffectViewGroup;
+using static DevExpress.Maui.Editors.Tests.Host;
 
 namespace DevExpress.Maui.Editors.Tests;
 
 public class FormItemsTests {
-    static FormItemsTests() => AndroidHandlers.Register(Host.Context.Services.GetRequiredService<IMauiHandlersFactory>());
-
-    /// <summary>The view on a page of the app's navigation page, all with their handlers, as on the phone.</summary>
-    static NavigationPage Show(View view) {
-        var navigation = new NavigationPage(new ContentPage { Content = new VerticalStackLayout { view } });
-#pragma warning disable CS0618
-        new TestApp().MainPage = navigation;
-#pragma warning restore CS0618
-        navigation.ToHandler(Host.Context);
-        return navigation;
-    }
     /// <summary>A finger on the item's row.</summary>
     static bool Tap(FormItemBase item) => ((NativeRipple)((View)((IVisualTreeElement)item).GetVisualChildren().Single()).Handler.PlatformView).SimulateTouch();
-    static IEnumerable<T> Inside<T>(object container) => ((IVisualTreeElement)container).GetVisualTreeDescendants().OfType<T>();
     static NativeList List(object container) => (NativeList)Inside<DXCollectionView>(container).Single().Handler.PlatformView;
     static void Click(object container, string text) => ((DevExpress.Android.Editors.SimpleButton)Inside<SimpleButton>(container).Single(b => b.Text == text).Handler.PlatformView).PerformClick();
     static readonly List<string> Goods = new() { "Milk", "Bread", "Mint" };

@@ -3,14 +3,12 @@ using Microsoft.Maui.Controls;
 using Microsoft.Maui.Graphics;
 using Microsoft.Maui;
 using Microsoft.Maui.Platform;
-using Microsoft.Extensions.DependencyInjection;
 using Android.Views;
 using NativeRipple = DevExpress.Maui.Editors.Android.Internal.DXRippleEffectViewGroup;
 
 namespace DevExpress.Maui.Editors.Tests;
 
 public class RippleEffectViewTests {
-    static RippleEffectViewTests() => AndroidHandlers.Register(Host.Context.Services.GetRequiredService<IMauiHandlersFactory>());
     static NativeRipple Connect(RippleEffectView view) => (NativeRipple)view.ToHandler(Host.Context).PlatformView;
 
     [Fact]

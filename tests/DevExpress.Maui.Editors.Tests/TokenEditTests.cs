@@ -15,7 +15,6 @@ public class TokenEditTests {
 
     [Fact]
     public void PickedItemsBecomeTokensAndAPickOfATokensItemRemovesIt() {
-        ComboBoxEditTests.RegisterAndroidHandlers();
         var edit = new TokenEdit { ItemsSource = Goods(), DisplayMember = "Name" };
         var native = (Native.ComboBoxEdit)edit.ToHandler(Host.Context).PlatformView;
         int changed = 0;
@@ -45,7 +44,6 @@ public class TokenEditTests {
 
     [Fact]
     public void TypedTextGetsSuggestionsAndAPickAddsAToken() {
-        ComboBoxEditTests.RegisterAndroidHandlers();
         var edit = new AutoCompleteTokenEdit { DisplayMember = "Name", ItemsSourceProvider = new FilteredItemsSourceProvider { ItemsSource = Goods() } };
         // The chips' editor is not in the editor's tree: on the phone it takes the application's context.
         var typing = (Native.TextEditBase)edit.Chips.InnerEditor.ToHandler(Host.Context).PlatformView;
