@@ -105,35 +105,26 @@ public class FormItemsTests {
     }
 
     [Fact]
-    public void DateEditWithoutNativePickerPicksInItsCalendarPopupOnOk() {
+    public void DateEditWithoutNativePickerPicksInItsCalendarPopupOnOkAndCancelLeavesTheDate() {
         var edit = new DateEdit { Date = new DateTime(2024, 5, 3), MaxDate = new DateTime(2024, 5, 20) };
         Show(edit);
         var native = (DevExpress.Android.Editors.DateEdit)edit.Handler.PlatformView;
         Assert.True(native.SimulateTap());
         var popup = (DXPopup)((Internal.AdvancedDatePickerListener)native.DatePickerListener).DialogWrapper.Popup;
         Assert.True(popup.IsOpen && edit.IsPickerShown);
-        var calendar = (DevExpress.Android.Editors.Pickers.DateEditPicker)Inside<DXCalendar>(popup).Single().Handler.PlatformView;
-        Assert.False(calendar.SimulatePick(new DateTime(2024, 5, 21)));
-        Assert.True(calendar.SimulatePick(new DateTime(2024, 5, 17)));
-        Assert.Equal(new DateTime(2024, 5, 3), edit.Date);
-
-        Click(popup, "OK");
-        Assert.Equal((new DateTime(2024, 5, 17), false, false), (edit.Date, popup.IsOpen, edit.IsPickerShown));
-    }
-
-    [Fact]
-    public void CancelledDatePickerLeavesTheDateAndReopensOnIt() {
-        var edit = new DateEdit { Date = new DateTime(2024, 5, 3) };
-        Show(edit);
-        var native = (DevExpress.Android.Editors.DateEdit)edit.Handler.PlatformView;
-        native.SimulateTap();
-        var popup = ((Internal.AdvancedDatePickerListener)native.DatePickerListener).DialogWrapper.Popup;
         var calendar = Inside<DXCalendar>(popup).Single();
-        ((DevExpress.Android.Editors.Pickers.DateEditPicker)calendar.Handler.PlatformView).SimulatePick(new DateTime(2024, 5, 17));
+        var picker = (DevExpress.Android.Editors.Pickers.DateEditPicker)calendar.Handler.PlatformView;
+        Assert.False(picker.SimulatePick(new DateTime(2024, 5, 21)));
+        Assert.True(picker.SimulatePick(new DateTime(2024, 5, 17)));
         Click(popup, "CANCEL");
         Assert.Equal((new DateTime(2024, 5, 3), false), (edit.Date, edit.IsPickerShown));
+
         native.SimulateTap();
         Assert.Equal(new DateTime(2024, 5, 3), calendar.SelectedDate);
+        picker.SimulatePick(new DateTime(2024, 5, 17));
+        Assert.Equal(new DateTime(2024, 5, 3), edit.Date);
+        Click(popup, "OK");
+        Assert.Equal((new DateTime(2024, 5, 17), false, false), (edit.Date, popup.IsOpen, edit.IsPickerShown));
     }
 
     [Fact]
