@@ -34,6 +34,8 @@ public class DataGridTests {
     static DataGridTests() {
         DispatcherProvider.SetCurrent(new TestDispatcher());
         var app = MauiApp.CreateBuilder().UseMauiApp<TestApp>().UseDevExpress().Build();
+        // The MAUI views of the grid's forms get the Android layer's handlers, as on the phone.
+        AndroidHandlers.Register(app.Services.GetRequiredService<IMauiHandlersFactory>());
         context = new MauiContext(app.Services);
     }
 
@@ -48,6 +50,16 @@ public class DataGridTests {
         grid.TotalSummaries.Add(new GridColumnSummary { FieldName = "Qty", Type = DataSummaryType.Sum, DisplayFormat = "N3" });
         grid.ToHandler(context);
         return native = (NativeGrid)((IViewHandler)grid.Handler).PlatformView;
+    }
+    /// <summary>The grid on a page of the app's navigation page, all with their handlers, as on the phone.</summary>
+    NavigationPage ShowOnPage() {
+        Show();
+        var navigation = new NavigationPage(new ContentPage { Content = grid });
+#pragma warning disable CS0618
+        new TestApp().MainPage = navigation;
+#pragma warning restore CS0618
+        navigation.ToHandler(context);
+        return navigation;
     }
     string[] Rows() => Enumerable.Range(0, native.RowCount).Select(r => string.Join("|", Enumerable.Range(0, native.ColumnCount).Select(c => native.GetCellText(r, c)))).ToArray();
 
@@ -162,9 +174,7 @@ public class DataGridTests {
 
     [Fact]
     public void DetailFormsOpenOverTheGridAndSaveThroughValidateAndSave() {
-        Application.Current ??= new TestApp();
-        var navigation = new NavigationPage(new ContentPage { Content = grid });
-        Show();
+        var navigation = ShowOnPage();
         ValidateItemEventArgs saved = null;
         grid.ValidateAndSave += (s, e) => saved = e;
         grid.DetailFormTemplate = new DataTemplate(() => new ContentPage { Title = "Line" });
@@ -174,7 +184,7 @@ public class DataGridTests {
 
         grid.ShowDetailEditForm(1);
         var page = Assert.IsType<Editors.DetailEditFormPage>(navigation.CurrentPage);
-        var form = (global::Android.Stubs.IScreenView)page.FindByName<DataForm.DataFormView>("dataFormView").ToHandler(context).PlatformView;
+        var form = (global::Android.Stubs.IScreenView)page.FindByName<DataForm.DataFormView>("dataFormView").Handler.PlatformView;
         Assert.True(form.Act("type", new[] { "Qty", "4" }));
         ((IButtonController)page.SaveButton).SendClicked();
         Assert.Equal((1, DataChangeType.Edit), (saved.SourceIndex, saved.DataChangeType));
@@ -184,13 +194,7 @@ public class DataGridTests {
 
     [Fact]
     public void FilteringFormOpensOverTheGridWithItsFilteringContext() {
-        AndroidHandlers.Register(context.Services.GetService<IMauiHandlersFactory>());
-        var navigation = new NavigationPage(new ContentPage { Content = grid });
-#pragma warning disable CS0618
-        new TestApp().MainPage = navigation;
-#pragma warning restore CS0618
-        navigation.ToHandler(context);
-        Show();
+        ShowOnPage();
         grid.FilteringUITemplate = new DataTemplate(() => new Editors.FilterNumericRangeItem { FieldName = "Qty" });
         Controls.BottomSheet sheet = null;
         FilteringUIFormViewModel viewModel = null;
