@@ -4,30 +4,17 @@ using System.Linq;
 using DevExpress.Maui.CollectionView;
 using DevExpress.Maui.Controls;
 using DevExpress.Maui.Core;
-using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Maui;
 using Microsoft.Maui.Controls;
-using Microsoft.Maui.Platform;
 using NativeList = DevExpress.Android.CollectionView.DXListViewNative;
 using NativeRipple = DevExpress.Maui.Editors.Android.Internal.DXRippleEffectViewGroup;
+using static DevExpress.Maui.Editors.Tests.Host;
 
 namespace DevExpress.Maui.Editors.Tests;
 
 public class FormItemsTests {
-    static FormItemsTests() => AndroidHandlers.Register(Host.Context.Services.GetRequiredService<IMauiHandlersFactory>());
-
-    /// <summary>The view on a page of the app's navigation page, all with their handlers, as on the phone.</summary>
-    static NavigationPage Show(View view) {
-        var navigation = new NavigationPage(new ContentPage { Content = new VerticalStackLayout { view } });
-#pragma warning disable CS0618
-        new TestApp().MainPage = navigation;
-#pragma warning restore CS0618
-        navigation.ToHandler(Host.Context);
-        return navigation;
-    }
     /// <summary>A finger on the item's row.</summary>
     static bool Tap(FormItemBase item) => ((NativeRipple)((View)((IVisualTreeElement)item).GetVisualChildren().Single()).Handler.PlatformView).SimulateTouch();
-    static IEnumerable<T> Inside<T>(object container) => ((IVisualTreeElement)container).GetVisualTreeDescendants().OfType<T>();
     static NativeList List(object container) => (NativeList)Inside<DXCollectionView>(container).Single().Handler.PlatformView;
     static void Click(object container, string text) => ((DevExpress.Android.Editors.SimpleButton)Inside<SimpleButton>(container).Single(b => b.Text == text).Handler.PlatformView).PerformClick();
     static readonly List<string> Goods = new() { "Milk", "Bread", "Mint" };
@@ -118,35 +105,26 @@ public class FormItemsTests {
     }
 
     [Fact]
-    public void DateEditWithoutNativePickerPicksInItsCalendarPopupOnOk() {
+    public void DateEditWithoutNativePickerPicksInItsCalendarPopupOnOkAndCancelLeavesTheDate() {
         var edit = new DateEdit { Date = new DateTime(2024, 5, 3), MaxDate = new DateTime(2024, 5, 20) };
         Show(edit);
         var native = (DevExpress.Android.Editors.DateEdit)edit.Handler.PlatformView;
         Assert.True(native.SimulateTap());
         var popup = (DXPopup)((Internal.AdvancedDatePickerListener)native.DatePickerListener).DialogWrapper.Popup;
         Assert.True(popup.IsOpen && edit.IsPickerShown);
-        var calendar = (DevExpress.Android.Editors.Pickers.DateEditPicker)Inside<DXCalendar>(popup).Single().Handler.PlatformView;
-        Assert.False(calendar.SimulatePick(new DateTime(2024, 5, 21)));
-        Assert.True(calendar.SimulatePick(new DateTime(2024, 5, 17)));
-        Assert.Equal(new DateTime(2024, 5, 3), edit.Date);
-
-        Click(popup, "OK");
-        Assert.Equal((new DateTime(2024, 5, 17), false, false), (edit.Date, popup.IsOpen, edit.IsPickerShown));
-    }
-
-    [Fact]
-    public void CancelledDatePickerLeavesTheDateAndReopensOnIt() {
-        var edit = new DateEdit { Date = new DateTime(2024, 5, 3) };
-        Show(edit);
-        var native = (DevExpress.Android.Editors.DateEdit)edit.Handler.PlatformView;
-        native.SimulateTap();
-        var popup = ((Internal.AdvancedDatePickerListener)native.DatePickerListener).DialogWrapper.Popup;
         var calendar = Inside<DXCalendar>(popup).Single();
-        ((DevExpress.Android.Editors.Pickers.DateEditPicker)calendar.Handler.PlatformView).SimulatePick(new DateTime(2024, 5, 17));
+        var picker = (DevExpress.Android.Editors.Pickers.DateEditPicker)calendar.Handler.PlatformView;
+        Assert.False(picker.SimulatePick(new DateTime(2024, 5, 21)));
+        Assert.True(picker.SimulatePick(new DateTime(2024, 5, 17)));
         Click(popup, "CANCEL");
         Assert.Equal((new DateTime(2024, 5, 3), false), (edit.Date, edit.IsPickerShown));
+
         native.SimulateTap();
         Assert.Equal(new DateTime(2024, 5, 3), calendar.SelectedDate);
+        picker.SimulatePick(new DateTime(2024, 5, 17));
+        Assert.Equal(new DateTime(2024, 5, 3), edit.Date);
+        Click(popup, "OK");
+        Assert.Equal((new DateTime(2024, 5, 17), false, false), (edit.Date, popup.IsOpen, edit.IsPickerShown));
     }
 
     [Fact]
