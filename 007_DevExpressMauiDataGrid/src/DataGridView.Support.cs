@@ -27,7 +27,7 @@ namespace DevExpress.Maui.DataGrid {
 
         static readonly BindableRegistrar<DataGridView> builder = BindableRegistrar.New<DataGridView>();
 
-        public static readonly BindableProperty ItemsSourceProperty = builder.Create(o => o.ItemsSource).WhenChanged((o, ov, nv) => o.data.ItemsSource = nv).AsProperty();
+        public static readonly BindableProperty ItemsSourceProperty = builder.Create(o => o.ItemsSource).WhenChanged((o, ov, nv) => o.OnItemsSourceChanged(nv)).AsProperty();
         public static readonly BindableProperty SelectedRowHandleProperty = builder.Create(o => o.SelectedRowHandle).WithDefaultValue(InvalidRowHandle).WithDefaultBinding().WhenChanged((o, ov, nv) => o.OnSelectedRowHandleChanged(nv)).AsProperty();
         public static readonly BindableProperty SelectedItemProperty = builder.Create(o => o.SelectedItem).WithDefaultBinding().WhenChanged((o, ov, nv) => o.OnSelectedItemChanged(nv)).AsProperty();
         public static readonly BindableProperty SelectionModeProperty = builder.Create(o => o.SelectionMode).WithDefaultValue(SelectionMode.Single).WhenChanged(o => o.UpdateSelectionStrategy()).AsProperty();
@@ -188,6 +188,11 @@ namespace DevExpress.Maui.DataGrid {
         /// <summary>The columns shown, in their order on screen (see UpdateVisibleColumns).</summary>
         public IList<GridColumn> VisibleColumns { get; private set; } = new List<GridColumn>();
         public FilteringUIContext FilteringContext { get; }
+        /// <summary>The filter items bound to FilteringContext offer the values of the new rows.</summary>
+        void OnItemsSourceChanged(IEnumerable itemsSource) {
+            data.ItemsSource = itemsSource;
+            FilteringContext.NotifyFilterChanged();
+        }
 
         public int SelectedRowHandle { get => (int)GetValue(SelectedRowHandleProperty); set => SetValue(SelectedRowHandleProperty, value); }
         public object SelectedItem { get => GetValue(SelectedItemProperty); set => SetValue(SelectedItemProperty, value); }

@@ -139,6 +139,9 @@ public class FilterItemsTests {
         Assert.Equal("Omsk:2 Kazan:0 Tomsk:0", Offered());
         cities.FilterModel.SearchString = "sk";
         Assert.Equal("Omsk:2 Tomsk:0", Offered());
+        // A new source, as a page's binding gives it after the items are bound, brings its values.
+        grid.ItemsSource = new[] { new Good { City = "Minsk", InStock = true } };
+        Assert.Equal("Minsk:1", Offered());
     }
 
     [Fact]
