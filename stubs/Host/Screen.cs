@@ -278,9 +278,7 @@ namespace Host {
                     return null;
             }
             // Any other Android view takes a tap as a touch: its touch listener, else its click listener.
-            if(action == "tap" && NativeView(element) is Android.Views.View touched
-                && touched.DispatchTouchEvent(Android.Views.MotionEvent.Obtain(0, 0, Android.Views.MotionEventActions.Down, 0, 0, 0))
-                    | touched.DispatchTouchEvent(Android.Views.MotionEvent.Obtain(0, 0, Android.Views.MotionEventActions.Up, 0, 0, 0)))
+            if(action == "tap" && NativeView(element) is Android.Views.View touched && ScreenElements.Touch(touched))
                 return null;
             // A view made of parts (a form or filter item) hands the action to its part named by the first word, else the
             // finger lands on the first of its parts that takes it (a form item's row, a filter item's list or chips).

@@ -6,33 +6,15 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Android.Views;
-using Microsoft.Maui;
-
-namespace Android.Stubs {
-    static class ScreenViews {
-        /// <summary>The texts of the labels inside a MAUI element, in order.</summary>
-        public static IEnumerable<string> Texts(object element) => element switch {
-            Microsoft.Maui.Controls.Label label => new[] { label.Text },
-            IVisualTreeElement tree => tree.GetVisualChildren().SelectMany(Texts),
-            _ => Enumerable.Empty<string>(),
-        };
-
-        /// <summary>A finger put down and lifted; false when the view took neither touch.</summary>
-        public static bool Touch(View view)
-            => view.DispatchTouchEvent(MotionEvent.Obtain(0, 0, MotionEventActions.Down, 0, 0, 0))
-                | view.DispatchTouchEvent(MotionEvent.Obtain(0, 0, MotionEventActions.Up, 0, 0, 0));
-    }
-}
 
 namespace DevExpress.Android.Editors {
     public partial class SimpleButton : global::Android.Stubs.IScreenView {
         IEnumerable<string> global::Android.Stubs.IScreenView.ScreenLines { get { yield return Enabled ? $"[{Text}]" : $"[{Text}] (disabled)"; } }
         bool global::Android.Stubs.IScreenView.ShowsContent => false;
         /// <summary>"tap": a touch on the button.</summary>
-        bool global::Android.Stubs.IScreenView.Act(string action, string[] words) => action == "tap" && words.Length == 0 && global::Android.Stubs.ScreenViews.Touch(this);
+        bool global::Android.Stubs.IScreenView.Act(string action, string[] words) => action == "tap" && words.Length == 0 && global::Android.Stubs.ScreenElements.Touch(this);
         Func<bool> global::Android.Stubs.IScreenView.TextAction(string action, string text)
-            => action == "tap" && Enabled && string.Equals(Text, text, StringComparison.OrdinalIgnoreCase) ? () => global::Android.Stubs.ScreenViews.Touch(this) : null;
+            => action == "tap" && Enabled && string.Equals(Text, text, StringComparison.OrdinalIgnoreCase) ? () => global::Android.Stubs.ScreenElements.Touch(this) : null;
     }
 
     public partial class DXShimmerView : global::Android.Stubs.IScreenView {
@@ -51,7 +33,7 @@ namespace DevExpress.Android.CollectionView {
                 yield return "list:";
                 for(int row = 0; row < shownViews.Count; row++) {
                     var swipes = SwipeCaptions(row, Swipes.DXSwipeGroup.Start).Concat(SwipeCaptions(row, Swipes.DXSwipeGroup.End)).Select(c => $"[{c}]").ToList();
-                    yield return $"  #{row + 1}: {string.Join(" | ", global::Android.Stubs.ScreenViews.Texts(global::Android.Stubs.ScreenElements.Of(shownViews[row])))}"
+                    yield return $"  #{row + 1}: {string.Join(" | ", global::Android.Stubs.ScreenElements.Texts(global::Android.Stubs.ScreenElements.Of(shownViews[row])))}"
                         + (swipes.Count > 0 ? "   swipe: " + string.Join(" ", swipes) : "");
                 }
             }
@@ -62,7 +44,7 @@ namespace DevExpress.Android.CollectionView {
         List<string> SwipeCaptions(int row, Swipes.DXSwipeGroup side) {
             if(SwipeItemsViewProvider?.IsSwipeAllowed(row, side)?.BooleanValue() != true)
                 return new List<string>();
-            return SwipeItemsViewProvider.GetSwipeViews(row, side).Select(v => string.Join(" ", global::Android.Stubs.ScreenViews.Texts(global::Android.Stubs.ScreenElements.Of(v)))).ToList();
+            return SwipeItemsViewProvider.GetSwipeViews(row, side).Select(v => string.Join(" ", global::Android.Stubs.ScreenElements.Texts(global::Android.Stubs.ScreenElements.Of(v)))).ToList();
         }
 
         /// <summary>The tap on the row that reads the text (or has the number, from 1); null when no row does.</summary>

@@ -39,7 +39,7 @@ namespace Android.Stubs {
         public static void CloseAll() => open.Clear();
     }
 
-    /// <summary>The MAUI elements native views show, and what they read.</summary>
+    /// <summary>The MAUI elements native views show, what they read, and a touch on a native view.</summary>
     public static class ScreenElements {
         /// <summary>The MAUI element a native view shows (the view a part's container holds as Element), or null.</summary>
         public static object Of(Android.Views.View view) => view?.GetType().GetProperty("Element")?.GetValue(view);
@@ -51,11 +51,18 @@ namespace Android.Stubs {
                 ? Enumerable.Range(0, group.ChildCount).SelectMany(i => In(group.GetChildAt(i)))
                 : Enumerable.Empty<object>();
         }
-        /// <summary>The text a shown row reads: its first label's.</summary>
-        public static string Text(object element) => element switch {
-            Microsoft.Maui.Controls.Label label => label.Text,
-            Microsoft.Maui.IVisualTreeElement tree => tree.GetVisualChildren().Select(Text).FirstOrDefault(t => t != null),
-            _ => null,
+        /// <summary>The texts of the labels inside a MAUI element, in order.</summary>
+        public static IEnumerable<string> Texts(object element) => element switch {
+            Microsoft.Maui.Controls.Label label => new[] { label.Text },
+            Microsoft.Maui.IVisualTreeElement tree => tree.GetVisualChildren().SelectMany(Texts),
+            _ => Enumerable.Empty<string>(),
         };
+        /// <summary>The text a shown row reads: its first label's.</summary>
+        public static string Text(object element) => Texts(element).FirstOrDefault(t => t != null);
+
+        /// <summary>A finger put down and lifted; false when the view took neither touch.</summary>
+        public static bool Touch(Android.Views.View view)
+            => view.DispatchTouchEvent(Android.Views.MotionEvent.Obtain(0, 0, Android.Views.MotionEventActions.Down, 0, 0, 0))
+                | view.DispatchTouchEvent(Android.Views.MotionEvent.Obtain(0, 0, Android.Views.MotionEventActions.Up, 0, 0, 0));
     }
 }
