@@ -175,18 +175,13 @@ namespace DevExpress.Android.Editors {
         }
         /// <summary>The MAUI views of the shown rows (each row's container holds its view as Element).</summary>
         IEnumerable<object> Rows => (dropDownList as global::DevExpress.Android.CollectionView.DXListViewNative)?.ShownViews
-            .Select(v => v.GetType().GetProperty("Element")?.GetValue(v)).Where(e => e != null) ?? Enumerable.Empty<object>();
-        static string RowText(object row) => row switch {
-            Microsoft.Maui.Controls.Label label => label.Text,
-            Microsoft.Maui.IVisualTreeElement element => element.GetVisualChildren().Select(RowText).FirstOrDefault(t => t != null),
-            _ => null,
-        };
+            .Select(global::Android.Stubs.ScreenElements.Of).Where(e => e != null) ?? Enumerable.Empty<object>();
 
         IEnumerable<string> global::Android.Stubs.IScreenView.ScreenLines => ScreenLines.Concat(IsDropDownShown ? new[] { "  (drop-down open)" } : Enumerable.Empty<string>());
         /// <summary>A custom editor in the box (the token editors' tokens) shows inside it, the open list's rows below.</summary>
         bool global::Android.Stubs.IScreenView.ShowsContent => IsDropDownShown || CustomInternalEditor != null;
         IEnumerable<object> global::Android.Stubs.IScreenView.ScreenContent
-            => new[] { CustomInternalEditor?.GetType().GetProperty("Element")?.GetValue(CustomInternalEditor) }.Where(e => e != null).Concat(IsDropDownShown ? Rows : Enumerable.Empty<object>());
+            => new[] { global::Android.Stubs.ScreenElements.Of(CustomInternalEditor) }.Where(e => e != null).Concat(IsDropDownShown ? Rows : Enumerable.Empty<object>());
         /// <summary>"tap" opens or closes the drop-down, "type TEXT" filters, "pick ITEM" picks a row by its text or number (from 1).</summary>
         bool global::Android.Stubs.IScreenView.Act(string action, string[] words) {
             string text = string.Join(" ", words);
@@ -197,11 +192,7 @@ namespace DevExpress.Android.Editors {
                     return SimulateTextInput(text);
                 case "pick":
                     ShowDropDown();
-                    var texts = Rows.Select(RowText).ToList();
-                    int index = texts.FindIndex(t => string.Equals(t, text, StringComparison.OrdinalIgnoreCase));
-                    if(index < 0 && int.TryParse(text, out int row))
-                        index = row - 1;
-                    return SimulatePickItem(index);
+                    return dropDownList is global::Android.Stubs.IScreenView list && list.Act(action, words);
             }
             return Act(action, words);
         }
