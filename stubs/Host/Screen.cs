@@ -161,13 +161,15 @@ namespace Host {
             var page = CurrentPage(window);
             if(page == null)
                 return null;
-            var named = Windows().SelectMany(w => w.ScreenContent.OfType<Element>()).Append(page).SelectMany(e => Named(e, name)).Distinct().ToList();
+            // XAML gives an x:Name as StyleId.
+            var named = Elements(page).Where(e => e.StyleId == name).Distinct().ToList();
             var element = page.ToolbarItems.FirstOrDefault(i => i.StyleId == name || string.IsNullOrEmpty(i.StyleId) && i.Text == name) ?? (named.Count > 1 && row > 0 ? named.ElementAtOrDefault(row - 1) : named.FirstOrDefault());
             return element != null && IsShown(element) ? element : null;
         }
 
-        /// <summary>The windows that show over the page, the top one first.</summary>
-        static IEnumerable<IScreenView> Windows() => ScreenWindows.Open.Where(w => w.ShowsContent).Reverse();
+        /// <summary>The elements in the windows that show over the page (the top one first), then those of the page, hidden ones too.</summary>
+        static IEnumerable<Element> Elements(Page page)
+            => ScreenWindows.Open.Where(w => w.ShowsContent).Reverse().SelectMany(w => w.ScreenContent.OfType<Element>()).Append(page).SelectMany(Descendants);
 
         /// <summary>
         /// For what has no x:Name: the action on the shown thing that reads TEXT (a list's row, a button, a calendar's date),
@@ -177,22 +179,12 @@ namespace Host {
             var page = CurrentPage(window);
             if(page == null)
                 return null;
-            var roots = Windows().SelectMany(w => w.ScreenContent.OfType<Element>()).Append(page);
-            return roots.SelectMany(Descendants).Where(IsShown).Select(e => (NativeView(e) as IScreenView)?.TextAction(action, text)).FirstOrDefault(a => a != null);
+            return Elements(page).Where(IsShown).Select(e => (NativeView(e) as IScreenView)?.TextAction(action, text)).FirstOrDefault(a => a != null);
         }
 
+        /// <summary>The element and its descendants as the screen walks them.</summary>
         static IEnumerable<Element> Descendants(Element element)
             => Children(element).OfType<Element>().SelectMany(Descendants).Prepend(element);
-
-        /// <summary>The elements with the x:Name (XAML gives it as StyleId) among the visual descendants.</summary>
-        static IEnumerable<Element> Named(Element element, string name) {
-            if(element.StyleId == name)
-                yield return element;
-            foreach(var child in Children(element))
-                if(child is Element e)
-                    foreach(var found in Named(e, name))
-                        yield return found;
-        }
 
         /// <summary>Shown when its Android view and the views it is inside are visible; for an element without one, when MAUI shows it.</summary>
         static bool IsShown(Element element) {
