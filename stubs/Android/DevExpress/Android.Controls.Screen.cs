@@ -20,8 +20,7 @@ namespace DevExpress.Android.Editors {
     public partial class DXShimmerView : global::Android.Stubs.IScreenView {
         IEnumerable<string> global::Android.Stubs.IScreenView.ScreenLines { get { yield return Loading ? "(shimmer: loading)" : "(shimmer)"; } }
         bool global::Android.Stubs.IScreenView.ShowsContent => true;
-        IEnumerable<object> global::Android.Stubs.IScreenView.ScreenContent
-            => Enumerable.Range(0, ChildCount).Select(i => global::Android.Stubs.ScreenElements.Of(GetChildAt(i))).Where(e => e != null);
+        IEnumerable<object> global::Android.Stubs.IScreenView.ScreenContent => global::Android.Stubs.ScreenElements.In(this);
         bool global::Android.Stubs.IScreenView.Act(string action, string[] words) => false;
     }
 }
