@@ -151,13 +151,11 @@ namespace DevExpress.Android.Editors {
             return true;
         }
 
-        IEnumerable<object> Rows => (dropDownList as global::DevExpress.Android.CollectionView.DXListViewNative)?.ShownViews
-            .Select(global::Android.Stubs.ScreenElements.Of).Where(e => e != null) ?? Enumerable.Empty<object>();
         IEnumerable<string> global::Android.Stubs.IScreenView.ScreenLines => ScreenLines.Concat(IsDropDownShown ? new[] { "  (suggestions)" } : Enumerable.Empty<string>());
         /// <summary>A custom editor in the box (the token editors' tokens) shows inside it, the open list's rows below.</summary>
         bool global::Android.Stubs.IScreenView.ShowsContent => IsDropDownShown || CustomInternalEditor != null;
         IEnumerable<object> global::Android.Stubs.IScreenView.ScreenContent
-            => new[] { global::Android.Stubs.ScreenElements.Of(CustomInternalEditor) }.Where(e => e != null).Concat(IsDropDownShown ? Rows : Enumerable.Empty<object>());
+            => ScreenContentOf(CustomInternalEditor, dropDownList, IsDropDownShown);
         /// <summary>"type TEXT" types, "pick ITEM" picks a suggestion by its text or number (from 1), the rest as a text editor.</summary>
         bool global::Android.Stubs.IScreenView.Act(string action, string[] words) {
             string text = string.Join(" ", words);

@@ -66,6 +66,11 @@ namespace DevExpress.Android.Editors {
                 return clearImage;
             }
         }
+        /// <summary>What the box shows inside it on the host's screen: a custom editor (the token editors' tokens), then the open list's rows.</summary>
+        protected static IEnumerable<object> ScreenContentOf(View customEditor, View dropDownList, bool isDropDownShown)
+            => new[] { global::Android.Stubs.ScreenElements.Of(customEditor) }.Where(e => e != null)
+                .Concat(isDropDownShown && dropDownList is global::DevExpress.Android.CollectionView.DXListViewNative list
+                    ? list.ShownViews.Select(global::Android.Stubs.ScreenElements.Of).Where(e => e != null) : Enumerable.Empty<object>());
     }
 
     public partial class ComboBoxEdit : ItemsEditBase, global::Android.Stubs.IScreenView {
@@ -173,15 +178,12 @@ namespace DevExpress.Android.Editors {
             list.TapItem(index);
             return true;
         }
-        /// <summary>The MAUI views of the shown rows (each row's container holds its view as Element).</summary>
-        IEnumerable<object> Rows => (dropDownList as global::DevExpress.Android.CollectionView.DXListViewNative)?.ShownViews
-            .Select(global::Android.Stubs.ScreenElements.Of).Where(e => e != null) ?? Enumerable.Empty<object>();
 
         IEnumerable<string> global::Android.Stubs.IScreenView.ScreenLines => ScreenLines.Concat(IsDropDownShown ? new[] { "  (drop-down open)" } : Enumerable.Empty<string>());
         /// <summary>A custom editor in the box (the token editors' tokens) shows inside it, the open list's rows below.</summary>
         bool global::Android.Stubs.IScreenView.ShowsContent => IsDropDownShown || CustomInternalEditor != null;
         IEnumerable<object> global::Android.Stubs.IScreenView.ScreenContent
-            => new[] { global::Android.Stubs.ScreenElements.Of(CustomInternalEditor) }.Where(e => e != null).Concat(IsDropDownShown ? Rows : Enumerable.Empty<object>());
+            => ScreenContentOf(CustomInternalEditor, dropDownList, IsDropDownShown);
         /// <summary>"tap" opens or closes the drop-down, "type TEXT" filters, "pick ITEM" picks a row by its text or number (from 1).</summary>
         bool global::Android.Stubs.IScreenView.Act(string action, string[] words) {
             string text = string.Join(" ", words);
