@@ -1,3 +1,4 @@
+using System.Linq;
 using Microsoft.Maui.Controls;
 namespace DevExpress.Maui.CollectionView.Internal {
 	public class VisualStatesHelper {
@@ -20,11 +21,23 @@ namespace DevExpress.Maui.CollectionView.Internal {
 					if(normalState && isSelectedState) break;
 				}
 			}
-			// When either state is missing, a new single group replaces the element's existing
-			// groups entirely.
+			// When either state is missing, it is added to the group that holds the other one, so
+			// going to one state leaves the other; with neither, a new group holds both. The
+			// element's other groups and states stay.
 			if(!normalState || !isSelectedState) {
 				var newGroups = new VisualStateGroupList(true);
-				var group = new VisualStateGroup() { TargetType = element.GetType() };
+				VisualStateGroup group = null;
+				if(groups != null) {
+					foreach(var existingGroup in groups) {
+						newGroups.Add(existingGroup);
+						if(existingGroup.States.Any(state => state.Name == NormalStateName || state.Name == SelectedStateName))
+							group = existingGroup;
+					}
+				}
+				if(group == null) {
+					group = new VisualStateGroup() { TargetType = element.GetType() };
+					newGroups.Add(group);
+				}
 				if(!normalState) {
 					group.States.Add(new VisualState() { Name = NormalStateName });
 				}
@@ -32,7 +45,6 @@ namespace DevExpress.Maui.CollectionView.Internal {
 					var selectedState = new VisualState() { Name = SelectedStateName };
 					group.States.Add(selectedState);
 				}
-				newGroups.Add(group);
 				VisualStateManager.SetVisualStateGroups(element, newGroups);
 			}
 		}
