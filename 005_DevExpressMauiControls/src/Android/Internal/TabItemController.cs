@@ -126,13 +126,13 @@ namespace DevExpress.Maui.Controls.Android.Internal {
                     // Null lets the native header size itself; a size is sent only when the height
                     // or a min/max limit is set. Example: Auto height with NaN min and max resets
                     // to null.
-                    if(tabItem.HeaderHeight.IsDefault && double.IsNaN(tabItem.ActualAppearance.HeaderMinHeight) && double.IsNaN(tabItem.ActualAppearance.HeaderMaxHeight)) CachedNativeHeader.SetHeaderHeight(null);
+                    if(tabItem.ActualAppearance.HeaderHeight.IsDefault && double.IsNaN(tabItem.ActualAppearance.HeaderMinHeight) && double.IsNaN(tabItem.ActualAppearance.HeaderMaxHeight)) CachedNativeHeader.SetHeaderHeight(null);
                     else CachedNativeHeader.SetHeaderHeight(TabViewHandler.ConvertGridLengthToTabSize(tabItem.ActualAppearance.HeaderHeight, tabItem.ActualAppearance.HeaderMinHeight, tabItem.ActualAppearance.HeaderMaxHeight));
                     return true;
                 case nameof(tabItem.HeaderWidth):
                 case nameof(tabItem.HeaderMaxWidth):
                 case nameof(tabItem.HeaderMinWidth):
-                    // Unlike height, the width check reads the resolved ActualAppearance width, so
+                    // Like height, the width check reads the resolved ActualAppearance width, so
                     // a themed width also counts as set.
                     if(tabItem.ActualAppearance.HeaderWidth.IsDefault && double.IsNaN(tabItem.ActualAppearance.HeaderMinWidth) && double.IsNaN(tabItem.ActualAppearance.HeaderMaxWidth)) CachedNativeHeader.SetHeaderWidth(null);
                     else CachedNativeHeader.SetHeaderWidth(TabViewHandler.ConvertGridLengthToTabSize(tabItem.ActualAppearance.HeaderWidth, tabItem.ActualAppearance.HeaderMinWidth, tabItem.ActualAppearance.HeaderMaxWidth));
