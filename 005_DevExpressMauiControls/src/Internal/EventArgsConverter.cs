@@ -19,8 +19,8 @@ namespace DevExpress.Maui.Controls.Internal {
                 return new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset);
                 default:
                 // Every other type, such as ItemChanged, becomes a Replace of the item at
-                // NewIndex. OldIndex serves as the index, and the old item is null.
-                return new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Replace, bindingList[e.NewIndex], null, e.OldIndex);
+                // NewIndex. NewIndex serves as the index, and the old item is null.
+                return new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Replace, bindingList[e.NewIndex], null, e.NewIndex);
             }
         }
     }
