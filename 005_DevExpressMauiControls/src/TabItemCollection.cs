@@ -52,6 +52,8 @@ namespace DevExpress.Maui.Controls {
                 var newTabItems = new List<TabViewItem>();
                 foreach (var item in (System.Collections.IEnumerable)newItemsSource)
                     newTabItems.Add(new TabViewItem() { BindingContext = item });
+                foreach (var tab in newTabItems)
+                    UpdateItemSettings(tab);
                 // The tabs are filled before the handler is attached, so later change events index
                 // into a list that already mirrors the source.
                 tabItems.AddRange(newTabItems);
@@ -224,7 +226,7 @@ namespace DevExpress.Maui.Controls {
                     // appended. Otherwise they are inserted one after another from the start
                     // index, which keeps their order. For example, two items at index 1 go to 1
                     // and then 2.
-                    bool addToEnd = e.NewStartingIndex == tabItems.Count;
+                    bool addToEnd = e.NewStartingIndex == tabItems.Count || e.NewStartingIndex < 0;
                     for (int i = 0; i < e.NewItems.Count; i++) {
                         var item = new TabViewItem() { BindingContext = e.NewItems[i] };
                         if (addToEnd)
@@ -253,9 +255,9 @@ namespace DevExpress.Maui.Controls {
                     }
                     break;
                 case NotifyCollectionChangedAction.Reset:
-                    // A Reset from the source only clears the tabs; the owner receives a Reset
-                    // event.
-                    Clear();
+                    // A Reset from the source rebuilds the tabs from the bound source; the owner
+                    // receives a Reset event.
+                    SetItemsSource(itemsSourceWrapper.List);
                     break;
                 case NotifyCollectionChangedAction.Move:
                     // Each moved tab is removed and then reinserted, so the owner receives a
