@@ -26,9 +26,9 @@ namespace DevExpress.Maui.Core.Internal {
                 if(context != null)
                     return context;
             }
-            // Returns null when there is no current application; an application with no handler
-            // throws here.
-            return Application.Current?.Handler.MauiContext;
+            // Returns null when there is no current application or the application has no handler
+            // yet.
+            return Application.Current?.Handler?.MauiContext;
         }
         private static IMauiContext GetElementContextCore(Element element) {
             return element.Handler?.MauiContext;
