@@ -672,16 +672,19 @@ namespace DevExpress.Maui.DataForm {
             return GroupToItems[group.GroupName][itemIndex];
         }
 
+        object inheritedBindingContext;
         /// <summary>
-        /// Items only inherit the form's binding context when they have none of their own. An item
-        /// given an explicit context keeps it across later changes to the form's context.
+        /// Items only inherit the form's binding context when they have none of their own or still
+        /// hold the one previously passed down. An item given an explicit context keeps it across
+        /// later changes to the form's context.
         /// </summary>
         protected override void OnBindingContextChanged() {
             base.OnBindingContextChanged();
             foreach(var item in Items) {
-                if (item.BindingContext == null)
+                if (item.BindingContext == null || (inheritedBindingContext != null && ReferenceEquals(item.BindingContext, inheritedBindingContext)))
                     item.BindingContext = BindingContext;
             }
+            inheritedBindingContext = BindingContext;
         }
 
         /// <summary>
