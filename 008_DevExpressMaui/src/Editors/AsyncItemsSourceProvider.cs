@@ -57,6 +57,7 @@ namespace DevExpress.Maui.Editors {
             // Stopping the timer before cancelling keeps a pending delay from starting a request
             // after the submit.
             CancelRequest();
+            Editor.IsLoadingInProgress = false;
             if (Editor.IsDropDownOpen) {
                 Editor.IsDropDownOpen = false;
             }
@@ -119,9 +120,9 @@ namespace DevExpress.Maui.Editors {
             RunRequest();
         }
         void CancelRequest() {
-            if (CancellationTokenSource == null)
-                return;
             lock(runningRequestCountLock) {
+                if (CancellationTokenSource == null)
+                    return;
                 // The source is disposed only while a request is counted as running. Otherwise it
                 // is kept and replaced by the next RunRequest.
                 if (runningRequestsCount != 0) {
@@ -133,13 +134,17 @@ namespace DevExpress.Maui.Editors {
         }
         void RunRequest() {
             // Every request gets its own source, so cancelling one never affects a later request.
-            CancellationTokenSource = new CancellationTokenSource();
-            Func<IEnumerable> request = RaiseCreateAsyncItemsSourceRequest(CancellationTokenSource.Token);
+            CancellationToken token;
+            lock(runningRequestCountLock) {
+                CancellationTokenSource = new CancellationTokenSource();
+                token = CancellationTokenSource.Token;
+            }
+            Func<IEnumerable> request = RaiseCreateAsyncItemsSourceRequest(token);
             // No handler, or a handler that set no Request, means nothing runs and the loading
             // state is left unchanged.
             if (request == null)
                 return;
-            RequestItem.Run(this, request, CancellationTokenSource.Token);
+            RequestItem.Run(this, request, token);
         }
         Func<IEnumerable> RaiseCreateAsyncItemsSourceRequest(CancellationToken cancellationToken) {
             if (ItemsRequested == null)
@@ -206,7 +211,7 @@ namespace DevExpress.Maui.Editors {
                     if (Token.IsCancellationRequested)
                         return null;
                     return source;
-                }, Token);
+                });
                 task.Start();
                 var cs = await task;
                 lock(provider.runningRequestCountLock)
