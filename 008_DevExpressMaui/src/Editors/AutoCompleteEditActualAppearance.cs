@@ -9,11 +9,11 @@ namespace DevExpress.Maui.Editors {
         internal AutoCompleteEditActualAppearance(AutoCompleteEdit owner) : base(owner) { }
 
         /// <summary>
-        /// The disabled affix color falls back to a surface background resource, not to a text
-        /// color.
+        /// The disabled affix color falls back to the disabled text color resource, the enabled
+        /// one to the secondary text color, as in TextEdit and NumericEdit.
         /// </summary>
-        public Color DisabledAffixColor { get { return (Color)GetValue(AutoCompleteEdit.DisabledAffixColorProperty, "Surface_Flyout_background"); } }
-        public Color AffixColor { get { return (Color)GetValue(AutoCompleteEdit.AffixColorProperty, "Disabled_Text"); } }
+        public Color DisabledAffixColor { get { return (Color)GetValue(AutoCompleteEdit.DisabledAffixColorProperty, "Disabled_Text"); } }
+        public Color AffixColor { get { return (Color)GetValue(AutoCompleteEdit.AffixColorProperty, "Alt_Foreground"); } }
         public double AffixIndent { get { return (double)GetValue(AutoCompleteEdit.AffixIndentProperty, "DXEditBaseAffixIndent"); } }
         /// <summary>
         /// 16 is a fixed fallback and does not follow any theme resource.
