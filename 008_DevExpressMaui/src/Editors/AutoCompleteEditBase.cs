@@ -85,7 +85,9 @@ namespace DevExpress.Maui.Editors {
         }
 
         void OnItemsSourceProviderChanged() {
-            // Assumes a non-null provider. Setting ItemsSourceProvider to null would throw here.
+            // A null provider has nothing to link.
+            if(ItemsSourceProvider == null)
+                return;
             ItemsSourceProvider.Editor = this;
             MauiReflection.BindableObject.SetInheritedBindingContext(ItemsSourceProvider, BindingContext);
         }
