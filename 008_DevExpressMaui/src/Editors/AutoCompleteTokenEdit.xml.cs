@@ -234,9 +234,9 @@ namespace DevExpress.Maui.Editors {
             Chips.ChipIsIconVisible = IsTokenIconVisible;
         }
         internal override void EnsureSelectionVisible() {
-            // SelectedItems itself is dereferenced here without a null check, so this assumes the
-            // property currently holds a collection.
-            if(CollectionView == null || CollectionView.SelectedItems == null || SelectedItems.Count == 0)
+            // SelectedItems may have been set to null by a binding, in which case there is no
+            // selection to scroll to.
+            if(CollectionView == null || CollectionView.SelectedItems == null || SelectedItems == null || SelectedItems.Count == 0)
                 return;
             // Scrolls to the most recently selected item, which is the last entry because new
             // selections are appended.
@@ -392,7 +392,7 @@ namespace DevExpress.Maui.Editors {
         /// the last one. Any typed text, or an empty selection, leaves the tokens alone.
         /// </summary>
         void OnInnerEditorDeletePressed(object sender, System.EventArgs e) {
-            if(!string.IsNullOrEmpty(Text) || SelectedItems.Count == 0)
+            if(!string.IsNullOrEmpty(Text) || SelectedItems == null || SelectedItems.Count == 0)
                 return;
             if(Chips.HighlightedChip != null) {
                 SelectedItems.Remove(Chips.HighlightedChip.BindingContext);
