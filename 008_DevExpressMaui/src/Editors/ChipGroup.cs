@@ -738,6 +738,7 @@ namespace DevExpress.Maui.Editors {
             ApplyActualPropertyValue(chip, Chip.IconIndentProperty, ActualAppearance.ChipIconIndent);
             ApplyActualPropertyValue(chip, Chip.IsIconVisibleProperty, ActualAppearance.ChipIsIconVisible);
             ApplyActualPropertyValue(chip, Chip.IsRemoveIconVisibleProperty, ActualAppearance.ChipIsRemoveIconVisible);
+            ApplyActualPropertyValue(chip, Chip.RoundedIconProperty, ChipRoundedIcon);
             ApplyActualPropertyValue(chip, Chip.IconSizeProperty, ActualAppearance.ChipIconSize);
             ApplyActualPropertyValue(chip, Chip.PaddingProperty, ActualAppearance.ChipPadding);
             ApplyActualPropertyValue(chip, Chip.ContentTemplateProperty, ChipContentTemplate);
