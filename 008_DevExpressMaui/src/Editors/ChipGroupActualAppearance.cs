@@ -47,8 +47,8 @@ namespace DevExpress.Maui.Editors {
 
 		public Thickness Padding => (Thickness)GetValue(ChipGroup.PaddingProperty, "DXChipGroupPadding");
 		/// <summary>
-		/// The resolved box mode here can come from the theme, but GetBoxModeValue switches on the
-		/// element's own BoxMode property instead.
+		/// The resolved box mode here can come from the theme, and GetBoxModeValue switches on
+		/// this resolved value.
 		/// </summary>
 		public BoxMode BoxMode => (BoxMode)GetValue(ChipGroup.BoxModeProperty, "DXChipGroupBoxMode");
 		public double HorizontalSpacing => (double)GetValue(ChipGroup.HorizontalSpacingProperty, "DXChipGroupHorizontalSpacing");
@@ -97,7 +97,7 @@ namespace DevExpress.Maui.Editors {
 		/// variant, and only the chosen delegate is invoked.
 		/// </summary>
 		protected object GetBoxModeValue(Func<object> getFilledValue, Func<object> getOutlinedValue) {
-			return Element.BoxMode switch {
+			return this.BoxMode switch {
 				BoxMode.Filled => getFilledValue.Invoke(),
 				_ => getOutlinedValue.Invoke(),
 			};
