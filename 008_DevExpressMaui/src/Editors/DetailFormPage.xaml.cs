@@ -74,7 +74,8 @@ namespace DevExpress.Maui.Editors {
 		/// </summary>
 		protected override void OnBindingContextChanged() {
 			base.OnBindingContextChanged();
-			ViewModel.PropertyChanged += ViewModelOnPropertyChanged;
+			if(ViewModel != null)
+				ViewModel.PropertyChanged += ViewModelOnPropertyChanged;
 		}
 		void ViewModelOnPropertyChanged(object sender, PropertyChangedEventArgs e) {
 			// Editors are reset only when Item itself is replaced and the new item raises no
