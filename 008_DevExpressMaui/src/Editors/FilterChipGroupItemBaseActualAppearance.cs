@@ -7,7 +7,7 @@ using Microsoft.Maui.Graphics;
 
 namespace DevExpress.Maui.Editors {
     /// <summary>
-    /// Chip colors fall back to theme resources picked by the element's BoxMode: Filled or any
+    /// Chip colors fall back to theme resources picked by the resolved BoxMode: Filled or any
     /// other mode, which takes the outlined values.
     /// </summary>
     public abstract class FilterChipGroupItemBaseActualAppearance : FormItemActualAppearance {
@@ -99,11 +99,11 @@ namespace DevExpress.Maui.Editors {
         }
 
         /// <summary>
-        /// Reads Element.BoxMode, not the resolved BoxMode property above; any value other than
+        /// Reads the resolved BoxMode property above; any value other than
         /// Filled picks the outlined getter. Only the chosen getter runs.
         /// </summary>
         protected object GetBoxModeValue(Func<object> getFilledValue, Func<object> getOutlinedValue) {
-            return Element.BoxMode == BoxMode.Filled ? getFilledValue() : getOutlinedValue();
+            return BoxMode == BoxMode.Filled ? getFilledValue() : getOutlinedValue();
         }
 
         /// <summary>
