@@ -131,6 +131,7 @@ namespace DevExpress.Maui.Editors {
         /// </summary>
         internal virtual void OnFilterModelChanged(FilterModelBase oldValue, FilterModelBase newValue) {
             InlineContentConnector.Content = FilterModel;
+            OnPropertyChanged(nameof(ResetFilterCommand));
             if(oldValue is FilterListModelBase oldFilterList)
                 oldFilterList.TapCommand = null;
             if(newValue is FilterListModelBase newFilterList)
@@ -284,13 +285,13 @@ namespace DevExpress.Maui.Editors {
             }
         }
         /// <summary>
-        /// With no subscriber, the method returns early and FilterExpression is left as it was, so
-        /// FilterExpression only tracks the filter while someone listens to FilterChanged.
+        /// FilterExpression is updated first; with no subscriber, the method then returns early
+        /// without raising FilterChanged.
         /// </summary>
         void OnFilterChanged(object sender, FilterChangedEventArgs e) {
+            FilterExpression = FilterModel?.Filter;
             if(FilterChanged == null)
                 return;
-            FilterExpression = FilterModel?.Filter;
             FilterChangedEventArgs.Set(FilterModel?.Filter);
             FilterChanged(this, FilterChangedEventArgs);
             FilterChangedEventArgs.Clear();
