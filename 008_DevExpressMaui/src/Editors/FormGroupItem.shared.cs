@@ -175,12 +175,30 @@ namespace DevExpress.Maui.Editors {
             // The last item is captured before the change so that its LastInGroup flag can be
             // cleared if another item becomes last.
             var previousLastItem = ItemsLayout.Children.LastOrDefault() as FormItemBase;
-            // Only Add and Remove are mirrored into ItemsLayout. Reset, Replace and Move leave the
+            // Add, Remove, Replace and Reset are mirrored into ItemsLayout. Move leaves the
             // visual children unchanged.
             if (e.Action == System.Collections.Specialized.NotifyCollectionChangedAction.Add) {
-                // New items are appended at the end whatever the index in e.NewItems, so an insert
-                // in the middle of Items shows up last visually.
+                // New items are inserted at the index reported by the change, so the visual order
+                // matches Items.
+                int index = e.NewStartingIndex;
                 foreach (FormItemBase item in e.NewItems)
+                    ItemsLayout.Children.Insert(index++, item);
+            } else if (e.Action == System.Collections.Specialized.NotifyCollectionChangedAction.Replace) {
+                int index = e.OldStartingIndex;
+                foreach (FormItemBase item in e.OldItems) {
+                    ItemsLayout.Children.Remove(item);
+                    if (!InnerItems.Contains(item))
+                        item.LastInGroup = false;
+                }
+                foreach (FormItemBase item in e.NewItems)
+                    ItemsLayout.Children.Insert(index++, item);
+            } else if (e.Action == System.Collections.Specialized.NotifyCollectionChangedAction.Reset) {
+                foreach (var child in ItemsLayout.Children.ToList()) {
+                    ItemsLayout.Children.Remove(child);
+                    if (child is FormItemBase oldItem && !InnerItems.Contains(oldItem))
+                        oldItem.LastInGroup = false;
+                }
+                foreach (FormItemBase item in InnerItems)
                     ItemsLayout.Children.Add(item);
             } else if (e.Action == System.Collections.Specialized.NotifyCollectionChangedAction.Remove) {
                 foreach (FormItemBase item in e.OldItems) {
@@ -293,8 +311,9 @@ namespace DevExpress.Maui.Editors {
             public override Size Measure(double widthConstraint, double heightConstraint) {
                 // The header is measured only when visible, so a null or empty Header takes no
                 // space.
-                Size headerSize = IsHeaderVisible ? HeaderLabel.Measure(widthConstraint, heightConstraint) : Size.Zero;
-                Size itemsLayoutSize = ItemsLayout.Measure(widthConstraint, heightConstraint);
+                double innerWidthConstraint = widthConstraint - Layout.Padding.HorizontalThickness;
+                Size headerSize = IsHeaderVisible ? HeaderLabel.Measure(innerWidthConstraint, heightConstraint) : Size.Zero;
+                Size itemsLayoutSize = ItemsLayout.Measure(innerWidthConstraint, heightConstraint);
                 Size separatorSize = IsSeparatorVisible ? Separator.Measure(widthConstraint, heightConstraint) : Size.Zero;
 
                 // Width is the wider of header and items; the separator width is ignored because
