@@ -162,6 +162,7 @@ namespace DevExpress.Maui.Editors {
                 propertyName == nameof(DisplayMember) ||
                 propertyName == nameof(IsMultipleSelectionEnabled)
             ) {
+                DisplayTextAccessor = null;
                 UpdateCollectionView();
             } else if(propertyName == nameof(ClearButtonVisibility)) {
                 UpdateItemClearButton();
@@ -291,7 +292,6 @@ namespace DevExpress.Maui.Editors {
             // The handler is attached only after ItemsSource, SelectionMode and the selection are
             // set up, so configuring the view does not feed selection changes back to the view
             // model.
-            CollectionView.SelectionChanged += OnCollectionViewSelectionChanged;
             if(IsMultipleSelectionEnabled) {
                 // In multiple mode the list edits the view model's pending selection, not
                 // SelectedItems itself; the item's value changes only when the apply command runs.
@@ -299,6 +299,7 @@ namespace DevExpress.Maui.Editors {
             } else {
                 CollectionView.SelectedItem = SelectedItem;
             }
+            CollectionView.SelectionChanged += OnCollectionViewSelectionChanged;
         }
 
         void OnCollectionViewSelectionChanged(object sender, CollectionViewSelectionChangedEventArgs e) {
