@@ -40,11 +40,11 @@ namespace DevExpress.Maui.Editors {
         public static readonly BindableProperty ContentTemplateProperty = ContentTemplateConnector.ContentTemplateProperty;
         public static readonly BindableProperty InlineContentTemplateProperty = InlineContentTemplateConnector.InlineContentTemplateProperty;
         /// <summary>
-        /// OneWayToSource is the default mode for the title and title view, so bindings flow from
-        /// this item to the source.
+        /// OneWay is the default mode for the title and title view, so bindings flow from
+        /// the source to this item.
         /// </summary>
-        public static readonly BindableProperty PickerTitleProperty = BindingUtils.Instance.CreateBindableProperty<FormPickerItemBase, string>(o => o.PickerTitle, null, BindingMode.OneWayToSource);
-        public static readonly BindableProperty PickerTitleViewProperty = BindingUtils.Instance.CreateBindableProperty<FormPickerItemBase, View>(o => o.PickerTitleView, null, BindingMode.OneWayToSource);
+        public static readonly BindableProperty PickerTitleProperty = BindingUtils.Instance.CreateBindableProperty<FormPickerItemBase, string>(o => o.PickerTitle, null, BindingMode.OneWay);
+        public static readonly BindableProperty PickerTitleViewProperty = BindingUtils.Instance.CreateBindableProperty<FormPickerItemBase, View>(o => o.PickerTitleView, null, BindingMode.OneWay);
         public static readonly BindableProperty ClearButtonTextProperty = BindingUtils.Instance.CreateBindableProperty<FormPickerItemBase, string>(o => o.ClearButtonText, null, BindingMode.OneWay);
         public static readonly BindableProperty PickerBackgroundColorProperty = BindingUtils.Instance.CreateBindableProperty<FormPickerItemBase, Color>(o => o.PickerBackgroundColor, Colors.Transparent, BindingMode.OneWay);
         public static readonly BindableProperty PickerTitleColorProperty = BindingUtils.Instance.CreateBindableProperty<FormPickerItemBase, Color>(o => o.PickerTitleColor, null, BindingMode.OneWay);
