@@ -46,6 +46,7 @@ namespace DevExpress.Maui.Editors {
 		public ICommand ClearSelectionCommand { get; }
 		public bool ApplyOnSelectionChange { get; set; }
 		internal bool IsClearCommandExecuting { get; set; }
+		bool applyPendingAfterClear;
 		FormListPickerItem Owner { get; }
 		ICommand IPickerContentViewModel.CloseCommand {
 			get { return CloseCommand; }
@@ -61,12 +62,17 @@ namespace DevExpress.Maui.Editors {
 		/// </summary>
 		public void Clear() {
 			IsClearCommandExecuting = true;
+			applyPendingAfterClear = false;
 			try {
 				SelectedItems.Clear();
 				SelectedItem = null;
 			}
 			finally {
 				IsClearCommandExecuting = false;
+			}
+			if(applyPendingAfterClear) {
+				applyPendingAfterClear = false;
+				ApplyCommand?.Execute(null);
 			}
 		}
 		/// <summary>
@@ -95,16 +101,19 @@ namespace DevExpress.Maui.Editors {
 		void OnPropertyChanged(object sender, PropertyChangedEventArgs e) {
 			if(e.PropertyName == nameof(SelectedItem) || e.PropertyName == nameof(SelectedItems)) {
 				ClearSelectionCommandChangeCanExecute();
-				// With ApplyOnSelectionChange set, every selection edit is committed at once,
-				// including the several edits Clear makes one after another.
-				if(ApplyOnSelectionChange)
-					ApplyCommand?.Execute(null);
+				// With ApplyOnSelectionChange set, every selection edit is committed at once;
+				// the edits Clear makes are committed together once it finishes.
+				if(ApplyOnSelectionChange) {
+					if(IsClearCommandExecuting) applyPendingAfterClear = true;
+					else ApplyCommand?.Execute(null);
+				}
 			}
 		}
 		void OnSelectedItemsCollectionChanged(object sender, NotifyCollectionChangedEventArgs e) {
 			ClearSelectionCommandChangeCanExecute();
 			if(ApplyOnSelectionChange) {
-				ApplyCommand?.Execute(null);
+				if(IsClearCommandExecuting) applyPendingAfterClear = true;
+				else ApplyCommand?.Execute(null);
 			}
 		}
 		void ClearSelectionCommandChangeCanExecute() {
