@@ -254,6 +254,7 @@ namespace DevExpress.Maui.Editors.Internal {
             AssignHorizontalContentAlignment();
             AssignIconSize();
             AssignRoundedIcon();
+            AssignIsEnabled();
             UpdateVisibility();
         }
 
