@@ -96,8 +96,10 @@ namespace DevExpress.Maui.Editors.Internal {
         /// example, padding 4+4, content 100, button 30 and spacing 8 give a width of 146.
         /// </summary>
         public override Size Measure(double widthConstraint, double heightConstraint) {
-            Size buttonSize = IsButtonVisible ? Button.Measure(widthConstraint, heightConstraint) : Size.Zero;
-            Size itemSize = IsContentVisible ? Content.Measure(widthConstraint, heightConstraint) : Size.Zero;
+            double availableWidth = Math.Max(0, widthConstraint - Layout.Padding.HorizontalThickness);
+            Size buttonSize = IsButtonVisible ? Button.Measure(availableWidth, heightConstraint) : Size.Zero;
+            double contentWidth = Math.Max(0, availableWidth - buttonSize.Width - (IsButtonVisible ? ItemLayout.Spacing : 0));
+            Size itemSize = IsContentVisible ? Content.Measure(contentWidth, heightConstraint) : Size.Zero;
             double width = Layout.Padding.HorizontalThickness + buttonSize.Width + itemSize.Width;
             if(IsButtonVisible && IsContentVisible)
                 width += ItemLayout.Spacing;
