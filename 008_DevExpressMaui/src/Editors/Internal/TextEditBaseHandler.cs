@@ -188,8 +188,6 @@ namespace DevExpress.Maui.Editors.Internal {
             if (!Element.IsReadOnly && (!Element.SelectionOnFocus || Control.RequestFocus())) {
                 Control.SetSelection(start, end);
             }
-
-            Control.SetSelection(start, end);
         }
         protected virtual void UpdateKeyboard() {
             Control.InputType = Element.Keyboard.ToInputType();
