@@ -57,7 +57,7 @@ public class DataBaseRepository
                 (d,s)=> new QuantitiesItem()
                 {
                     GoodID = d.GoodID,
-                    ObjectName = s.FirstOrDefault().DisplayName,
+                    ObjectName = s.FirstOrDefault()?.DisplayName,
                     Quantity = d.Quantity,
                     Object = d.ObjectID
                 }
@@ -70,7 +70,7 @@ public class DataBaseRepository
                 (d,s)=>new PricesItem()
                 {
                     GoodID = d.GoodID,
-                    PriceGroupName = s.FirstOrDefault(x=>x.ID == d.PriceGroupID).Name,
+                    PriceGroupName = s.FirstOrDefault(x=>x.ID == d.PriceGroupID)?.Name,
                     PriceGroup = d.PriceGroupID,
                     Price = d.Price
                 } ).ToList();
