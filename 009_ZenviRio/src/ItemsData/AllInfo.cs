@@ -55,7 +55,7 @@ namespace ZenviRio.ItemsData
 
                 var quantities = quantitiesLookup[itemID].Select(item => new QuantitiesItem
                 {
-                    ObjectName = ObjectItem(item.ObjectID).DisplayName,
+                    ObjectName = ObjectItem(item.ObjectID)?.DisplayName,
                     Quantity = item.Quantity,
                     Object = item.ObjectID,
                 }).ToList();
@@ -82,7 +82,7 @@ namespace ZenviRio.ItemsData
                 {
                     var quantity = new QuantitiesItem
                     {
-                        ObjectName = ObjectItem(q.ObjectID).DisplayName,
+                        ObjectName = ObjectItem(q.ObjectID)?.DisplayName,
                         Quantity = q.Quantity,
                         Object = q.ObjectID
                     };
@@ -97,7 +97,7 @@ namespace ZenviRio.ItemsData
                 {
                     var price = new PricesItem
                     {
-                        PriceGroupName = PriceGroups.FirstOrDefault(x => x.ID == item.PriceGroupID).Name,
+                        PriceGroupName = PriceGroups.FirstOrDefault(x => x.ID == item.PriceGroupID)?.Name,
                         Price = item.Price,
                         PriceGroup = item.PriceGroupID
                     };
@@ -119,7 +119,7 @@ namespace ZenviRio.ItemsData
                 {
                     return Quantities.Where(x => x.GoodID == goodID).Select(item => new QuantitiesItem
                     {
-                        ObjectName = ObjectItem(item.ObjectID).DisplayName,
+                        ObjectName = ObjectItem(item.ObjectID)?.DisplayName,
                         Quantity = item.Quantity,
                         Object = item.ObjectID,
                         GoodID = item.GoodID
@@ -186,7 +186,7 @@ namespace ZenviRio.ItemsData
                     {
                         if (Barcode.Length > 13)
                         {
-                            Barcode = Barcode.Substring(0, 2) == "01"
+                            Barcode = Barcode.Substring(0, 2) == "01" && Barcode.Length >= 16
                                 ? Barcode = Barcode.Substring(2, 14)
                                 : Barcode = Barcode.Substring(0, 14);
 
