@@ -24,9 +24,9 @@ namespace ZenviRio.ItemsData
         {
             get
             {
-                // The second part is taken as the date, so a non-blank FullName without an
-                // underscore makes this throw.
-                if (!string.IsNullOrWhiteSpace(FullName))
+                // The second part is taken as the date; a FullName without an
+                // underscore gives an empty string.
+                if (!string.IsNullOrWhiteSpace(FullName) && FullName.Contains("_"))
                     return FullName.Split('_')[1];
                 else
                     return string.Empty;
