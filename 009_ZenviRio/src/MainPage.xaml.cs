@@ -271,6 +271,8 @@ public partial class MainPage : ContentPage
     private async void dgv_ItemSelected(object sender, SelectedItemChangedEventArgs e)
     {
         InfoOperations selectOp = (InfoOperations)dgv.SelectedItem;
+        if (selectOp == null)
+            return;
         // The selected document's lines are copied into a new collection before the editing page
         // opens.
         IEnumerable<Operations> operations = Settings.allInfo.AllOperations.Where(x => x.DocNumber == selectOp.DocNumber && x.ObjectID == selectOp.ObjectID && x.OperType == selectOp.OperType);
