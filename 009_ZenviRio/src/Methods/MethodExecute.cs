@@ -348,7 +348,7 @@ namespace ZenviRio.Methods
 
         public static async Task<UsersItems> GetUsers(string password)
         {
-            var response = await RefreshDataAsync("/api/user/" + password);
+            var response = await RefreshDataAsync("/api/user/" + Uri.EscapeDataString(password));
 
 
             if (string.IsNullOrWhiteSpace(response))
