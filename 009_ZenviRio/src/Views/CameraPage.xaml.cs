@@ -52,6 +52,8 @@ public partial class CameraPage : ContentPage
     {
         await this.Dispatcher.DispatchAsync(async () =>
         {
+            if (!barcodeView.IsDetecting)
+                return;
             // Cleared first so that a frame with no results never leaves an earlier code in place.
             BarcodeText = string.Empty;
             var barcode = e.Results?.FirstOrDefault();
