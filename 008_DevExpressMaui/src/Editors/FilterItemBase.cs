@@ -110,10 +110,11 @@ namespace DevExpress.Maui.Editors {
                 FilterModel.FilterChanged += OnFilterChanged;
         }
         void OnFilterChanged() {
-            // With no subscribers, FilterExpression is left unchanged as well.
+            // FilterExpression is updated even when nobody subscribes; only the event raise is
+            // skipped.
+            FilterExpression = FilterModel?.Filter;
             if(FilterChanged == null)
                 return;
-            FilterExpression = FilterModel?.Filter;
             FilterChangedEventArgs.Set(FilterModel?.Filter);
             FilterChanged(this, FilterChangedEventArgs);
             // Clearing after the raise keeps the shared args from holding the last filter between
