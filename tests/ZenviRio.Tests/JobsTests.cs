@@ -50,6 +50,22 @@ public class JobsTests(ServerFixture fx)
         Assert.Equal((62.5m, 92m, 10m), (milk.PriceIn, milk.PriceOut, milk.RealQuantity));
     }
 
+    /// <summary>A stock row of an object and a price of a group that the catalogue does not list still load, with no name.</summary>
+    [Fact]
+    public async Task FirstLoadKeepsRowsOfUnlistedObjectsAndPriceGroups()
+    {
+        fx.NewDatabase();
+        var server = await MethodExecute.GetListItems();
+        server.Quantities.Add(new Quantities { GoodID = 1, ObjectID = 9, Quantity = 4 });
+        server.PriceItems.Add(new PriceItems { ID = 900, GoodID = 1, PriceGroupID = 9, Price = 80 });
+        App.Database.WriteAll(server);
+        Settings.allInfo = App.Database.GetAll();
+        Settings.allInfo.GetAllData_v2();
+        var milk = Settings.allInfo.GoodsItems.Single(x => x.ID == 1);
+        Assert.Contains(milk.QuantitiesItem, q => q.Object == 9 && q.ObjectName == null);
+        Assert.Contains(milk.PricesItem, p => p.PriceGroup == 9 && p.PriceGroupName == null);
+    }
+
     [Fact]
     public async Task UserByPasswordComesFromServerWhenNotKeptLocally()
     {
