@@ -81,4 +81,15 @@ public class TabViewTests {
         Assert.Equal(2, view.SelectedItemIndex);
         Assert.Equal("y", view.SelectedItem);
     }
+
+    [Fact]
+    public void ItemsSourceResetRebuildsTheTabs() {
+        var data = new System.ComponentModel.BindingList<string> { "x", "y" };
+        var (view, native, _) = Create(new TabView { ItemsSource = data, ItemHeaderTextDataMember = "." });
+        data.RaiseListChangedEvents = false;
+        data[0] = "w";
+        data.RaiseListChangedEvents = true;
+        data.ResetBindings();
+        Assert.Equal(new[] { "w", "y" }, Enumerable.Range(0, native.Adapter.ItemsCount).Select(i => native.GetHeader(i).Text));
+    }
 }
