@@ -56,6 +56,16 @@ public class DataFormTests {
     }
 
     [Fact]
+    public void ItemsFollowANewBindingContextOfTheForm() {
+        var item = new DataFormTextItem { FieldName = "Name" };
+        item.SetBinding(DataFormItem.LabelTextProperty, "Email");
+        var form = new DataFormView { Items = { item } };
+        form.BindingContext = new Contact();
+        form.BindingContext = new Contact { Email = "bob@shop.example" };
+        Assert.Equal("bob@shop.example", item.LabelText);
+    }
+
+    [Fact]
     public void EditedValuesReachTheObjectOnCommitOrAsTypedInInputMode() {
         var customer = new Customer { Name = "Ann", Age = 30 };
         var form = new DataFormView { DataObject = customer };
