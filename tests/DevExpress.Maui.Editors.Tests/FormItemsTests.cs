@@ -210,6 +210,9 @@ public class FormItemsTests {
         Assert.DoesNotContain(Inside<Label>(group), l => l.IsVisible && string.IsNullOrEmpty(l.Text));
         group.Header = "Goods";
         Assert.Contains(Inside<Label>(group), l => l.IsVisible && l.Text == "Goods");
+        var tea = new FormItem { Text = "Tea" };
+        group.Items.Insert(0, tea);
+        Assert.Equal(new[] { tea, first }, Inside<FormItem>(group));
     }
 
     [Fact]
