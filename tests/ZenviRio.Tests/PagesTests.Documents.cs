@@ -7,7 +7,7 @@ using ZenviRio.ItemsData;
 
 namespace ZenviRio.Tests;
 
-/// <summary>Job 4 from the start: documents (stocktake, purchase, supplier and customer orders).</summary>
+/// <summary>Documents from the start (stocktake, purchase, supplier and customer orders).</summary>
 public partial class PagesTests
 {
     /// <summary>The lines of the documents a server keeps: (document's type, good, quantity, attribute).</summary>
@@ -27,7 +27,7 @@ public partial class PagesTests
     }
 
     [Fact]
-    public async Task Job4CountsChangesDeletesSendsAndDeletesADocument()
+    public async Task DocumentLinesAreCountedChangedAndDeletedThenSentAndTheDocumentDeleted()
     {
         await Loaded(user: "1");
         Start();

@@ -9,7 +9,7 @@ using ZenviRio.Methods;
 
 namespace ZenviRio.Tests;
 
-/// <summary>Jobs 7-9 from the start: new and linked goods, the camera, the about page, theme and language.</summary>
+/// <summary>New and linked goods, the camera, the about page, theme and language.</summary>
 public partial class PagesTests
 {
     /// <summary>Waits for what the app does off the main thread (a document's send).</summary>
@@ -29,7 +29,7 @@ public partial class PagesTests
     }
 
     [Fact]
-    public async Task Job7CreatesAndLinksGoodsInADocumentAndSendsThem()
+    public async Task CreatesAndLinksGoodsInADocumentAndSendsThem()
     {
         using var own = await LoadedOwnServer();
         Start();
@@ -77,7 +77,7 @@ public partial class PagesTests
     }
 
     [Fact]
-    public async Task Job8CameraHandsTheBarcodeToThePageThatOpenedIt()
+    public async Task CameraHandsTheBarcodeToThePageThatOpenedIt()
     {
         await Loaded(user: "1");
         Start();
@@ -103,7 +103,7 @@ public partial class PagesTests
     }
 
     [Fact]
-    public async Task Job9AboutPageThemeAndLanguage()
+    public async Task AboutPageThemeAndLanguage()
     {
         await Loaded(user: "1");
         File.WriteAllText(Path.Combine(home, "ZenviRio.preferences.json"), Prefs.Replace("}}", ",\"Theme\":\"1\"}}"));

@@ -6,7 +6,7 @@ using ZenviRio.ItemsData;
 
 namespace ZenviRio.Tests;
 
-/// <summary>Jobs 5 (barcode list) and 6 (goods search) from the start, through the host's phone.</summary>
+/// <summary>The barcode list and the goods search from the start, through the host's phone.</summary>
 public partial class PagesTests
 {
     /// <summary>Waits for the app's work off the main thread (a send, a page closing) to show the text.</summary>
@@ -20,7 +20,7 @@ public partial class PagesTests
     string[] Sent => fx.LastKept("BarcodeLists").GetProperty("Values").EnumerateArray().Select(x => x.GetString()).ToArray();
 
     [Fact]
-    public async Task Job5CollectsBarcodesSendsAndClears()
+    public async Task BarcodeListCollectsSendsAndClears()
     {
         await Loaded(user: "1");
         Start();
@@ -65,7 +65,7 @@ public partial class PagesTests
     }
 
     [Fact]
-    public async Task Job6FindsGoodWithQuantitiesAndPrices()
+    public async Task SearchFindsGoodWithQuantitiesAndPrices()
     {
         await Loaded(user: "1");
         Start();

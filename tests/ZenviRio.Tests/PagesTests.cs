@@ -7,7 +7,7 @@ using ZenviRio.Methods;
 
 namespace ZenviRio.Tests;
 
-/// <summary>Jobs 1-3 from the start, through the host's phone: typed actions and the screen's text.</summary>
+/// <summary>First start, login and object choice from the start, through the host's phone: typed actions and the screen's text.</summary>
 [Collection("server")]
 public partial class PagesTests(ServerFixture fx) : IDisposable
 {
@@ -55,7 +55,7 @@ public partial class PagesTests(ServerFixture fx) : IDisposable
     }
 
     [Fact]
-    public void Job1FirstStartLoadsCatalogueAndSavesSettings()
+    public void FirstStartLoadsCatalogueAndSavesSettings()
     {
         Start();
         Do("tap btnSettings", $"type tbIP {fx.Address}", "tap BtnTestConnect");
@@ -70,7 +70,7 @@ public partial class PagesTests(ServerFixture fx) : IDisposable
     }
 
     [Fact]
-    public async Task Job2LogsInByPasswordRemembersAndChangesUser()
+    public async Task LogsInByPasswordRemembersAndChangesUser()
     {
         await Loaded();
         Start();
@@ -87,7 +87,7 @@ public partial class PagesTests(ServerFixture fx) : IDisposable
     }
 
     [Fact]
-    public async Task Job3ChangesObjectAndChecksStatus()
+    public async Task ChangesObjectAndChecksStatus()
     {
         await Loaded(user: "1");
         Start();
