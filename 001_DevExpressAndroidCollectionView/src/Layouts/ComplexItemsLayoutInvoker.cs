@@ -39,17 +39,17 @@ namespace DevExpress.Android.CollectionView.Layouts
         }
 
         [Register("calculateFrameWithCurrentOffset", "(IILandroid/graphics/Rect;)Landroid/graphics/Rect;", "GetCalculateFrameWithCurrentOffset_IILandroid_graphics_Rect_Handler")]
-        unsafe protected override global::Android.Graphics.Rect CalculateFrameWithCurrentOffset (int p0, int p1, global::Android.Graphics.Rect p2)
+        unsafe protected override global::Android.Graphics.Rect CalculateFrameWithCurrentOffset (int elementSize, int layoutSize, global::Android.Graphics.Rect rect)
         {
             try {
                 // The argument buffer lives on the stack and is valid only for this call; it must
                 // not be stored or returned.
                 global::Java.Interop.JniArgumentValue* __args = stackalloc global::Java.Interop.JniArgumentValue [3];
-                __args [0] = new global::Java.Interop.JniArgumentValue (p0);
-                __args [1] = new global::Java.Interop.JniArgumentValue (p1);
+                __args [0] = new global::Java.Interop.JniArgumentValue (elementSize);
+                __args [1] = new global::Java.Interop.JniArgumentValue (layoutSize);
                 // A null Rect is passed to the native side as a null reference rather than
                 // throwing here.
-                __args [2] = new global::Java.Interop.JniArgumentValue ((p2 == null) ? IntPtr.Zero : ((global::Java.Lang.Object) p2).Handle);
+                __args [2] = new global::Java.Interop.JniArgumentValue ((rect == null) ? IntPtr.Zero : ((global::Java.Lang.Object) rect).Handle);
                 // The JNI name and signature string must match the Java method exactly, or the
                 // method lookup fails at run time.
                 var __rm = _members.InstanceMethods.InvokeAbstractObjectMethod ("calculateFrameWithCurrentOffset.(IILandroid/graphics/Rect;)Landroid/graphics/Rect;", this, __args);
@@ -60,150 +60,150 @@ namespace DevExpress.Android.CollectionView.Layouts
                 // Keeps the managed Rect reachable until the native call returns; without this the
                 // collector could finalize it and free the handle passed in the argument array
                 // while the call still uses it.
-                global::System.GC.KeepAlive (p2);
+                global::System.GC.KeepAlive (rect);
             }
         }
 
         [Register("createPadding", "(I)Lcom/devexpress/dxlistview/layouts/Thickness;", "GetCreatePadding_IHandler")]
-        unsafe protected override global::DevExpress.Android.CollectionView.Layouts.Thickness CreatePadding (int p0)
+        unsafe protected override global::DevExpress.Android.CollectionView.Layouts.Thickness CreatePadding (int viewType)
         {
             // Only primitive arguments are passed here, so no object needs to be kept alive and no
             // try/finally is used.
             global::Java.Interop.JniArgumentValue* __args = stackalloc global::Java.Interop.JniArgumentValue [1];
-            __args [0] = new global::Java.Interop.JniArgumentValue (p0);
+            __args [0] = new global::Java.Interop.JniArgumentValue (viewType);
             var __rm = _members.InstanceMethods.InvokeAbstractObjectMethod ("createPadding.(I)Lcom/devexpress/dxlistview/layouts/Thickness;", this, __args);
             // The resulting Thickness wrapper takes ownership of the returned local reference.
             return global::Java.Lang.Object.GetObject<global::DevExpress.Android.CollectionView.Layouts.Thickness> (__rm.Handle, JniHandleOwnership.TransferLocalRef);
         }
 
         [Register("getEndBound", "(Landroid/graphics/Rect;)I", "GetGetEndBound_Landroid_graphics_Rect_Handler")]
-        unsafe protected override int GetEndBound (global::Android.Graphics.Rect p0)
+        unsafe protected override int GetEndBound (global::Android.Graphics.Rect rect)
         {
             try {
                 global::Java.Interop.JniArgumentValue* __args = stackalloc global::Java.Interop.JniArgumentValue [1];
-                __args [0] = new global::Java.Interop.JniArgumentValue ((p0 == null) ? IntPtr.Zero : ((global::Java.Lang.Object) p0).Handle);
+                __args [0] = new global::Java.Interop.JniArgumentValue ((rect == null) ? IntPtr.Zero : ((global::Java.Lang.Object) rect).Handle);
                 // The int result comes straight from the native method; no managed object is
                 // created.
                 return _members.InstanceMethods.InvokeAbstractInt32Method ("getEndBound.(Landroid/graphics/Rect;)I", this, __args);
             } finally {
-                global::System.GC.KeepAlive (p0);
+                global::System.GC.KeepAlive (rect);
             }
         }
 
         [Register("getMeasureHeight", "(II)I", "GetGetMeasureHeight_IIHandler")]
-        unsafe public override int GetMeasureHeight (int p0, int p1)
+        unsafe public override int GetMeasureHeight (int width, int sizeMode)
         {
             global::Java.Interop.JniArgumentValue* __args = stackalloc global::Java.Interop.JniArgumentValue [2];
-            __args [0] = new global::Java.Interop.JniArgumentValue (p0);
-            __args [1] = new global::Java.Interop.JniArgumentValue (p1);
+            __args [0] = new global::Java.Interop.JniArgumentValue (width);
+            __args [1] = new global::Java.Interop.JniArgumentValue (sizeMode);
             return _members.InstanceMethods.InvokeAbstractInt32Method ("getMeasureHeight.(II)I", this, __args);
         }
 
         [Register("getMeasureWidth", "(II)I", "GetGetMeasureWidth_IIHandler")]
-        unsafe public override int GetMeasureWidth (int p0, int p1)
+        unsafe public override int GetMeasureWidth (int height, int sizeMode)
         {
             global::Java.Interop.JniArgumentValue* __args = stackalloc global::Java.Interop.JniArgumentValue [2];
-            __args [0] = new global::Java.Interop.JniArgumentValue (p0);
-            __args [1] = new global::Java.Interop.JniArgumentValue (p1);
+            __args [0] = new global::Java.Interop.JniArgumentValue (height);
+            __args [1] = new global::Java.Interop.JniArgumentValue (sizeMode);
             return _members.InstanceMethods.InvokeAbstractInt32Method ("getMeasureWidth.(II)I", this, __args);
         }
 
         [Register("getMeasuredSizeForElement", "(Lcom/devexpress/dxlistview/layouts/LayoutElement;Landroid/graphics/Rect;Z)I", "GetGetMeasuredSizeForElement_Lcom_devexpress_dxlistview_layouts_LayoutElement_Landroid_graphics_Rect_ZHandler")]
-        unsafe protected override int GetMeasuredSizeForElement (global::DevExpress.Android.CollectionView.Layouts.LayoutElement p0, global::Android.Graphics.Rect p1, bool p2)
+        unsafe protected override int GetMeasuredSizeForElement (global::DevExpress.Android.CollectionView.Layouts.LayoutElement item, global::Android.Graphics.Rect rect, bool end)
         {
             try {
                 global::Java.Interop.JniArgumentValue* __args = stackalloc global::Java.Interop.JniArgumentValue [3];
-                __args [0] = new global::Java.Interop.JniArgumentValue ((p0 == null) ? IntPtr.Zero : ((global::Java.Lang.Object) p0).Handle);
-                __args [1] = new global::Java.Interop.JniArgumentValue ((p1 == null) ? IntPtr.Zero : ((global::Java.Lang.Object) p1).Handle);
-                __args [2] = new global::Java.Interop.JniArgumentValue (p2);
+                __args [0] = new global::Java.Interop.JniArgumentValue ((item == null) ? IntPtr.Zero : ((global::Java.Lang.Object) item).Handle);
+                __args [1] = new global::Java.Interop.JniArgumentValue ((rect == null) ? IntPtr.Zero : ((global::Java.Lang.Object) rect).Handle);
+                __args [2] = new global::Java.Interop.JniArgumentValue (end);
                 // The bool is passed as a JNI boolean, matching the Z in the signature.
                 return _members.InstanceMethods.InvokeAbstractInt32Method ("getMeasuredSizeForElement.(Lcom/devexpress/dxlistview/layouts/LayoutElement;Landroid/graphics/Rect;Z)I", this, __args);
             } finally {
                 // Both object arguments must stay reachable until the call ends; the bool needs no
                 // such guard.
-                global::System.GC.KeepAlive (p0);
-                global::System.GC.KeepAlive (p1);
+                global::System.GC.KeepAlive (item);
+                global::System.GC.KeepAlive (rect);
             }
         }
 
         [Register("getSize", "(Landroid/graphics/Rect;)I", "GetGetSize_Landroid_graphics_Rect_Handler")]
-        unsafe protected override int GetSize (global::Android.Graphics.Rect p0)
+        unsafe protected override int GetSize (global::Android.Graphics.Rect rect)
         {
             try {
                 global::Java.Interop.JniArgumentValue* __args = stackalloc global::Java.Interop.JniArgumentValue [1];
-                __args [0] = new global::Java.Interop.JniArgumentValue ((p0 == null) ? IntPtr.Zero : ((global::Java.Lang.Object) p0).Handle);
+                __args [0] = new global::Java.Interop.JniArgumentValue ((rect == null) ? IntPtr.Zero : ((global::Java.Lang.Object) rect).Handle);
                 return _members.InstanceMethods.InvokeAbstractInt32Method ("getSize.(Landroid/graphics/Rect;)I", this, __args);
             } finally {
-                global::System.GC.KeepAlive (p0);
+                global::System.GC.KeepAlive (rect);
             }
         }
 
         [Register("getStartBound", "(Landroid/graphics/Rect;)I", "GetGetStartBound_Landroid_graphics_Rect_Handler")]
-        unsafe protected override int GetStartBound (global::Android.Graphics.Rect p0)
+        unsafe protected override int GetStartBound (global::Android.Graphics.Rect rect)
         {
             try {
                 global::Java.Interop.JniArgumentValue* __args = stackalloc global::Java.Interop.JniArgumentValue [1];
-                __args [0] = new global::Java.Interop.JniArgumentValue ((p0 == null) ? IntPtr.Zero : ((global::Java.Lang.Object) p0).Handle);
+                __args [0] = new global::Java.Interop.JniArgumentValue ((rect == null) ? IntPtr.Zero : ((global::Java.Lang.Object) rect).Handle);
                 return _members.InstanceMethods.InvokeAbstractInt32Method ("getStartBound.(Landroid/graphics/Rect;)I", this, __args);
             } finally {
-                global::System.GC.KeepAlive (p0);
+                global::System.GC.KeepAlive (rect);
             }
         }
 
         [Register("measureView", "(ILandroid/view/View;Lcom/devexpress/dxlistview/core/DXSize;)V", "GetMeasureView_ILandroid_view_View_Lcom_devexpress_dxlistview_core_DXSize_Handler")]
-        unsafe protected override void MeasureView (int p0, global::Android.Views.View p1, global::DevExpress.Android.CollectionView.Core.DXSize p2)
+        unsafe protected override void MeasureView (int sizeMode, global::Android.Views.View view, global::DevExpress.Android.CollectionView.Core.DXSize size)
         {
             try {
                 global::Java.Interop.JniArgumentValue* __args = stackalloc global::Java.Interop.JniArgumentValue [3];
-                __args [0] = new global::Java.Interop.JniArgumentValue (p0);
-                __args [1] = new global::Java.Interop.JniArgumentValue ((p1 == null) ? IntPtr.Zero : ((global::Java.Lang.Object) p1).Handle);
-                __args [2] = new global::Java.Interop.JniArgumentValue ((p2 == null) ? IntPtr.Zero : ((global::Java.Lang.Object) p2).Handle);
+                __args [0] = new global::Java.Interop.JniArgumentValue (sizeMode);
+                __args [1] = new global::Java.Interop.JniArgumentValue ((view == null) ? IntPtr.Zero : ((global::Java.Lang.Object) view).Handle);
+                __args [2] = new global::Java.Interop.JniArgumentValue ((size == null) ? IntPtr.Zero : ((global::Java.Lang.Object) size).Handle);
                 // The native method fills or updates the DXSize passed in, so the caller reads the
                 // result from that object after the call.
                 _members.InstanceMethods.InvokeAbstractVoidMethod ("measureView.(ILandroid/view/View;Lcom/devexpress/dxlistview/core/DXSize;)V", this, __args);
             } finally {
                 // The View and DXSize are kept alive because their handles sit in the argument
                 // buffer during the call.
-                global::System.GC.KeepAlive (p1);
-                global::System.GC.KeepAlive (p2);
+                global::System.GC.KeepAlive (view);
+                global::System.GC.KeepAlive (size);
             }
         }
 
         [Register("resetExtentSize", "(Landroid/graphics/Rect;)V", "GetResetExtentSize_Landroid_graphics_Rect_Handler")]
-        unsafe protected override void ResetExtentSize (global::Android.Graphics.Rect p0)
+        unsafe protected override void ResetExtentSize (global::Android.Graphics.Rect viewport)
         {
             try {
                 global::Java.Interop.JniArgumentValue* __args = stackalloc global::Java.Interop.JniArgumentValue [1];
-                __args [0] = new global::Java.Interop.JniArgumentValue ((p0 == null) ? IntPtr.Zero : ((global::Java.Lang.Object) p0).Handle);
+                __args [0] = new global::Java.Interop.JniArgumentValue ((viewport == null) ? IntPtr.Zero : ((global::Java.Lang.Object) viewport).Handle);
                 _members.InstanceMethods.InvokeAbstractVoidMethod ("resetExtentSize.(Landroid/graphics/Rect;)V", this, __args);
             } finally {
-                global::System.GC.KeepAlive (p0);
+                global::System.GC.KeepAlive (viewport);
             }
         }
 
         [Register("updateContentOffsetCorrection", "(I)V", "GetUpdateContentOffsetCorrection_IHandler")]
-        unsafe protected override void UpdateContentOffsetCorrection (int p0)
+        unsafe protected override void UpdateContentOffsetCorrection (int offset)
         {
             // Primitive-only call, so no references are held past it.
             global::Java.Interop.JniArgumentValue* __args = stackalloc global::Java.Interop.JniArgumentValue [1];
-            __args [0] = new global::Java.Interop.JniArgumentValue (p0);
+            __args [0] = new global::Java.Interop.JniArgumentValue (offset);
             _members.InstanceMethods.InvokeAbstractVoidMethod ("updateContentOffsetCorrection.(I)V", this, __args);
         }
 
         [Register("updateExtentSize", "(IIILandroid/graphics/Rect;)V", "GetUpdateExtentSize_IIILandroid_graphics_Rect_Handler")]
-        unsafe protected override void UpdateExtentSize (int p0, int p1, int p2, global::Android.Graphics.Rect p3)
+        unsafe protected override void UpdateExtentSize (int width, int height, int exclusiveHeight, global::Android.Graphics.Rect viewport)
         {
             try {
                 // Four slots are required to match the three ints and the Rect in the signature,
                 // in that order.
                 global::Java.Interop.JniArgumentValue* __args = stackalloc global::Java.Interop.JniArgumentValue [4];
-                __args [0] = new global::Java.Interop.JniArgumentValue (p0);
-                __args [1] = new global::Java.Interop.JniArgumentValue (p1);
-                __args [2] = new global::Java.Interop.JniArgumentValue (p2);
-                __args [3] = new global::Java.Interop.JniArgumentValue ((p3 == null) ? IntPtr.Zero : ((global::Java.Lang.Object) p3).Handle);
+                __args [0] = new global::Java.Interop.JniArgumentValue (width);
+                __args [1] = new global::Java.Interop.JniArgumentValue (height);
+                __args [2] = new global::Java.Interop.JniArgumentValue (exclusiveHeight);
+                __args [3] = new global::Java.Interop.JniArgumentValue ((viewport == null) ? IntPtr.Zero : ((global::Java.Lang.Object) viewport).Handle);
                 _members.InstanceMethods.InvokeAbstractVoidMethod ("updateExtentSize.(IIILandroid/graphics/Rect;)V", this, __args);
             } finally {
-                global::System.GC.KeepAlive (p3);
+                global::System.GC.KeepAlive (viewport);
             }
         }
 
