@@ -49,7 +49,7 @@ namespace DevExpress.Android.CollectionView.Layouts
                 __args [1] = new global::Java.Interop.JniArgumentValue (layoutSize);
                 // A null Rect is passed to the native side as a null reference rather than
                 // throwing here.
-                __args [2] = new global::Java.Interop.JniArgumentValue ((rect == null) ? IntPtr.Zero : ((global::Java.Lang.Object) rect).Handle);
+                __args [2] = new global::Java.Interop.JniArgumentValue ((rect == null) ? IntPtr.Zero : rect.Handle);
                 // The JNI name and signature string must match the Java method exactly, or the
                 // method lookup fails at run time.
                 var __rm = _members.InstanceMethods.InvokeAbstractObjectMethod ("calculateFrameWithCurrentOffset.(IILandroid/graphics/Rect;)Landroid/graphics/Rect;", this, __args);
@@ -81,7 +81,7 @@ namespace DevExpress.Android.CollectionView.Layouts
         {
             try {
                 global::Java.Interop.JniArgumentValue* __args = stackalloc global::Java.Interop.JniArgumentValue [1];
-                __args [0] = new global::Java.Interop.JniArgumentValue ((rect == null) ? IntPtr.Zero : ((global::Java.Lang.Object) rect).Handle);
+                __args [0] = new global::Java.Interop.JniArgumentValue ((rect == null) ? IntPtr.Zero : rect.Handle);
                 // The int result comes straight from the native method; no managed object is
                 // created.
                 return _members.InstanceMethods.InvokeAbstractInt32Method ("getEndBound.(Landroid/graphics/Rect;)I", this, __args);
@@ -113,8 +113,8 @@ namespace DevExpress.Android.CollectionView.Layouts
         {
             try {
                 global::Java.Interop.JniArgumentValue* __args = stackalloc global::Java.Interop.JniArgumentValue [3];
-                __args [0] = new global::Java.Interop.JniArgumentValue ((item == null) ? IntPtr.Zero : ((global::Java.Lang.Object) item).Handle);
-                __args [1] = new global::Java.Interop.JniArgumentValue ((rect == null) ? IntPtr.Zero : ((global::Java.Lang.Object) rect).Handle);
+                __args [0] = new global::Java.Interop.JniArgumentValue ((item == null) ? IntPtr.Zero : item.Handle);
+                __args [1] = new global::Java.Interop.JniArgumentValue ((rect == null) ? IntPtr.Zero : rect.Handle);
                 __args [2] = new global::Java.Interop.JniArgumentValue (end);
                 // The bool is passed as a JNI boolean, matching the Z in the signature.
                 return _members.InstanceMethods.InvokeAbstractInt32Method ("getMeasuredSizeForElement.(Lcom/devexpress/dxlistview/layouts/LayoutElement;Landroid/graphics/Rect;Z)I", this, __args);
@@ -131,7 +131,7 @@ namespace DevExpress.Android.CollectionView.Layouts
         {
             try {
                 global::Java.Interop.JniArgumentValue* __args = stackalloc global::Java.Interop.JniArgumentValue [1];
-                __args [0] = new global::Java.Interop.JniArgumentValue ((rect == null) ? IntPtr.Zero : ((global::Java.Lang.Object) rect).Handle);
+                __args [0] = new global::Java.Interop.JniArgumentValue ((rect == null) ? IntPtr.Zero : rect.Handle);
                 return _members.InstanceMethods.InvokeAbstractInt32Method ("getSize.(Landroid/graphics/Rect;)I", this, __args);
             } finally {
                 global::System.GC.KeepAlive (rect);
@@ -143,7 +143,7 @@ namespace DevExpress.Android.CollectionView.Layouts
         {
             try {
                 global::Java.Interop.JniArgumentValue* __args = stackalloc global::Java.Interop.JniArgumentValue [1];
-                __args [0] = new global::Java.Interop.JniArgumentValue ((rect == null) ? IntPtr.Zero : ((global::Java.Lang.Object) rect).Handle);
+                __args [0] = new global::Java.Interop.JniArgumentValue ((rect == null) ? IntPtr.Zero : rect.Handle);
                 return _members.InstanceMethods.InvokeAbstractInt32Method ("getStartBound.(Landroid/graphics/Rect;)I", this, __args);
             } finally {
                 global::System.GC.KeepAlive (rect);
@@ -156,8 +156,8 @@ namespace DevExpress.Android.CollectionView.Layouts
             try {
                 global::Java.Interop.JniArgumentValue* __args = stackalloc global::Java.Interop.JniArgumentValue [3];
                 __args [0] = new global::Java.Interop.JniArgumentValue (sizeMode);
-                __args [1] = new global::Java.Interop.JniArgumentValue ((view == null) ? IntPtr.Zero : ((global::Java.Lang.Object) view).Handle);
-                __args [2] = new global::Java.Interop.JniArgumentValue ((size == null) ? IntPtr.Zero : ((global::Java.Lang.Object) size).Handle);
+                __args [1] = new global::Java.Interop.JniArgumentValue ((view == null) ? IntPtr.Zero : view.Handle);
+                __args [2] = new global::Java.Interop.JniArgumentValue ((size == null) ? IntPtr.Zero : size.Handle);
                 // The native method fills or updates the DXSize passed in, so the caller reads the
                 // result from that object after the call.
                 _members.InstanceMethods.InvokeAbstractVoidMethod ("measureView.(ILandroid/view/View;Lcom/devexpress/dxlistview/core/DXSize;)V", this, __args);
@@ -174,7 +174,7 @@ namespace DevExpress.Android.CollectionView.Layouts
         {
             try {
                 global::Java.Interop.JniArgumentValue* __args = stackalloc global::Java.Interop.JniArgumentValue [1];
-                __args [0] = new global::Java.Interop.JniArgumentValue ((viewport == null) ? IntPtr.Zero : ((global::Java.Lang.Object) viewport).Handle);
+                __args [0] = new global::Java.Interop.JniArgumentValue ((viewport == null) ? IntPtr.Zero : viewport.Handle);
                 _members.InstanceMethods.InvokeAbstractVoidMethod ("resetExtentSize.(Landroid/graphics/Rect;)V", this, __args);
             } finally {
                 global::System.GC.KeepAlive (viewport);
@@ -200,7 +200,7 @@ namespace DevExpress.Android.CollectionView.Layouts
                 __args [0] = new global::Java.Interop.JniArgumentValue (width);
                 __args [1] = new global::Java.Interop.JniArgumentValue (height);
                 __args [2] = new global::Java.Interop.JniArgumentValue (exclusiveHeight);
-                __args [3] = new global::Java.Interop.JniArgumentValue ((viewport == null) ? IntPtr.Zero : ((global::Java.Lang.Object) viewport).Handle);
+                __args [3] = new global::Java.Interop.JniArgumentValue ((viewport == null) ? IntPtr.Zero : viewport.Handle);
                 _members.InstanceMethods.InvokeAbstractVoidMethod ("updateExtentSize.(IIILandroid/graphics/Rect;)V", this, __args);
             } finally {
                 global::System.GC.KeepAlive (viewport);
