@@ -419,7 +419,7 @@ namespace DevExpress.Android.Editors.DataForm.Protocols
 				__args [11] = new JniArgumentValue (headerFontSize);
 				// A null Typeface is passed to Java as a null reference, not as an error. The raw
 				// handle is read here, which is why the object is kept alive in the finally block.
-				__args [12] = new JniArgumentValue (headerFont == null ? IntPtr.Zero : ((global::Java.Lang.Object) headerFont).Handle);
+				__args [12] = new JniArgumentValue (headerFont == null ? IntPtr.Zero : headerFont.Handle);
 				var __r = _members.InstanceMethods.StartCreateInstance ("(Ljava/lang/String;IIZZZZZIIIFLandroid/graphics/Typeface;)V", this.GetType (), __args);
 				SetHandle (__r.Handle, JniHandleOwnership.TransferLocalRef);
 				_members.InstanceMethods.FinishCreateInstance ("(Ljava/lang/String;IIZZZZZIIIFLandroid/graphics/Typeface;)V", this, __args);
@@ -458,7 +458,7 @@ namespace DevExpress.Android.Editors.DataForm.Protocols
 				__args [9] = new JniArgumentValue (headerFontColor);
 				__args [10] = new JniArgumentValue (contentBackgroundColor);
 				__args [11] = new JniArgumentValue (headerFontSize);
-				__args [12] = new JniArgumentValue (headerFont == null ? IntPtr.Zero : ((global::Java.Lang.Object) headerFont).Handle);
+				__args [12] = new JniArgumentValue (headerFont == null ? IntPtr.Zero : headerFont.Handle);
 				__args [13] = new JniArgumentValue (native_headerText);
 				var __r = _members.InstanceMethods.StartCreateInstance ("(Ljava/lang/String;IIZZZZZIIIFLandroid/graphics/Typeface;Ljava/lang/String;)V", this.GetType (), __args);
 				SetHandle (__r.Handle, JniHandleOwnership.TransferLocalRef);
@@ -496,11 +496,11 @@ namespace DevExpress.Android.Editors.DataForm.Protocols
 				__args [9] = new JniArgumentValue (headerFontColor);
 				__args [10] = new JniArgumentValue (contentBackgroundColor);
 				__args [11] = new JniArgumentValue (headerFontSize);
-				__args [12] = new JniArgumentValue (headerFont == null ? IntPtr.Zero : ((global::Java.Lang.Object) headerFont).Handle);
+				__args [12] = new JniArgumentValue (headerFont == null ? IntPtr.Zero : headerFont.Handle);
 				__args [13] = new JniArgumentValue (native_headerText);
 				// customHeader is passed by handle like the Typeface. A null view reaches Java as
 				// null.
-				__args [14] = new JniArgumentValue (customHeader == null ? IntPtr.Zero : ((global::Java.Lang.Object) customHeader).Handle);
+				__args [14] = new JniArgumentValue (customHeader == null ? IntPtr.Zero : customHeader.Handle);
 				var __r = _members.InstanceMethods.StartCreateInstance ("(Ljava/lang/String;IIZZZZZIIIFLandroid/graphics/Typeface;Ljava/lang/String;Landroid/view/View;)V", this.GetType (), __args);
 				SetHandle (__r.Handle, JniHandleOwnership.TransferLocalRef);
 				_members.InstanceMethods.FinishCreateInstance ("(Ljava/lang/String;IIZZZZZIIIFLandroid/graphics/Typeface;Ljava/lang/String;Landroid/view/View;)V", this, __args);
@@ -539,9 +539,9 @@ namespace DevExpress.Android.Editors.DataForm.Protocols
 				__args [9] = new JniArgumentValue (headerFontColor);
 				__args [10] = new JniArgumentValue (contentBackgroundColor);
 				__args [11] = new JniArgumentValue (headerFontSize);
-				__args [12] = new JniArgumentValue (headerFont == null ? IntPtr.Zero : ((global::Java.Lang.Object) headerFont).Handle);
+				__args [12] = new JniArgumentValue (headerFont == null ? IntPtr.Zero : headerFont.Handle);
 				__args [13] = new JniArgumentValue (native_headerText);
-				__args [14] = new JniArgumentValue (customHeader == null ? IntPtr.Zero : ((global::Java.Lang.Object) customHeader).Handle);
+				__args [14] = new JniArgumentValue (customHeader == null ? IntPtr.Zero : customHeader.Handle);
 				// editorSpacing is a plain int appended at index 15.
 				__args [15] = new JniArgumentValue (editorSpacing);
 				var __r = _members.InstanceMethods.StartCreateInstance ("(Ljava/lang/String;IIZZZZZIIIFLandroid/graphics/Typeface;Ljava/lang/String;Landroid/view/View;I)V", this.GetType (), __args);
@@ -579,13 +579,13 @@ namespace DevExpress.Android.Editors.DataForm.Protocols
 				__args [9] = new JniArgumentValue (headerFontColor);
 				__args [10] = new JniArgumentValue (contentBackgroundColor);
 				__args [11] = new JniArgumentValue (headerFontSize);
-				__args [12] = new JniArgumentValue (headerFont == null ? IntPtr.Zero : ((global::Java.Lang.Object) headerFont).Handle);
+				__args [12] = new JniArgumentValue (headerFont == null ? IntPtr.Zero : headerFont.Handle);
 				__args [13] = new JniArgumentValue (native_headerText);
-				__args [14] = new JniArgumentValue (customHeader == null ? IntPtr.Zero : ((global::Java.Lang.Object) customHeader).Handle);
+				__args [14] = new JniArgumentValue (customHeader == null ? IntPtr.Zero : customHeader.Handle);
 				__args [15] = new JniArgumentValue (editorSpacing);
 				// A null padding is passed as a Java null. How the Java constructor treats a null
 				// Thickness is decided on the Java side.
-				__args [16] = new JniArgumentValue ((headerPadding == null) ? IntPtr.Zero : ((global::Java.Lang.Object) headerPadding).Handle);
+				__args [16] = new JniArgumentValue ((headerPadding == null) ? IntPtr.Zero : headerPadding.Handle);
 				var __r = _members.InstanceMethods.StartCreateInstance ("(Ljava/lang/String;IIZZZZZIIIFLandroid/graphics/Typeface;Ljava/lang/String;Landroid/view/View;ILcom/devexpress/editors/model/Thickness;)V", this.GetType (), __args);
 				SetHandle (__r.Handle, JniHandleOwnership.TransferLocalRef);
 				_members.InstanceMethods.FinishCreateInstance ("(Ljava/lang/String;IIZZZZZIIIFLandroid/graphics/Typeface;Ljava/lang/String;Landroid/view/View;ILcom/devexpress/editors/model/Thickness;)V", this, __args);
@@ -624,14 +624,14 @@ namespace DevExpress.Android.Editors.DataForm.Protocols
 				__args [9] = new JniArgumentValue (headerFontColor);
 				__args [10] = new JniArgumentValue (contentBackgroundColor);
 				__args [11] = new JniArgumentValue (headerFontSize);
-				__args [12] = new JniArgumentValue (headerFont == null ? IntPtr.Zero : ((global::Java.Lang.Object) headerFont).Handle);
+				__args [12] = new JniArgumentValue (headerFont == null ? IntPtr.Zero : headerFont.Handle);
 				__args [13] = new JniArgumentValue (native_headerText);
-				__args [14] = new JniArgumentValue (customHeader == null ? IntPtr.Zero : ((global::Java.Lang.Object) customHeader).Handle);
+				__args [14] = new JniArgumentValue (customHeader == null ? IntPtr.Zero : customHeader.Handle);
 				__args [15] = new JniArgumentValue (editorSpacing);
-				__args [16] = new JniArgumentValue ((headerPadding == null) ? IntPtr.Zero : ((global::Java.Lang.Object) headerPadding).Handle);
+				__args [16] = new JniArgumentValue ((headerPadding == null) ? IntPtr.Zero : headerPadding.Handle);
 				// contentPadding is the last argument (index 17), matching the final Thickness in
 				// the signature.
-				__args [17] = new JniArgumentValue ((contentPadding == null) ? IntPtr.Zero : ((global::Java.Lang.Object) contentPadding).Handle);
+				__args [17] = new JniArgumentValue ((contentPadding == null) ? IntPtr.Zero : contentPadding.Handle);
 				var __r = _members.InstanceMethods.StartCreateInstance ("(Ljava/lang/String;IIZZZZZIIIFLandroid/graphics/Typeface;Ljava/lang/String;Landroid/view/View;ILcom/devexpress/editors/model/Thickness;Lcom/devexpress/editors/model/Thickness;)V", this.GetType (), __args);
 				SetHandle (__r.Handle, JniHandleOwnership.TransferLocalRef);
 				_members.InstanceMethods.FinishCreateInstance ("(Ljava/lang/String;IIZZZZZIIIFLandroid/graphics/Typeface;Ljava/lang/String;Landroid/view/View;ILcom/devexpress/editors/model/Thickness;Lcom/devexpress/editors/model/Thickness;)V", this, __args);
@@ -719,7 +719,7 @@ namespace DevExpress.Android.Editors.DataForm.Protocols
 				try {
 					JniArgumentValue* __args = stackalloc JniArgumentValue [1];
 					// Assigning null sends a Java null to setContentPadding.
-					__args [0] = new JniArgumentValue ((value == null) ? IntPtr.Zero : ((global::Java.Lang.Object) value).Handle);
+					__args [0] = new JniArgumentValue ((value == null) ? IntPtr.Zero : value.Handle);
 					_members.InstanceMethods.InvokeNonvirtualVoidMethod (__id, this, __args);
 				} finally {
 					// Keeps the Thickness wrapper alive until the Java setter has taken the
@@ -780,7 +780,7 @@ namespace DevExpress.Android.Editors.DataForm.Protocols
 				const string __id = "setCustomHeader.(Landroid/view/View;)V";
 				try {
 					JniArgumentValue* __args = stackalloc JniArgumentValue [1];
-					__args [0] = new JniArgumentValue ((value == null) ? IntPtr.Zero : ((global::Java.Lang.Object) value).Handle);
+					__args [0] = new JniArgumentValue ((value == null) ? IntPtr.Zero : value.Handle);
 					_members.InstanceMethods.InvokeNonvirtualVoidMethod (__id, this, __args);
 				} finally {
 					// Same keep-alive rule as the other object setters.
@@ -845,7 +845,7 @@ namespace DevExpress.Android.Editors.DataForm.Protocols
 				const string __id = "setHeaderFont.(Landroid/graphics/Typeface;)V";
 				try {
 					JniArgumentValue* __args = stackalloc JniArgumentValue [1];
-					__args [0] = new JniArgumentValue ((value == null) ? IntPtr.Zero : ((global::Java.Lang.Object) value).Handle);
+					__args [0] = new JniArgumentValue ((value == null) ? IntPtr.Zero : value.Handle);
 					_members.InstanceMethods.InvokeNonvirtualVoidMethod (__id, this, __args);
 				} finally {
 					// Same keep-alive rule as the other object setters.
@@ -901,7 +901,7 @@ namespace DevExpress.Android.Editors.DataForm.Protocols
 				const string __id = "setHeaderPadding.(Lcom/devexpress/editors/model/Thickness;)V";
 				try {
 					JniArgumentValue* __args = stackalloc JniArgumentValue [1];
-					__args [0] = new JniArgumentValue ((value == null) ? IntPtr.Zero : ((global::Java.Lang.Object) value).Handle);
+					__args [0] = new JniArgumentValue ((value == null) ? IntPtr.Zero : value.Handle);
 					_members.InstanceMethods.InvokeNonvirtualVoidMethod (__id, this, __args);
 				} finally {
 					GC.KeepAlive (value);
