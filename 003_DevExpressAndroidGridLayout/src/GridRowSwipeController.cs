@@ -51,7 +51,7 @@ public class GridRowSwipeController : global::Java.Lang.Object, global::DevExpre
 
 		// A nonzero handle here means the object is already bound to an existing Java instance, so
 		// creating a second Java peer would leak it.
-		if (((global::Java.Lang.Object) this).Handle != IntPtr.Zero)
+		if (Handle != IntPtr.Zero)
 			return;
 
 		try {
@@ -60,13 +60,13 @@ public class GridRowSwipeController : global::Java.Lang.Object, global::DevExpre
 			JniArgumentValue* __args = stackalloc JniArgumentValue [4];
 			// A null managed argument becomes a Java null reference; whether the Java constructor
 			// accepts null for any of these four is decided on the Java side.
-			__args [0] = new JniArgumentValue ((rowView == null) ? IntPtr.Zero : ((global::Java.Lang.Object) rowView).Handle);
+			__args [0] = new JniArgumentValue ((rowView == null) ? IntPtr.Zero : rowView.Handle);
 			__args [1] = new JniArgumentValue ((viewPortWidthProvider == null) ? IntPtr.Zero : ((global::Java.Lang.Object) viewPortWidthProvider).Handle);
 			__args [2] = new JniArgumentValue ((swipeProvider == null) ? IntPtr.Zero : ((global::Java.Lang.Object) swipeProvider).Handle);
-			__args [3] = new JniArgumentValue ((swipeCache == null) ? IntPtr.Zero : ((global::Java.Lang.Object) swipeCache).Handle);
+			__args [3] = new JniArgumentValue ((swipeCache == null) ? IntPtr.Zero : swipeCache.Handle);
 			// StartCreateInstance receives the runtime type, so a managed subclass gets its own
 			// Java callable wrapper instead of the base Java class.
-			var __r = _members.InstanceMethods.StartCreateInstance (__id, ((object) this).GetType (), __args);
+			var __r = _members.InstanceMethods.StartCreateInstance (__id, GetType (), __args);
 			// Takes ownership of the local reference from StartCreateInstance; the handle must be
 			// set before FinishCreateInstance runs the Java constructor against this object.
 			SetHandle (__r.Handle, JniHandleOwnership.TransferLocalRef);
@@ -254,7 +254,7 @@ public class GridRowSwipeController : global::Java.Lang.Object, global::DevExpre
 		try {
 			JniArgumentValue* __args = stackalloc JniArgumentValue [1];
 			// A null button is sent to Java as a null reference rather than rejected here.
-			__args [0] = new JniArgumentValue ((button == null) ? IntPtr.Zero : ((global::Java.Lang.Object) button).Handle);
+			__args [0] = new JniArgumentValue ((button == null) ? IntPtr.Zero : button.Handle);
 			_members.InstanceMethods.InvokeVirtualVoidMethod (__id, this, __args);
 		} finally {
 			// Keeps the button wrapper alive until the Java call has used its handle.
@@ -479,7 +479,7 @@ public class GridRowSwipeController : global::Java.Lang.Object, global::DevExpre
 		{
 			// Completes Java construction before sender is set, so a layoutViews call during that
 			// window would raise the event with a null sender.
-			global::Android.Runtime.JNIEnv.FinishCreateInstance (((global::Java.Lang.Object) this).Handle,  "()V");
+			global::Android.Runtime.JNIEnv.FinishCreateInstance (Handle,  "()V");
 			this.sender = sender;
 		}
 
