@@ -108,8 +108,7 @@ public class GridRowSwipeController : global::Java.Lang.Object, global::DevExpre
 		get {
 			const string __id = "isAdditionalView.()Z";
 			// Invoked virtually, so a Java subclass override of isAdditionalView is honoured.
-			var __rm = _members.InstanceMethods.InvokeVirtualBooleanMethod (__id, this, null);
-			return __rm;
+			return _members.InstanceMethods.InvokeVirtualBooleanMethod (__id, this, null);
 		}
 	}
 
@@ -131,8 +130,7 @@ public class GridRowSwipeController : global::Java.Lang.Object, global::DevExpre
 		[Register ("getSwipeOffset", "()I", "GetGetSwipeOffsetHandler")]
 		get {
 			const string __id = "getSwipeOffset.()I";
-			var __rm = _members.InstanceMethods.InvokeVirtualInt32Method (__id, this, null);
-			return __rm;
+			return _members.InstanceMethods.InvokeVirtualInt32Method (__id, this, null);
 		}
 	}
 
@@ -158,8 +156,7 @@ public class GridRowSwipeController : global::Java.Lang.Object, global::DevExpre
 	public virtual unsafe bool CloseSwipeContainer ()
 	{
 		const string __id = "closeSwipeContainer.()Z";
-		var __rm = _members.InstanceMethods.InvokeVirtualBooleanMethod (__id, this, null);
-		return __rm;
+		return _members.InstanceMethods.InvokeVirtualBooleanMethod (__id, this, null);
 	}
 
 	static Delegate? cb_onActionDown;
