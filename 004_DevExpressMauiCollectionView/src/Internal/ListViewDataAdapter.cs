@@ -81,8 +81,8 @@ namespace DevExpress.Maui.CollectionView.Internal {
 					} else {
 						captionText = ListViewDisplayFormatProvider.Instance.GetDisplayText(format, keyValue);
 					}
-					var isExpanded = data.IsGroupCollapsed(rowHandle);
-					var info = new GroupInfo(collectionView, rowHandle, titleText, keyValue, text, captionText, isExpanded, ((IDataGrid.IColumn)collectionView.GroupDescription).GroupInterval);
+					var isCollapsed = data.IsGroupCollapsed(rowHandle);
+					var info = new GroupInfo(collectionView, rowHandle, titleText, keyValue, text, captionText, isCollapsed, ((IDataGrid.IColumn)collectionView.GroupDescription).GroupInterval);
 					if(collectionView.GroupHeaderTemplate != null) {
 						return info;
 					} else {
