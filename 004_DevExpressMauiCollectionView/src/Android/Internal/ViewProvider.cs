@@ -152,13 +152,13 @@ namespace DevExpress.Maui.CollectionView.Android.Internal {
 					// the same set so their positions stay aligned.
 					if(items.HiddenItems.Contains(item)) continue;
 					View innerView = null;
-					var item1 = item as CustomSwipeItem;
-					if(item1 != null) {
-						innerView = item1.View;
+					var customSwipeItem = item as CustomSwipeItem;
+					if(customSwipeItem != null) {
+						innerView = customSwipeItem.View;
 					} else {
-						var item2 = item as SwipeItem;
-						if(item2 != null)
-							innerView = item2.InternalView;
+						var swipeItem = item as SwipeItem;
+						if(swipeItem != null)
+							innerView = swipeItem.InternalView;
 					}
 					var elementContainer = new DXViewContainer(context, innerView, null, null);
 					result.Add(elementContainer);
