@@ -145,8 +145,7 @@ namespace DevExpress.Maui.CollectionView.Internal {
             var oldSelectedItems = ActualSelectedItems;
             ActualSelectedItems = CalcActualSelectedItems();
             var newSelectedItems = ActualSelectedItems;
-            var newValue = CalcSelectedIndexes();
-            SelectedIndexes = newValue;
+            SelectedIndexes = CalcSelectedIndexes();
             // When both the old and new sets are empty there is nothing to compare, so the diff is
             // skipped.
             if (oldSelectedItems.Count > 0 || newSelectedItems.Count > 0) {
