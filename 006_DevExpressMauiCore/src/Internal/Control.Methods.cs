@@ -13,8 +13,7 @@ namespace DevExpress.Maui.Core.Internal {
 
     public static class ImageConverter		{
         static async Task SetPlatformImageCoreAsync(IDispatcher dispatcher, ImageSource imageSource, Action<global::Android.Graphics.Drawables.Drawable> setImageAction) {
-            var result = await ToPlatformImageAsync(imageSource);
-            var image = result;
+            var image = await ToPlatformImageAsync(imageSource);
             await dispatcher.DispatchAsync(() => setImageAction(image));
         }
         public static Task SetPlatformImageAsync(IDispatcher dispatcher, ImageSource imageSource, Action<global::Android.Graphics.Drawables.Drawable> setImageAction){
@@ -51,8 +50,7 @@ namespace DevExpress.Maui.Core.Internal {
                     platformImage = await imageSource.GetPlatformImageAsync(mauiContext);
                 });
             }else {
-				var result = await imageSource.GetPlatformImageAsync(mauiContext);
-				platformImage = result; 
+				platformImage = await imageSource.GetPlatformImageAsync(mauiContext);
 			}
             // Throws if the image source service gave no result.
             PlatformImageToStream((global::Android.Graphics.Drawables.Drawable)platformImage.Value, stream);
