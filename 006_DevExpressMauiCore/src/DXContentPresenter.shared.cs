@@ -26,7 +26,7 @@ namespace DevExpress.Maui.Core {
         public static readonly BindableProperty FontAttributesProperty = builder.Create(it => it.FontAttributes).AsProperty();
 
         public object Content {
-            get { return (object)GetValue(ContentProperty); }
+            get { return GetValue(ContentProperty); }
             set { SetValue(ContentProperty, value); }
         }
         public DataTemplate ContentTemplate {
