@@ -100,10 +100,10 @@ namespace DevExpress.Maui.Core.Internal {
         /// still removed.
         /// </summary>
         public void UnsubscribeChildren<TItem>(ObservableCollection<TItem> children) where TItem : IVisualTreeElement {
-            if(children is DXObservableCollection<TItem> core) {
-                core.Clearing -= OnChildrenClearing<TItem>;
-            } else if(children is ObservableCollectionCore<TItem> collection) {
+            if(children is DXObservableCollection<TItem> collection) {
                 collection.Clearing -= OnChildrenClearing<TItem>;
+            } else if(children is ObservableCollectionCore<TItem> core) {
+                core.Clearing -= OnChildrenClearing<TItem>;
             }
         }
 
