@@ -260,11 +260,11 @@ namespace DevExpress.Maui.Controls.Internal {
 		public BottomSheetDialogCallback(IBottomSheetCallback callback) {
 			this.callback = callback;
 		}
-		public override void OnSlide(View? bottomSheet, float newState) {
-			callback?.onSlide(bottomSheet, newState);
+		public override void OnSlide(View? bottomSheet, float slideOffset) {
+			callback?.onSlide(bottomSheet, slideOffset);
 		}
-		public override void OnStateChanged(View? p0, int p1) {
-			callback?.onStateChanged(p0, p1);
+		public override void OnStateChanged(View? bottomSheet, int newState) {
+			callback?.onStateChanged(bottomSheet, newState);
 		}
 	}
 }
