@@ -119,8 +119,7 @@ namespace DevExpress.Maui.Controls.Internal {
             UpdateFont();
         }
         public void MapHorizontalContentAlignment() {
-            var control = Control;
-            control.HorizontalContentAlignment = Element.HorizontalContentAlignment switch {
+            Control.HorizontalContentAlignment = Element.HorizontalContentAlignment switch {
                 Microsoft.Maui.TextAlignment.Start => DXSimpleButtonContentAlignment.Start,
                 Microsoft.Maui.TextAlignment.End => DXSimpleButtonContentAlignment.End,
                 _ => DXSimpleButtonContentAlignment.Center,
@@ -190,8 +189,7 @@ namespace DevExpress.Maui.Controls.Internal {
             Control.UseRippleEffect = Element.UseRippleEffect;
         }
         public void MapVerticalContentAlignment() {
-            var control = Control;
-            control.VerticalContentAlignment = Element.VerticalContentAlignment switch {
+            Control.VerticalContentAlignment = Element.VerticalContentAlignment switch {
                 Microsoft.Maui.TextAlignment.Start => DXSimpleButtonContentAlignment.Start,
                 Microsoft.Maui.TextAlignment.End => DXSimpleButtonContentAlignment.End,
                 _ => DXSimpleButtonContentAlignment.Center,
