@@ -265,7 +265,7 @@ namespace DevExpress.Maui.Controls.Internal {
             }
             else {
                 Control.Typeface = font.ConvertToTypeface(Element);
-                Control.SetTextSize(ComplexUnitType.Sp, (float)font.GetSize());
+                Control.SetTextSize(ComplexUnitType.Sp, font.GetSize());
             }
             MauiReflection.VisualElement.PlatformSizeChanged(Element);
         }
