@@ -148,7 +148,7 @@ namespace DevExpress.Maui.Controls {
         /// Application.Current.MainPage must already have a handler, or this throws.
         /// </summary>
         public void Show(BottomSheetState state = BottomSheetState.HalfExpanded, Element parent = null) {
-            IMauiContext ctx = ((IElementHandler)Application.Current.MainPage.Handler).MauiContext;
+            IMauiContext ctx = Application.Current.MainPage.Handler.MauiContext;
             if (parent != null) {
                 Parent = parent;
                 ctx = parent.Handler.MauiContext;

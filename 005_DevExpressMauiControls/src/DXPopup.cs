@@ -97,7 +97,7 @@ namespace DevExpress.Maui.Controls {
         /// instead.
         /// </summary>
         public void Show(Element parent = null) {
-            IMauiContext ctx = ((VisualElement)Application.Current.MainPage).Handler.MauiContext;
+            IMauiContext ctx = Application.Current.MainPage.Handler.MauiContext;
             if(parent != null) {
                 Parent = parent;
                 ctx = parent.Handler.MauiContext;
