@@ -81,7 +81,7 @@ namespace DevExpress.Maui.Controls.Android.Internal {
         /// </summary>
         protected override void Dispose(bool disposing) {
             if(disposing) {
-                ((System.IDisposable)xfProvider).Dispose();
+                xfProvider.Dispose();
             }
             base.Dispose(disposing);
         }

@@ -42,12 +42,12 @@ namespace DevExpress.Maui.Controls.Android.Internal {
             if((hasItemHeaderTextDataMember || hasItemHeaderIconDataMember)) {
                 // Bindings are set only once the item has a binding context; an item without one
                 // falls through and its header is built from current values.
-                if(((BindableObject)tabcontrol.Items[index]).BindingContext != null) {
+                if(tabcontrol.Items[index].BindingContext != null) {
                     if(hasItemHeaderTextDataMember) {
-                        ((BindableObject)tabcontrol.Items[index]).SetBinding(TabViewItem.HeaderTextProperty, tabcontrol.ItemHeaderTextDataMember);
+                        tabcontrol.Items[index].SetBinding(TabViewItem.HeaderTextProperty, tabcontrol.ItemHeaderTextDataMember);
                     }
                     if(hasItemHeaderIconDataMember) {
-                        ((BindableObject)tabcontrol.Items[index]).SetBinding(TabViewItem.HeaderIconProperty, tabcontrol.ItemHeaderIconDataMember);
+                        tabcontrol.Items[index].SetBinding(TabViewItem.HeaderIconProperty, tabcontrol.ItemHeaderIconDataMember);
                     }
                     // Both branches end in the same call, so the binding step is only a side
                     // effect before reading the header.
