@@ -538,7 +538,7 @@ namespace DevExpress.Maui.DataGrid {
                 if (parent is StackLayout stackLayout && stackLayout.Orientation == StackOrientation.Vertical)
                     return heightRequest;
                 if (parent is Grid grid) {
-                    int rowIndex = Grid.GetRow((BindableObject)element);
+                    int rowIndex = Grid.GetRow(element);
                     if (rowIndex >= 0 && rowIndex < grid.RowDefinitions.Count)
                         if (grid.RowDefinitions[rowIndex].Height.IsAuto)
                             return heightRequest;
