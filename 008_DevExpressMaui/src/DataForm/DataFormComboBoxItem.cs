@@ -177,8 +177,8 @@ namespace DevExpress.Maui.DataForm {
                 return;
             }
             actualItemsSource = new List<object>();
-            foreach(object type in Enum.GetValues(propertyType)) {
-                actualItemsSource.Add(type);
+            foreach(object value in Enum.GetValues(propertyType)) {
+                actualItemsSource.Add(value);
             }
         }
         /// <summary>
