@@ -75,7 +75,7 @@ namespace DevExpress.Maui.DataForm {
         /// </summary>
         public static readonly Microsoft.Maui.Controls.BindableProperty EditorWidthProperty = BindingUtils.Instance.CreateBindableProperty<DataFormView, DataFormItemLength>(
             o => o.EditorWidth,
-            new DataFormItemLength(1d, DataFormItemLengthUnitType.Star),
+            DataFormItemLength.Star,
             Microsoft.Maui.Controls.BindingMode.TwoWay
             );
         public static readonly Microsoft.Maui.Controls.BindableProperty EditorMinWidthProperty = BindingUtils.Instance.CreateBindableProperty<DataFormView, double>(
