@@ -200,8 +200,8 @@ namespace DevExpress.Maui.Editors
             SysDateTime? time = null;
             if (hour >= 0)
             {
-                var now = Time.GetValueOrDefault();
-                time = new SysDateTime(now.Year, now.Month, now.Day, hour, minute, now.Second, now.Millisecond, now.Kind);
+                var current = Time.GetValueOrDefault();
+                time = new SysDateTime(current.Year, current.Month, current.Day, hour, minute, current.Second, current.Millisecond, current.Kind);
             }
             MauiReflection.Element.SetValueFromRenderer(this, TimeProperty, time);
         }
