@@ -71,27 +71,27 @@ namespace DevExpress.Maui.Editors {
             // When only one drawable is available it is used for both states. With both, the hide
             // icon is used in the checked state and the show icon otherwise, through a
             // StateListDrawable.
-            UpdateIconCore(VirtualView.ShowPasswordIcon, VirtualView.HidePasswordIcon, (d1, d2) => {
-                if(d1 == null && d2 == null) {
+            UpdateIconCore(VirtualView.ShowPasswordIcon, VirtualView.HidePasswordIcon, (showIconDrawable, hideIconDrawable) => {
+                if(showIconDrawable == null && hideIconDrawable == null) {
                     NativeView.PasswordVisibilityIcon = null;
                     UpdatePasswordIconVisibility();
                     return;
                 }
-                if(d1 == null) {
-                    NativeView.PasswordVisibilityIcon = d2;
+                if(showIconDrawable == null) {
+                    NativeView.PasswordVisibilityIcon = hideIconDrawable;
                     UpdatePasswordIconVisibility();
                     return;
                 }
-                if(d2 == null) {
-                    NativeView.PasswordVisibilityIcon = d1;
+                if(hideIconDrawable == null) {
+                    NativeView.PasswordVisibilityIcon = showIconDrawable;
                     UpdatePasswordIconVisibility();
                     return;
                 }
                 var stateListDrawable = new global::Android.Graphics.Drawables.StateListDrawable();
                 // The checked state is added before the default one because a StateListDrawable
                 // picks the first matching entry, and the default state matches everything.
-                stateListDrawable.AddState(Constants.CheckedState, d2);
-                stateListDrawable.AddState(Constants.DefaultState, d1);
+                stateListDrawable.AddState(Constants.CheckedState, hideIconDrawable);
+                stateListDrawable.AddState(Constants.DefaultState, showIconDrawable);
                 NativeView.PasswordVisibilityIcon = stateListDrawable;
                 UpdatePasswordIconVisibility();
             });
