@@ -482,8 +482,7 @@ namespace DevExpress.Maui.Editors {
         /// A chip not in this group gives index -1, which SelectChipAtIndex ignores.
         /// </summary>
         public void SelectChip(Chip chip) {
-            int chipIndex = chips.IndexOf(chip);
-            SelectChipAtIndex(chipIndex);
+            SelectChipAtIndex(chips.IndexOf(chip));
         }
         public void SelectChipAtIndex(int index) {
             // An out-of-range index is ignored rather than throwing.

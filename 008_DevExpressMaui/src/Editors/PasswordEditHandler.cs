@@ -36,8 +36,7 @@ namespace DevExpress.Maui.Editors {
             }
         }
         internal override void OnIconPropertyChanged(object sender, IconPropertyChangedArgs e) {
-            var iconType = e.IconType;
-            switch(iconType) {
+            switch(e.IconType) {
                 case IconType.ShowPassword:
                 case IconType.HidePassword:
                     UpdatePasswordIcon();

@@ -54,9 +54,7 @@ namespace DevExpress.Maui.Editors {
         /// different.
         /// </summary>
         static bool CollectionsAreEqual(IEnumerable first, IEnumerable second) {
-            var enumerable = first.Cast<object>();
-            var selectedValues = second.Cast<object>();
-            return enumerable.SequenceEqual(selectedValues);
+            return first.Cast<object>().SequenceEqual(second.Cast<object>());
         }
 
         TokenEdit Editor { get; }
