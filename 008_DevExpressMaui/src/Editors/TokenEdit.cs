@@ -337,8 +337,8 @@ namespace DevExpress.Maui.Editors {
             if(CollectionView == null || SelectedItems == null || SelectedItems.Count == 0)
                 return;
             var item = SelectedItems[SelectedItems.Count - 1];
-            var index = CollectionView.FindItemHandle(item);
-            CollectionView.ScrollTo(index);
+            var itemHandle = CollectionView.FindItemHandle(item);
+            CollectionView.ScrollTo(itemHandle);
         }
 
         /// <summary>
