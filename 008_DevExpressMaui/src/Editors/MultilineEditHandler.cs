@@ -52,7 +52,7 @@ namespace DevExpress.Maui.Editors {
         }
         void UpdateAutofillHints() {
             // Autofill hints and ImportantForAutofill exist only from API 26 on.
-            if(NativeView == null || (int) global::Android.OS.Build.VERSION.SdkInt < 26)
+            if(NativeView == null || global::Android.OS.Build.VERSION.SdkInt < global::Android.OS.BuildVersionCodes.O)
                 return;
             var hint = VirtualView.AutofillContentType.ToAutofillHints();
             NativeView.SetAutofillHints(new[] { hint });

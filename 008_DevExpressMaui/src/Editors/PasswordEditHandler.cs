@@ -103,7 +103,7 @@ namespace DevExpress.Maui.Editors {
             NativeView.PasswordIconColor = (int)VirtualView.ActualAppearance.PasswordIconColor.ToAndroidIconColorDX();
         }
         void UpdateAutofillHints() {
-            if(NativeView == null || (int) global::Android.OS.Build.VERSION.SdkInt < 26)
+            if(NativeView == null || global::Android.OS.Build.VERSION.SdkInt < global::Android.OS.BuildVersionCodes.O)
                 return;
             // An empty hint opts the view out of autofill rather than leaving a blank hint active.
             var hint = VirtualView.AutofillContentType.ToAutofillHints();
