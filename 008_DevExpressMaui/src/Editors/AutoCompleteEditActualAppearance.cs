@@ -18,7 +18,7 @@ namespace DevExpress.Maui.Editors {
         /// <summary>
         /// 16 is a fixed fallback and does not follow any theme resource.
         /// </summary>
-        public double AffixFontSize { get { return (double)GetValue(AutoCompleteEdit.AffixFontSizeProperty, () => 16d); } }
+        public double AffixFontSize { get { return (double)GetValue(AutoCompleteEdit.AffixFontSizeProperty, () => DefaultFontSize); } }
 
         protected override AutoCompleteEdit Element { get { return (AutoCompleteEdit)base.Element; } }
     }
