@@ -213,14 +213,14 @@ namespace DevExpress.Maui.Editors {
                     return source;
                 });
                 task.Start();
-                var cs = await task;
+                var items = await task;
                 lock(provider.runningRequestCountLock)
                     provider.runningRequestsCount--;
                 // A superseded request must not overwrite the items, and it leaves the loading
                 // state to the newer request.
                 if (Token.IsCancellationRequested)
                     return;
-                editor.ItemsSource = cs;
+                editor.ItemsSource = items;
                 lock(provider.runningRequestCountLock) {
                     // The last finishing request releases the shared source and hides the
                     // indicator. Earlier finishers leave both alone.
