@@ -254,7 +254,7 @@ namespace DevExpress.Maui.Editors {
             NativeView.DisabledUpIconColor = (int)ActualAppearance.DisabledIconColor.ToAndroidIconColorDX();
         }
         void ClearClicked(object sender, EventArgs e) {
-            ((IEditController)Controller).SendClearIconClicked();
+            Controller.SendClearIconClicked();
         }
         void DownClicked(object sender, EventArgs e) {
             Controller.SendDownIconClicked();
