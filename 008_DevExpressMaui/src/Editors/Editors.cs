@@ -272,7 +272,7 @@ namespace DevExpress.Maui.Editors
             {
                 // Unlike the indent, the default affix font size is the fixed 16 and does not
                 // follow the theme.
-                return (double)GetValue(DevExpress.Maui.Editors.TextEdit.AffixFontSizeProperty, () => 16d); ;
+                return (double)GetValue(DevExpress.Maui.Editors.TextEdit.AffixFontSizeProperty, () => DefaultFontSize); ;
             }
         }
         protected override TextEdit Element
