@@ -100,7 +100,7 @@ namespace DevExpress.Maui.Editors {
             set => SetValue(FilterModeProperty, value);
         }
         public object ItemsSource {
-            get => (object)GetValue(ItemsSourceProperty);
+            get => GetValue(ItemsSourceProperty);
             set => SetValue(ItemsSourceProperty, value);
         }
 

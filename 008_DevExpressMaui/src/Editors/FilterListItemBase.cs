@@ -217,7 +217,7 @@ namespace DevExpress.Maui.Editors {
             // Sort mode and value counts are always copied, including their defaults, unlike the
             // IsSet-guarded members below.
             FilterModel.FilterValuesSortMode = FilterValuesSortMode;
-            ((FilterModelBase)FilterModel).ShowValueCounts = ShowValueCounts;
+            FilterModel.ShowValueCounts = ShowValueCounts;
             // Only a locally set FilterMode reaches the model; otherwise null is passed so the
             // model can fall back to its own default rather than the enum's default value.
             FilterModel.FilterMode = IsSet(FilterModeProperty) ? FilterMode : (DataFilterMode?)null;

@@ -214,7 +214,7 @@ namespace DevExpress.Maui.Editors {
         }
         internal override void OnContainerClose() {
             base.OnContainerClose();
-            (FilterElement as VisualElement)?.Handler?.DisconnectHandler();
+            FilterElement?.Handler?.DisconnectHandler();
         }
         /// <summary>
         /// Called by the list model's tap command; does nothing by default.
