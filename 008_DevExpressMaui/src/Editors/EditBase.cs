@@ -119,13 +119,13 @@ namespace DevExpress.Maui.Editors {
             // On an icon change, the editor unsubscribes from the old ImageSource's
             // PropertyChanged and subscribes to the new one. Edits made inside an icon source, not
             // only swaps of the whole source, then reach the view through IconPropertyChanged.
-            StartIconProperty = registrar.Create(t => t.StartIcon).WithDefaultValue((ImageSource)null)
+            StartIconProperty = registrar.Create(t => t.StartIcon).WithDefaultValue(null)
                 .WhenChanged((e, o, n) => e.OnIconChanged(o, n, e.OnStartIconPropertyChanged)).AsProperty();
-            ErrorIconProperty = registrar.Create(t => t.ErrorIcon).WithDefaultValue((ImageSource)null)
+            ErrorIconProperty = registrar.Create(t => t.ErrorIcon).WithDefaultValue(null)
                 .WhenChanged((e, o, n) => e.OnIconChanged(o, n, e.OnErrorIconPropertyChanged)).AsProperty();
-            EndIconProperty = registrar.Create(t => t.EndIcon).WithDefaultValue((ImageSource)null)
+            EndIconProperty = registrar.Create(t => t.EndIcon).WithDefaultValue(null)
                 .WhenChanged((e, o, n) => e.OnIconChanged(o, n, e.OnEndIconPropertyChanged)).AsProperty();
-            ClearIconProperty = registrar.Create(t => t.ClearIcon).WithDefaultValue((ImageSource)null)
+            ClearIconProperty = registrar.Create(t => t.ClearIcon).WithDefaultValue(null)
                 .WhenChanged((e, o, n) => e.OnIconChanged(o, n, e.OnClearIconPropertyChanged)).AsProperty();
             BoxHeightProperty = BindingUtils.Instance.CreateBindableProperty<EditBase, double>(t => t.BoxHeight, -1);
             BoxMinHeightProperty = BindingUtils.Instance.CreateBindableProperty<EditBase, double>(t => t.BoxMinHeight, -1);

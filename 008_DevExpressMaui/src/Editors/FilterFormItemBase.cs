@@ -14,7 +14,7 @@ namespace DevExpress.Maui.Editors {
         static readonly BindableRegistrar<FilterFormItemBase> builder = BindableRegistrar.New<FilterFormItemBase>();
         public static readonly BindableProperty ContextProperty = builder.Create<FilteringUIContext>((it) => it.Context).WithDefaultValue(null).WhenChanged(e => e.OnContextChanged()).AsProperty();
         public static readonly BindableProperty FilterModelTemplateProperty = builder.Create<DataTemplate>((it) => it.FilterModelTemplate).WhenChanged(e => e.OnContentTemplateChanged()).AsProperty();
-        public static readonly BindableProperty FieldNameProperty = builder.Create<string>(it => it.FieldName).WithDefaultValue((string)null).WhenChanged(e => e.OnFieldNameChanged()).AsProperty();
+        public static readonly BindableProperty FieldNameProperty = builder.Create<string>(it => it.FieldName).WithDefaultValue(null).WhenChanged(e => e.OnFieldNameChanged()).AsProperty();
         internal static readonly BindablePropertyKey FilterModelPropertyKey = builder.Create<FilterModelBase>((it) => it.FilterModel).WithDefaultValue(null).AsReadOnlyProperty();
         public static readonly BindableProperty FilterModelProperty = FilterModelPropertyKey.BindableProperty;
         internal static readonly BindablePropertyKey FilterExpressionPropertyKey = builder.Create<CriteriaOperator>((it) => it.FilterExpression).WithDefaultValue(null).AsReadOnlyProperty();

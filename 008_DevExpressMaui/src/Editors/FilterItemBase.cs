@@ -16,7 +16,7 @@ namespace DevExpress.Maui.Editors {
         private FilterChangedEventArgs filterChangedEventArgs;
         private static readonly BindableRegistrar<FilterItemBase> builder = BindableRegistrar.New<FilterItemBase>();
 
-        public static readonly BindableProperty ContextProperty = builder.Create(it => it.Context).WithDefaultValue((FilteringUIContext)null).WhenChanged((e) => {
+        public static readonly BindableProperty ContextProperty = builder.Create(it => it.Context).WithDefaultValue(null).WhenChanged((e) => {
             e.OnContextChanged();
         }).AsProperty();
         public static readonly BindableProperty FilterModelTemplateProperty = builder.Create(it => it.FilterModelTemplate).WhenChanged((e) => {

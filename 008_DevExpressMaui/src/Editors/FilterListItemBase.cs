@@ -220,11 +220,11 @@ namespace DevExpress.Maui.Editors {
             FilterModel.ShowValueCounts = ShowValueCounts;
             // Only a locally set FilterMode reaches the model; otherwise null is passed so the
             // model can fall back to its own default rather than the enum's default value.
-            FilterModel.FilterMode = IsSet(FilterModeProperty) ? FilterMode : (DataFilterMode?)null;
+            FilterModel.FilterMode = IsSet(FilterModeProperty) ? FilterMode : null;
             // Unset means null, not false, even though the bindable default is false: the model
             // then decides, and only an explicit false forces values outside the filter to stay
             // hidden.
-            FilterModel.ShowValuesOutOfFilter = IsSet(ShowValuesOutOfFilterProperty) ? ShowValuesOutOfFilter : (bool?)null;
+            FilterModel.ShowValuesOutOfFilter = IsSet(ShowValuesOutOfFilterProperty) ? ShowValuesOutOfFilter : null;
             // ValueMember, DisplayMember and ItemsSource follow the same rule: an unset property
             // clears the model's value instead of leaving an earlier one in place.
             FilterModel.ValueMember = IsSet(ValueMemberProperty) ? ValueMember : null;

@@ -20,8 +20,8 @@ namespace DevExpress.Maui.Editors {
     [ContentProperty("")]
     public abstract class FilterListPickerItemBase : FormPickerItemBase, IPickerContainerTrackerOwner {
         static readonly BindableRegistrar<FilterListPickerItemBase> builder = BindableRegistrar.New<FilterListPickerItemBase>();
-        public static readonly BindableProperty FieldNameProperty = builder.Create<string>(it => it.FieldName).WithDefaultValue((string)null).WhenChanged(e => e.OnFieldNameChanged()).AsProperty();
-        public static readonly BindableProperty ContextProperty = builder.Create<FilteringUIContext>(it => it.Context).WithDefaultValue((FilteringUIContext)null).WhenChanged(e => e.OnContextChanged()).AsProperty();
+        public static readonly BindableProperty FieldNameProperty = builder.Create<string>(it => it.FieldName).WithDefaultValue(null).WhenChanged(e => e.OnFieldNameChanged()).AsProperty();
+        public static readonly BindableProperty ContextProperty = builder.Create<FilteringUIContext>(it => it.Context).WithDefaultValue(null).WhenChanged(e => e.OnContextChanged()).AsProperty();
         public static readonly BindableProperty PickerFilterModelTemplateProperty = builder.Create<DataTemplate>(it => it.PickerFilterModelTemplate).WhenChanged(e => e.OnPickerFilterModelTemplateChanged()).AsProperty();
         public static readonly BindableProperty FilterValuesSortModeProperty = builder.Create<FilterValuesSortMode>(it => it.FilterValuesSortMode).WithDefaultValue(default(FilterValuesSortMode)).WhenChanged(e => e.OnFilterValuesSortModeChanged()).AsProperty();
         public static readonly BindableProperty ShowValueCountsProperty = builder.Create<bool>(it => it.ShowValueCounts).WithDefaultValue(true).WhenChanged(e => e.OnShowValueCountsChanged()).AsProperty();
@@ -31,10 +31,10 @@ namespace DevExpress.Maui.Editors {
         public static readonly BindableProperty ValueMemberProperty = builder.Create<string>(it => it.ValueMember).WhenChanged(e => e.OnValueMemberChanged()).AsProperty();
         public static readonly BindableProperty DisplayMemberProperty = builder.Create<string>(it => it.DisplayMember).WhenChanged(e => e.OnDisplayMemberChanged()).AsProperty();
         internal static readonly BindableProperty FilterModeProperty = builder.Create<DataFilterMode>(it => it.FilterMode).WhenChanged(e => e.OnFilterModeChanged()).AsProperty();
-        public static readonly BindableProperty ItemsSourceProperty = builder.Create<object>(it => it.ItemsSource).WithDefaultValue((object)null).WhenChanged(e => e.OnItemsSourceChanged()).AsProperty();
-        internal static readonly BindablePropertyKey FilterModelPropertyKey = builder.Create<FilterListModelBase>(it => it.FilterModel).WithDefaultValue((FilterListModelBase)null).WhenChanged((e, o, n) => e.OnFilterModelChanged(o, n)).AsReadOnlyProperty();
+        public static readonly BindableProperty ItemsSourceProperty = builder.Create<object>(it => it.ItemsSource).WithDefaultValue(null).WhenChanged(e => e.OnItemsSourceChanged()).AsProperty();
+        internal static readonly BindablePropertyKey FilterModelPropertyKey = builder.Create<FilterListModelBase>(it => it.FilterModel).WithDefaultValue(null).WhenChanged((e, o, n) => e.OnFilterModelChanged(o, n)).AsReadOnlyProperty();
         public static readonly BindableProperty FilterModelProperty = FilterModelPropertyKey.BindableProperty;
-        internal static readonly BindablePropertyKey FilterExpressionPropertyKey = builder.Create<CriteriaOperator>(it => it.FilterExpression).WithDefaultValue((CriteriaOperator)null).AsReadOnlyProperty();
+        internal static readonly BindablePropertyKey FilterExpressionPropertyKey = builder.Create<CriteriaOperator>(it => it.FilterExpression).WithDefaultValue(null).AsReadOnlyProperty();
         public static readonly BindableProperty FilterExpressionProperty = FilterExpressionPropertyKey.BindableProperty;
         /// <summary>
         /// Created once and reused for every FilterChanged raise; it is filled just before and
