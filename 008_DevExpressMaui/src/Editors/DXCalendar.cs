@@ -341,12 +341,11 @@ namespace DevExpress.Maui.Editors {
 			// they get empty text, are disabled and are never marked selected.
 			bool isTrailing = date.Month != month;
 			bool isTrailingCellShown = !isTrailing || ShowTrailingDays;
-			var context = new CalendarCellData(date, isTrailingCellShown ? date.Day.ToString() : "") {
+			return new CalendarCellData(date, isTrailingCellShown ? date.Day.ToString() : "") {
 				IsDisabled = IsDisabledDate(cellIndex, date) || (isTrailing && !ShowTrailingDays),
 				IsSelected = date.Date == (SelectedDate == null ? DateTime.MinValue : SelectedDate.Value.Date) && isTrailingCellShown,
 				IsTrailing = isTrailing
 			};
-			return context;
 		}
 		internal CalendarCellData CreateMonthCellData(int year, int cellIndex) {
 			if(cellIndex < 0 || cellIndex > 11) throw new ArgumentOutOfRangeException(nameof(cellIndex));
@@ -395,7 +394,7 @@ namespace DevExpress.Maui.Editors {
 			return viewInfo;
 		}
 		internal HeaderViewInfo GetHeaderViewInfo(HeaderData cellData) {
-			var viewInfo = new HeaderViewInfo {
+			return new HeaderViewInfo {
 				BackgroundColor = ActualAppearance.HeaderBackgroundColor,
 				TitleTextColor = ActualAppearance.HeaderTitleTextColor,
 				TitleFontAttributes = ActualAppearance.HeaderTitleFontAttributes,
@@ -408,7 +407,6 @@ namespace DevExpress.Maui.Editors {
 				SubtitleFontSize = ActualAppearance.HeaderSubtitleFontSize,
 				SubtitleText = cellData.SubtitleText
 			};
-			return viewInfo;
 		}
 		internal SelectableCellViewInfo GetDayCellViewInfo(CalendarCellData cellData) {
 			var viewInfo = new SelectableCellViewInfo() {

@@ -22,8 +22,7 @@ namespace DevExpress.Maui.Editors {
         public DetailEditFormPage(bool isNewItem) {
             InitializeComponent();
             IsNewItem = isNewItem;
-            var title = isNewItem ? EditorLocalizer.GetString(EditorStringId.DetailNewFormPage_Title) : EditorLocalizer.GetString(EditorStringId.DetailEditFormPage_Title);
-            TitleLabel.Text = title;
+            TitleLabel.Text = isNewItem ? EditorLocalizer.GetString(EditorStringId.DetailNewFormPage_Title) : EditorLocalizer.GetString(EditorStringId.DetailEditFormPage_Title);
             SaveButton.Text = EditorLocalizer.GetString(EditorStringId.DetailEditFormPage_Save);
             // Theme is read once at construction, so a theme change while the page is open does
             // not restyle it.
@@ -44,8 +43,7 @@ namespace DevExpress.Maui.Editors {
                     deleteToolbarButton.DisabledIconColor = disabledIconColor;
                     deleteToolbarButton.PressedBackgroundColor = pressedBackgroundColor;
                 }
-                var backgroundColor = Color.FromArgb("1C1B1F");
-                this.BackgroundColor = backgroundColor;
+                this.BackgroundColor = Color.FromArgb("1C1B1F");
             }
             else {
                 var iconColor = Color.FromArgb("1C1B1F");
@@ -62,8 +60,7 @@ namespace DevExpress.Maui.Editors {
                     deleteToolbarButton.DisabledIconColor = disabledIconColor;
                     deleteToolbarButton.PressedBackgroundColor = pressedBackgroundColor;
                 }
-                var backgroundColor = Color.FromArgb("F4F1F5");
-                this.BackgroundColor = backgroundColor;
+                this.BackgroundColor = Color.FromArgb("F4F1F5");
             }
             // A new item has nothing to delete, so the delete button is hidden and disabled and
             // the field is cleared; code after this point must not touch deleteToolbarButton for
