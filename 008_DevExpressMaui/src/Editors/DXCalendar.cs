@@ -306,8 +306,8 @@ namespace DevExpress.Maui.Editors {
 		/// </summary>
 		internal bool IsDisabledDate(int cellIndex, DateTime date) {
 			CheckDate(cellIndex, date);
-			bool isDisabledIndex = DisabledDates.TryGetValue(cellIndex, out DateTime tempDate);
-			return IsDateOutOfLimitInterval(date) || (isDisabledIndex && tempDate == date);
+			bool isDisabledIndex = DisabledDates.TryGetValue(cellIndex, out DateTime disabledDate);
+			return IsDateOutOfLimitInterval(date) || (isDisabledIndex && disabledDate == date);
 		}
 		internal bool IsDateOutOfLimitInterval(DateTime date) {
 			return date < MinDate || date > MaxDate;
