@@ -10,7 +10,7 @@ using DevExpress.Maui.Core.Internal;
 using DevExpress.Maui.Editors.Internal;
 using static DevExpress.Maui.Editors.Internal.PickerContainerTracker;
 using Microsoft.Maui.Controls;
-using ColorsIt = Microsoft.Maui.Graphics.Colors;
+using Colors = Microsoft.Maui.Graphics.Colors;
 
 namespace DevExpress.Maui.Editors {
     /// <summary>
@@ -191,9 +191,9 @@ namespace DevExpress.Maui.Editors {
                     // into the space the border would take.
                     FilterElement.Margin = new Microsoft.Maui.Thickness(0, -16, 0, 0);
                     FilterElement.EditorPadding = new Microsoft.Maui.Thickness(8, -8, 8, 0);
-                    FilterElement.ItemBorderColor = ColorsIt.Transparent;
-                    FilterElement.EditorBorderColor = ColorsIt.Transparent;
-                    FilterElement.EditorFocusedBorderColor = ColorsIt.Transparent;
+                    FilterElement.ItemBorderColor = Colors.Transparent;
+                    FilterElement.EditorBorderColor = Colors.Transparent;
+                    FilterElement.EditorFocusedBorderColor = Colors.Transparent;
                     break;
             }
             // The element binds to the filter model that it produced itself.
