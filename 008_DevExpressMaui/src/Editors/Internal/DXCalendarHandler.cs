@@ -70,10 +70,10 @@ namespace DevExpress.Maui.Editors.Internal {
             DateTime? date = Element.GetDateFromCellIndex(e.Year, e.ZeroBasedMonth + 1, e.CellIndex);
             if(!date.HasValue)
                 return;
-            DateTime home = date.Value;
-            if(Element.IsDisabledDate(e.CellIndex, home))
+            DateTime tappedDate = date.Value;
+            if(Element.IsDisabledDate(e.CellIndex, tappedDate))
                 return;
-            SetSelectedDateFromNative(home.Year, home.Month - 1, home.Day);
+            SetSelectedDateFromNative(tappedDate.Year, tappedDate.Month - 1, tappedDate.Day);
         }
         /// <summary>
         /// The references are released in the reverse order of ConnectHandler: events first, then
