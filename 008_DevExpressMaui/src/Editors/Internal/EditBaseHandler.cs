@@ -119,19 +119,19 @@ namespace DevExpress.Maui.Editors.Internal {
         }
         protected virtual void HandlePlatformFocusChange(bool hasFocus) {
             if(RequiresInputModeChange) {
-                bool isDateSelector = false;
+                bool isInCell = false;
 
                 // The walk goes up from the element until it reaches a Page or runs out of
                 // parents. Any Cell on the way counts as being hosted inside a cell.
                 for(Element parent = Element.RealParent; !(parent is Page) && parent != null; parent = parent.RealParent) {
                     if(parent is Cell) {
-                        isDateSelector = true;
+                        isInCell = true;
                         break;
                     }
                 }
                 // Only in that case is the window's soft-input mode switched to AdjustResize while
                 // the field has focus. The previous mode is saved on focus and restored on blur.
-                if(isDateSelector) {
+                if(isInCell) {
                     global::Android.Views.Window window = ContextUtils.GetActivity(Context).Window;
                     if(hasFocus) {
                         // The saved mode is a single field. A blur that is not preceded by a focus
