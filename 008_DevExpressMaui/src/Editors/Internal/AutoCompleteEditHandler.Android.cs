@@ -18,7 +18,7 @@ namespace DevExpress.Maui.Editors.Internal {
     /// </summary>
     public abstract class AutoCompleteEditBaseHandler<TVirtualView> : ItemsEditBaseHandler<TVirtualView, global::DevExpress.Android.Editors.AutoCompleteEdit> where TVirtualView : AutoCompleteEditBase {
 
-        internal override IAutoCompleteEditController Controller => (IAutoCompleteEditController)Element;
+        internal override IAutoCompleteEditController Controller => Element;
         /// <summary>
         /// The element's property locker stops a value written from one side from echoing back to
         /// the other.
@@ -128,8 +128,8 @@ namespace DevExpress.Maui.Editors.Internal {
             // Skipped when the change came from UpdateText, so the value just pushed to the native
             // view is not written back to the element.
             Locker.DoLockedActionIfNotLocked(() => {
-                MauiReflection.IElementController.SetValueFromRenderer((Microsoft.Maui.Controls.IElementController)Controller, AutoCompleteEditBase.TextProperty, Control.Text);
-                MauiReflection.IElementController.SetValueFromRenderer((Microsoft.Maui.Controls.IElementController)Controller, EditBase.DisplayTextPropertyKey, Control.DisplayText);
+                MauiReflection.IElementController.SetValueFromRenderer(Controller, AutoCompleteEditBase.TextProperty, Control.Text);
+                MauiReflection.IElementController.SetValueFromRenderer(Controller, EditBase.DisplayTextPropertyKey, Control.DisplayText);
             });
             // Any reason not handled below is reported as user input.
             AutoCompleteEditTextChangeReason reason = AutoCompleteEditTextChangeReason.UserInput;
@@ -137,12 +137,12 @@ namespace DevExpress.Maui.Editors.Internal {
                 reason = AutoCompleteEditTextChangeReason.UserInput;
                 // Typing or a programmatic change clears the selected item, because the text may
                 // no longer match it; an item selection keeps it.
-                MauiReflection.IElementController.SetValueFromRenderer((Microsoft.Maui.Controls.IElementController)Controller, AutoCompleteEdit.SelectedItemProperty, null);
+                MauiReflection.IElementController.SetValueFromRenderer(Controller, AutoCompleteEdit.SelectedItemProperty, null);
             } else if (e.Reason == DXAutoCompleteTextChangeReason.ItemSelected) {
                 reason = AutoCompleteEditTextChangeReason.ItemSelected;
             } else if (e.Reason == DXAutoCompleteTextChangeReason.ProgrammaticChange) {
                 reason = AutoCompleteEditTextChangeReason.ProgrammaticChange;
-                MauiReflection.IElementController.SetValueFromRenderer((Microsoft.Maui.Controls.IElementController)Controller, AutoCompleteEdit.SelectedItemProperty, null);
+                MauiReflection.IElementController.SetValueFromRenderer(Controller, AutoCompleteEdit.SelectedItemProperty, null);
             }
             Controller.SendTextChanged(reason);
         }
@@ -151,7 +151,7 @@ namespace DevExpress.Maui.Editors.Internal {
             // The lock is held while writing, so UpdateText, which checks the same locker, does
             // not act on the native view during this write.
             Locker.DoLockedAction(() => {
-                MauiReflection.IElementController.SetValueFromRenderer((Microsoft.Maui.Controls.IElementController)Controller, ItemsEditBase.IsDropDownOpenProperty, e.IsDropDownOpened);
+                MauiReflection.IElementController.SetValueFromRenderer(Controller, ItemsEditBase.IsDropDownOpenProperty, e.IsDropDownOpened);
             });
         }
 

@@ -158,7 +158,7 @@ namespace DevExpress.Maui.Editors.Internal {
         /// <summary>
         /// Null entries in Chips are not counted; with no chip group or no chips the count is zero.
         /// </summary>
-        public virtual int ItemCount => (chipGroup as ChipGroup)?.Chips is { } item ? item.Count(it => it != null) : 0;
+        public virtual int ItemCount => chipGroup?.Chips is { } item ? item.Count(it => it != null) : 0;
         public CGViewProvider(ChipGroupHandler<T> handler, Android.Content.Context context) {
             this.context = context;
             this.handler = handler;

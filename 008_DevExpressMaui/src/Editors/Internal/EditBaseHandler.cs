@@ -47,7 +47,7 @@ namespace DevExpress.Maui.Editors.Internal {
         global::Android.Graphics.Typeface defaultBottomTextTypeface;
         protected bool isHandlerConnecting = false;
 
-        internal virtual IEditController Controller => (IEditController)Element;
+        internal virtual IEditController Controller => Element;
         protected EditBaseActualAppearance ActualAppearance => Element.ActualAppearance;
 
         /// <summary>
@@ -370,8 +370,8 @@ namespace DevExpress.Maui.Editors.Internal {
         void UpdateLayoutParams() {
             // A positive WidthRequest or a Fill alignment makes the view match its parent;
             // anything else wraps its content. The same rule applies to the height.
-            int width = ((double)Element.WidthRequest > 0 || ActualAppearance.HorizontalOptions.Alignment == Microsoft.Maui.Controls.LayoutAlignment.Fill) ? ViewGroup.LayoutParams.MatchParent : ViewGroup.LayoutParams.WrapContent;
-            int height = ((double)Element.HeightRequest > 0 || ActualAppearance.VerticalOptions.Alignment == Microsoft.Maui.Controls.LayoutAlignment.Fill) ? ViewGroup.LayoutParams.MatchParent : ViewGroup.LayoutParams.WrapContent;
+            int width = (Element.WidthRequest > 0 || ActualAppearance.HorizontalOptions.Alignment == Microsoft.Maui.Controls.LayoutAlignment.Fill) ? ViewGroup.LayoutParams.MatchParent : ViewGroup.LayoutParams.WrapContent;
+            int height = (Element.HeightRequest > 0 || ActualAppearance.VerticalOptions.Alignment == Microsoft.Maui.Controls.LayoutAlignment.Fill) ? ViewGroup.LayoutParams.MatchParent : ViewGroup.LayoutParams.WrapContent;
             // Existing layout params are changed in place rather than replaced, so any other
             // fields they hold are kept.
             if(Control.LayoutParameters == null)
