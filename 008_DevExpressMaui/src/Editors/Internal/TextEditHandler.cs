@@ -81,8 +81,8 @@ namespace DevExpress.Maui.Editors.Internal {
             }
             if(font == Microsoft.Maui.Font.Default) {
                 Control.AffixTypeface = defaultAffixTextTypeface;
-                // default(ComplexUnitType) is Px.
-                Control.SetAffixTextSize(default, defaultAffixFontTextSize);
+                // The saved default size was read in pixels, so it is set back in Px.
+                Control.SetAffixTextSize(global::Android.Util.ComplexUnitType.Px, defaultAffixFontTextSize);
             }
             else {
                 Control.AffixTypeface = font.ConvertToTypeface(Element);
@@ -111,7 +111,7 @@ namespace DevExpress.Maui.Editors.Internal {
         }
         void UpdateAutofillHints() {
             // SetAutofillHints and ImportantForAutofill require API level 26.
-            if(Control == null || (int)global::Android.OS.Build.VERSION.SdkInt < 26)
+            if(Control == null || global::Android.OS.Build.VERSION.SdkInt < global::Android.OS.BuildVersionCodes.O)
                 return;
             string autofillHint = Element.AutofillContentType.ToAutofillHints();
             Control.SetAutofillHints(new string[] { autofillHint });
