@@ -56,7 +56,7 @@ namespace ZenviRio
             dgv.ItemTemplate = CreateOperationTemplate();
             pickerLangSett.ItemsSource = listLang;
             pickerLangSett.ItemDisplayBinding = new Binding(nameof(Language.Lang));
-            await test(false);
+            await ShowLoading(false);
 
             Settings.ipPort = Preferences.Get("ipPort", string.Empty);
             Settings.DataBaseName = Preferences.Get("DataBaseName", string.Empty);
@@ -169,7 +169,7 @@ namespace ZenviRio
         /// Shows the loading indicator in place of the settings fields (true), or the fields again (false); the
         /// error paths of the connection test undo it the same way. Yields so the screen is drawn before the test.
         /// </summary>
-        private async Task test(bool isLoading)
+        private async Task ShowLoading(bool isLoading)
         {
             slLoadData.IsVisible = isLoading;
             tlp.IsVisible = !isLoading;

@@ -15,7 +15,7 @@ public partial class MainPage : ContentPage
 {
     private async void BtnTestConnect_Clicked(object sender, EventArgs e)
     {
-        await test(true);
+        await ShowLoading(true);
         activityIndicator.HorizontalOptions = LayoutOptions.Center;
         activityIndicator.VerticalOptions = LayoutOptions.Center;
 
