@@ -187,8 +187,8 @@ namespace ZenviRio.ItemsData
                         if (Barcode.Length > 13)
                         {
                             Barcode = Barcode.Substring(0, 2) == "01" && Barcode.Length >= 16
-                                ? Barcode = Barcode.Substring(2, 14)
-                                : Barcode = Barcode.Substring(0, 14);
+                                ? Barcode.Substring(2, 14)
+                                : Barcode.Substring(0, 14);
 
                             if (long.TryParse(Barcode, out var _barcode))
                             {
