@@ -285,7 +285,7 @@ public partial class RevisionPage : ContentPage
             SendDoc();
         }
     }
-    private bool LeaveWinow(string action)
+    private bool StaysOnPage(string action)
     {
         if (action == Lang.Отмена)
             return true;
@@ -313,7 +313,7 @@ public partial class RevisionPage : ContentPage
         string action = await DisplayActionSheet(Lang.ЗавершитьСозданиеДокументаИОтправитьЕгоВMiDaysUNO, Lang.Отмена, null, Lang.ОтправитьИУдалитьСУстройства, Lang.ОтправитьИОставитьНаУстройстве, Lang.НеОтправлятьПростоЗакрытьДокумент);
         await SendAndDelete(action);
         SendNotDelete(action);
-        if (LeaveWinow(action))
+        if (StaysOnPage(action))
             return;
         await Navigation.PopAsync();
     }
