@@ -208,7 +208,7 @@ namespace ZenviRio.Methods
                 if (response.StatusCode != HttpStatusCode.OK)
                     return;
 
-                var qwe = response.Content;
+                var responseContent = response.Content;
             }
             catch (Exception e)
             {
@@ -237,7 +237,7 @@ namespace ZenviRio.Methods
                 if (response.StatusCode != HttpStatusCode.OK)
                     return;
 
-                var qwe = response.Content;
+                var responseContent = response.Content;
             }
             catch (Exception e)
             {
@@ -274,19 +274,19 @@ namespace ZenviRio.Methods
                 if (string.IsNullOrWhiteSpace(response.Content)) 
                     return false;
 
-                string innerConnectionString = null;
+                string databaseName = null;
                 var connectionStringParts = response.Content.Split(';');
                 foreach (var part in connectionStringParts)
                 {
                     var trimmedPart = part.Trim();
                     if (trimmedPart.StartsWith("Initial Catalog = "))
                     {
-                        innerConnectionString = trimmedPart.Substring("Initial Catalog = ".Length);
+                        databaseName = trimmedPart.Substring("Initial Catalog = ".Length);
                         break;
                     }
                 }
 
-                Settings.DataBaseNameTmp = innerConnectionString;
+                Settings.DataBaseNameTmp = databaseName;
 
                 return true;
             }
