@@ -18,13 +18,13 @@ namespace ZenviRio.Views
             InitializeComponent();
 
             this.BindingContext = Settings.allInfo.GoodsItems;
-            this.Disappearing += CreateGoodPage_Disappearing;
+            this.Disappearing += SelectGoodPage_Disappearing;
         }
 
         /// <summary>
         /// This runs on both Cancel and selection; after Cancel, good is still unset.
         /// </summary>
-        private void CreateGoodPage_Disappearing(object? sender, System.EventArgs e)
+        private void SelectGoodPage_Disappearing(object? sender, System.EventArgs e)
         {
             PageClosed?.Invoke(this, System.EventArgs.Empty);
         }
