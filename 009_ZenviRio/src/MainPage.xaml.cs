@@ -179,8 +179,8 @@ public partial class MainPage : ContentPage
         // Each row's delete button carries its InfoOperations item as CommandParameter.
         InfoOperations selectOp = (InfoOperations)((Button)sender).CommandParameter;
 
-        bool messages = await DisplayAlert(Lang.ВыДействительноХотитеУдалитьДокумент, Lang.ВниманиеДействиеНеобратимо, "ОK", Lang.Отмена);
-        if (messages)
+        bool confirmed = await DisplayAlert(Lang.ВыДействительноХотитеУдалитьДокумент, Lang.ВниманиеДействиеНеобратимо, "ОK", Lang.Отмена);
+        if (confirmed)
         {
             listInfoOperations.Remove(selectOp);
             this.BindingContext = listInfoOperations;

@@ -158,8 +158,8 @@ namespace ZenviRio.ItemsData
 
                 if (good != null)
                 {
-                    var weightstr = Barcode.Length - 8;
-                    decimal.TryParse(Barcode.Substring(7, weightstr), out var weight);
+                    var weightLength = Barcode.Length - 8;
+                    decimal.TryParse(Barcode.Substring(7, weightLength), out var weight);
 
                     var barcodeFormat = (string.IsNullOrWhiteSpace(good.BarcodeWeight)) ? good.Barcode : good.BarcodeWeight;
 

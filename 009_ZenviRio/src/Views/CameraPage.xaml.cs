@@ -75,7 +75,7 @@ public partial class CameraPage : ContentPage
 
     private async void GoPop()
     {
-        RevisionPage mainPage;
+        RevisionPage revisionPage;
         switch (Application.Current?.MainPage)
         {
             case NavigationPage nav:
@@ -87,7 +87,7 @@ public partial class CameraPage : ContentPage
                 Page curpage = allpages[count - 1];
                 if (curpage is RevisionPage)
                 {
-                    mainPage = curpage as RevisionPage;
+                    revisionPage = curpage as RevisionPage;
                     await this.Dispatcher.DispatchAsync(async () =>
                     {
                         int AttributeID;
@@ -97,7 +97,7 @@ public partial class CameraPage : ContentPage
                         // Pops this modal page first and only then passes the code on, so the
                         // receiving page is visible again when it handles it.
                         await Navigation.PopModalAsync();
-                        await mainPage.SelectGood(good, AttributeID, BarcodeText);
+                        await revisionPage.SelectGood(good, AttributeID, BarcodeText);
                     });
                 }
                 else

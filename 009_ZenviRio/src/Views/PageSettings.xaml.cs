@@ -40,11 +40,11 @@ public partial class PageSettings : ContentPage
     /// </summary>
     bool CheckIP()
     {
-        string en = tbIP.Text;
-        if (string.IsNullOrEmpty(en)) return false;
-        if (en.Split(':').Length == 1) en += ":5002";
+        string ipPort = tbIP.Text;
+        if (string.IsNullOrEmpty(ipPort)) return false;
+        if (ipPort.Split(':').Length == 1) ipPort += ":5002";
         // Only the part before the first colon is checked, and the port is never validated.
-        string[] addr = en.Split(':')[0].Split('.');
+        string[] addr = ipPort.Split(':')[0].Split('.');
         if (addr.Length != 4)
         {
             DisplayAlert("Ой, ошибка!", "Введите реальный IP адрес!", "ОK");
@@ -63,7 +63,7 @@ public partial class PageSettings : ContentPage
                 return false;
             }
         }
-        tbIP.Text = en;
+        tbIP.Text = ipPort;
         return true;
     }
 
