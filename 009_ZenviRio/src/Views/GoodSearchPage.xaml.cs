@@ -105,9 +105,7 @@ public partial class GoodSearchPage : ContentPage
         await Navigation.PushAsync(CreateGoodPage);
         // Completes only when the pushed page raises PageClosed, so this method stays suspended
         // until the user leaves that page.
-        var value = await tcs.Task;
-
-        return value;
+        return await tcs.Task;
     }
 
     private async Task<ItemsData.GoodsItems> AssociateGood(string action)
@@ -124,9 +122,7 @@ public partial class GoodSearchPage : ContentPage
             tcs.SetResult(selectGood.good);
         };
         await Navigation.PushAsync(selectGood);
-        var value = await tcs.Task;
-
-        return value;
+        return await tcs.Task;
     }
 
     private void LongVibration(int duration = 2000)
