@@ -203,7 +203,7 @@ namespace Host {
 
         /// <summary>The camera barcode reader on the current page (the stand-in's SimulateDetected plays what it reads), or null.</summary>
         public static ZXing.Net.Maui.Controls.CameraBarcodeReaderView Camera(Window window)
-            => CurrentPage(window) is Page page ? ((IVisualTreeElement)page).GetVisualTreeDescendants().OfType<ZXing.Net.Maui.Controls.CameraBarcodeReaderView>().FirstOrDefault(IsShown) : null;
+            => CurrentPage(window) is Page page ? page.GetVisualTreeDescendants().OfType<ZXing.Net.Maui.Controls.CameraBarcodeReaderView>().FirstOrDefault(IsShown) : null;
 
         static VisualElement focused;
 

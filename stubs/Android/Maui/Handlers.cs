@@ -109,7 +109,7 @@ namespace Microsoft.Maui.Platform {
 
         protected override Java.Lang.Object CreatePlatformElement() => VirtualView switch {
             IWindow => MauiContext.Services.GetService<global::Android.App.Activity>() ?? new global::Android.App.Activity(),
-            IApplication => MauiApplication.Current ?? (Java.Lang.Object)global::Android.App.Application.Context,
+            IApplication => MauiApplication.Current ?? global::Android.App.Application.Context,
             _ => new Java.Lang.Object(),
         };
     }

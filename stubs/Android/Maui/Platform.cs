@@ -16,7 +16,7 @@ namespace Microsoft.Maui.Platform {
     public static partial class AndroidPlatformExtensions {
         extension(IMauiContext mauiContext) {
             /// <summary>The Android context: the activity for a window's views, else the application.</summary>
-            public Context Context => mauiContext.Services?.GetService(typeof(Context)) as Context ?? (Context)MauiApplication.Current ?? global::Android.App.Application.Context;
+            public Context Context => mauiContext.Services?.GetService(typeof(Context)) as Context ?? MauiApplication.Current ?? global::Android.App.Application.Context;
         }
 
         public static global::Android.Graphics.Color ToPlatform(this Graphics.Color color, Graphics.Color defaultColor) {
@@ -31,7 +31,7 @@ namespace Microsoft.Maui.Platform {
 
         /// <summary>The handler of the view, created on first use as the Android layer does.</summary>
         public static IPlatformViewHandler ToHandler(this VisualElement view, IMauiContext context) {
-            var handler = (IViewHandler)ElementExtensions.ToHandler((IView)view, context);
+            var handler = (IViewHandler)ElementExtensions.ToHandler(view, context);
             return handler as IPlatformViewHandler ?? new PlatformViewHandlerAdapter(handler);
         }
 
