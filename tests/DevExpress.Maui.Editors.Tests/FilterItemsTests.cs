@@ -96,6 +96,8 @@ public class FilterItemsTests {
         var list = Show<DevExpress.Android.CollectionView.DXListViewNative>(item);
         list.TapItem(2);
         Assert.Equal(new[] { "Bread" }, Rows());
+        // With no FilterChanged handler, a binding on FilterExpression still gets the new filter.
+        Assert.Equal("[City] = 'Tomsk'", item.FilterExpression?.ToString());
         list.TapItem(0);
         Assert.Equal(new[] { "Salt" }, Rows());
     }
