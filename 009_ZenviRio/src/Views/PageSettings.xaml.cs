@@ -23,9 +23,8 @@ public partial class PageSettings : ContentPage
         }
         else
         {
-            // The root page is replaced before MainPage is pushed as a modal page.
+            // The root page is replaced by the main page, as at the start.
             Application.Current.MainPage = new NavigationPage(new MainPage());
-            await Navigation.PushModalAsync(new MainPage());
         }     
     }
 
