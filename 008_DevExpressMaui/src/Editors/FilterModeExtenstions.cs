@@ -5,8 +5,7 @@ namespace DevExpress.Maui.Editors {
 	[EditorBrowsable(EditorBrowsableState.Never)]
 	static class FilterModeExtenstions {
 		/// <summary>
-		/// WordStartsWith is narrowed to plain StartsWith. Any condition not listed throws
-		/// NotImplementedException.
+		/// Any condition not listed (Default) throws NotImplementedException.
 		/// </summary>
 		public static FilterMode ToFilterMode(this DataFilterCondition x) {
 			switch(x) { 
